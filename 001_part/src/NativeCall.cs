@@ -1,0 +1,110 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the native entry points as delegate fields. They default to the Neon bindings, and
+/// SetNoNeonMode repoints them to the NoNeon stubs.
+/// </summary>
+public class NativeCall
+{
+	public static string s_systempath;
+
+	/// <summary>
+	/// Passed to DevInit as its nullAddress argument. It stays 0 unless assigned before DeviceInit
+	/// runs.
+	/// </summary>
+	public static int nnn;
+
+
+	/// <summary>
+	/// Callers go through these fields rather than Neon directly, so SetNoNeonMode can reroute
+	/// every call. It only affects calls made after the swap.
+	/// </summary>
+	public static type_DevInit			DevInit					= Neon.DevInit;
+	public static type_GameInit			GameInit				= Neon.GameInit;
+	public static type_ResetNativePacket ResetNativePacket		= Neon.ResetNativePacket;
+	public static type_GameUpdate		GameUpdate				= Neon.GameUpdate;
+
+	public static type_MenuPortInit			MenuPortInit			= Neon.MenuPortInit;
+	public static type_MenuPortResetNativePacket MenuPortResetNativePacket = Neon.MenuPortResetNativePacket;
+
+	public static type_UnityRenderEvent UnityRenderEvent	= Neon.UnityRenderEvent;
+	public static type_DebugSetMapName	DebugSetMapName			= Neon.DebugSetMapName;
+	public static type_DebugSetValue	DebugSetValue			= Neon.DebugSetValue;
+	public static type_DebugGetValue	DebugGetValue			= Neon.DebugGetValue;
+	public static type_DebugCollSetMesh DebugCollSetMesh		= Neon.DebugCollSetMesh;
+
+	public static type_FieldSet			FieldSet				= Neon.FieldSet;
+	public static type_FileReadAllBytes FileReadAllBytes		= Neon.FileReadAllBytes;
+	public static type_FreeFileMemory FreeFileMemory		= Neon.FreeFileMemory;
+
+	public static type_ParticleSystemInit ParticleSystemInit	= Neon.ParticleSystemInit;
+	public static type_ParticleSystemResetNativePacket ParticleSystemResetNativePacket = Neon.ParticleSystemResetNativePacket;
+
+	public static type_IsLoadNativeCode IsLoadNativeCode	= Neon.IsLoadNativeCode;
+
+	public static bool DeviceInit()
+	{
+		string tmp = Application.streamingAssetsPath;
+		tmp = tmp.Substring( 11, tmp.Length - 11 -8 );
+		// Has a trailing "/" so a file name can be appended directly.
+		s_systempath = Application.persistentDataPath + "/";
+		return DevInit( tmp, s_systempath, 1, nnn );
+	}
+
+	/// <summary>
+	/// Every field bound to Neon above must be rebound here too. Otherwise that entry point still
+	/// calls native code in stub mode.
+	/// </summary>
+	public static void SetNoNeonMode()
+	{
+		DevInit					= NoNeon.DevInit;
+		GameInit				= NoNeon.GameInit;
+		ResetNativePacket		= NoNeon.ResetNativePacket;
+		GameUpdate				= NoNeon.GameUpdate;
+
+		MenuPortInit			= NoNeon.MenuPortInit;
+		MenuPortResetNativePacket = NoNeon.MenuPortResetNativePacket;
+
+		UnityRenderEvent		= NoNeon.UnityRenderEvent;
+		DebugSetMapName			= NoNeon.DebugSetMapName;
+		DebugSetValue			= NoNeon.DebugSetValue;
+		DebugGetValue			= NoNeon.DebugGetValue;
+		DebugCollSetMesh		= NoNeon.DebugCollSetMesh;
+
+		FieldSet				= NoNeon.FieldSet;
+		FileReadAllBytes		= NoNeon.FileReadAllBytes;
+		FreeFileMemory		= NoNeon.FreeFileMemory;
+
+		ParticleSystemInit		= NoNeon.ParticleSystemInit;
+		ParticleSystemResetNativePacket = NoNeon.ParticleSystemResetNativePacket;
+
+		IsLoadNativeCode		= NoNeon.IsLoadNativeCode;
+	}
+
+	/// <summary>
+	/// Both the Neon and NoNeon methods must match these signatures, or the field initializers and
+	/// SetNoNeonMode will not compile.
+	/// </summary>
+	public delegate bool type_DevInit( string path, string systempath, int cnt, int nullAddress );
+	public delegate void type_GameInit( int[] offset, int[] cnst, float[] tex_offset, System.IntPtr[] funcs );
+	public delegate void type_ResetNativePacket( int[] offset, int[] flag, float[] tex_offset, System.IntPtr[] bg_tex );
+	public delegate void type_GameUpdate( int hz0, int hz1 );
+	
+	public delegate void type_MenuPortInit( short page, short[] index, short total_page, short[] cursor_index, short moneris );
+	public delegate void type_MenuPortResetNativePacket( short[] config, short[] status );
+	
+	public delegate void type_UnityRenderEvent( int type );
+	public delegate void type_DebugSetMapName( string filename );
+	public delegate void type_DebugSetValue( int number, int value, int flags = 0 );
+	public delegate int type_DebugGetValue( int number, int[] flags );
+	public delegate void type_DebugCollSetMesh( Vector3[] vertex, Color32[] color, int[] indices );
+	
+	public delegate void type_FieldSet( int hz0, int hz1, int[] c, Vector2[] v );
+	public delegate System.IntPtr type_FileReadAllBytes( string filename );
+	public delegate void type_FreeFileMemory( System.IntPtr ptr );
+	
+	public delegate void type_ParticleSystemInit( Vector3[] pos, int[] id, Vector3[] speed, Vector2[] scale, Color32[] color );
+	public delegate void type_ParticleSystemResetNativePacket( Vector3[] pos, int[] id, Vector3[] speed, Vector2[] scale, Color32[] color );
+
+	public delegate int type_IsLoadNativeCode();
+}
