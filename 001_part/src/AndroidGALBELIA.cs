@@ -45,9 +45,7 @@ internal class AndroidGALBELIA : UnityGALBELIA
 
 		~AndroidGALBELIA()
 		{
-			// If the constructor ran after launchGALBELIA was already false, or the class lookup
-			// threw, this field is null and the finalizer throws.
-			_jsqmkSharedObjClazz.Dispose();
+			if (_jsqmkSharedObjClazz != null) _jsqmkSharedObjClazz.Dispose();
 		}
 
     public override GALBELIAOperation GetInfoOperation(int id)
@@ -112,9 +110,9 @@ internal class AndroidGALBELIA : UnityGALBELIA
 				}
 				finally
 				{
-					// Set in finally so callers polling _isFinished are released even when the
+					// Set in finally so callers polling isDone are released even when the
 					// Java call throws.
-					saOperation._isFinished = true;
+					saOperation.isDone = true;
 				}
 			}
 		}

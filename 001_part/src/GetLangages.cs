@@ -31,8 +31,11 @@ public static class GetLangages
         CHINESE_S,
     };
 
+    public static int m_langagesNumber;    // Lang of the device, set by Init
+
     public static void Init()
     {
+        m_langagesNumber = getLangCode();
     }
 
     private static int getLangCode()

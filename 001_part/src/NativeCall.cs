@@ -7,6 +7,7 @@ using UnityEngine;
 public class NativeCall
 {
 	public static string s_systempath;
+	public static int s_deviceInfo;		// GPU bits set by Boot (1: PowerVR/SGX/Vivante, 16: Adreno 320)
 
 	/// <summary>
 	/// Passed to DevInit as its nullAddress argument. It stays 0 unless assigned before DeviceInit

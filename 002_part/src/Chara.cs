@@ -153,6 +153,7 @@ public class Chara : BillboardObject
 		m_billboard_request = true;
 	}
 
+	static void Destroy( Object o ) { Object.Destroy( o ); }
 	public override void Release()
 	{
 		Destroy( m_chara.GetComponent<MeshFilter>() );

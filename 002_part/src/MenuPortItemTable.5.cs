@@ -324,7 +324,7 @@ public partial class MenuPortItemTable
 		menuParts2.transform.localRotation = Quaternion.identity;
 		menuParts2.transform.Translate(0f, 0f, 20f);
 		menuPortItem.AddParts(menuParts2, false);
-		BackColor.SetColor(Color.black, false);
+		BackColor.SetColor(Color.black, 0);
 		menuPortItem.SetTableForCode(13, delegate(short code)
 		{
 			bool flag = code != 0;

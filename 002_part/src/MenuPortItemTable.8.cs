@@ -432,6 +432,11 @@ public partial class MenuPortItemTable
             m_used = 0;
         }
 
+        public void DrawDisable()
+        {
+            Reset();
+        }
+
         public void SetMark(int id, float x, float y)
         {
             const float POSY = 0;
@@ -468,6 +473,17 @@ public partial class MenuPortItemTable
         public float m_nameYpos;
         public float m_yPos;
         public float m_frameHeight;
+        public bool m_upper;
+
+        /// <summary>
+        /// Puts the plate over the centre of its characters, by turns at the name height (baseline
+        /// plus frame height) and at the baseline.
+        /// </summary>
+        public void Toggle()
+        {
+            m_upper = !m_upper;
+            m_fname.transform.position = new Vector3(m_center.x, m_fname.transform.position.y, m_upper ? m_nameYpos : m_center.z);
+        }
 
         public MonsterNamePlate(MenuPortItem item, MonsterMarkList marks, int id)
         {

@@ -1,0 +1,54 @@
+// The host's scene loader: builds each scene's objects with their inspector values, as Unity would load them.
+using UnityEngine;
+
+public static class Scenes
+{
+	/// <summary>Builds the named scene; Application.LoadLevel reaches it through Host.SceneBuilder.</summary>
+	public static void Build(string name)
+	{
+		if (name == "dq5sp") BuildMain();
+	}
+
+	/// <summary>
+	/// The main scene dq5sp: the main camera with MainLoop, and the touch pad's object: the UI camera
+	/// (orthographic, 450 units wide, looking down the y axis with z up the screen) with TouchPad and
+	/// the pad's parts that its inspector fields point at.
+	/// </summary>
+	public static void BuildMain()
+	{
+		var main = new GameObject("Main Camera", typeof(Camera));
+		main.tag = "MainCamera";
+		main.AddComponent<MainLoop>();
+
+		var pad = new GameObject("TouchPad");
+		pad.SetActive(false);
+		Camera ui = pad.AddComponent<Camera>();
+		ui.orthographic = true;
+		ui.orthographicSize = 225.0f / ui.aspect;
+		ui.depth = 1;
+		ui.clearFlags = CameraClearFlags.Depth;
+		pad.transform.position = new Vector3(0, 500, 0);
+		pad.transform.rotation = Quaternion.Euler(90, 0, 0);
+		TouchPad tp = pad.AddComponent<TouchPad>();
+		tp.m_siColDebug = Part("ColDebug", pad.transform, typeof(BoxCollider)).collider;
+		GameObject move = Part("ColMove", pad.transform, typeof(SphereCollider), typeof(MeshRenderer));
+		tp.m_siColMove = move.collider;
+		tp.m_siMovePad = Part("MovePad", move.transform).transform;
+		tp.m_siMoveCurNormal = Part("CurNormal", tp.m_siMovePad, typeof(MeshRenderer)).renderer;
+		tp.m_siMoveCurBS = Part("CurBS", tp.m_siMovePad, typeof(MeshRenderer)).transform;
+		tp.m_siMoveCurLight = Part("CurLight", tp.m_siMovePad, typeof(MeshRenderer)).renderer;
+		tp.m_siMoveDirs = Part("Dirs", move.transform, typeof(MeshRenderer)).transform;
+		tp.m_siMoveDirLight = Part("DirLight", tp.m_siMoveDirs, typeof(MeshRenderer)).renderer;
+		tp.m_siMoveDirNormal = Part("DirNormal", tp.m_siMoveDirs, typeof(MeshRenderer)).renderer;
+		pad.SetActive(true);
+	}
+
+	static GameObject Part(string name, Transform parent, params System.Type[] types)
+	{
+		var go = new GameObject(name, types);
+		go.transform.parent = parent;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localRotation = Quaternion.identity;
+		return go;
+	}
+}

@@ -1,0 +1,54 @@
+// Stand-in for Unity 4's Material: a shader and named properties (colours, floats, textures with offset and scale).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		Dictionary<string, object> m_props = new Dictionary<string, object>();
+		int m_renderQueue = -1;
+		/// <summary>The renderer whose instance this is (see Renderer.material).</summary>
+		internal Renderer m_owner;
+		public Shader shader;
+
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			m_renderQueue = source.m_renderQueue;
+			m_props = new Dictionary<string, object>(source.m_props);
+		}
+
+		/// <summary>The shader's queue unless one was set.</summary>
+		public int renderQueue { get { return m_renderQueue >= 0 ? m_renderQueue : shader.renderQueue; } set { m_renderQueue = value; } }
+
+		T Get<T>(string key, T def)
+		{
+			object v;
+			return m_props.TryGetValue(key, out v) ? (T)v : def;
+		}
+		/// <summary>An unset colour reads as the usual shader default, white.</summary>
+		public Color GetColor(string name) { return Get(name, Color.white); }
+		public void SetColor(string name, Color color) { m_props[name] = color; }
+		public float GetFloat(string name) { return Get(name, 0f); }
+		public void SetFloat(string name, float value) { m_props[name] = value; }
+		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
+		public void SetTexture(string name, Texture value) { m_props[name] = value; }
+		public Vector2 GetTextureOffset(string name) { return Get(name + ".offset", Vector2.zero); }
+		public void SetTextureOffset(string name, Vector2 offset) { m_props[name + ".offset"] = offset; }
+		public Vector2 GetTextureScale(string name) { return Get(name + ".scale", new Vector2(1, 1)); }
+		public void SetTextureScale(string name, Vector2 scale) { m_props[name + ".scale"] = scale; }
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+
+		internal override void OnCloned(Dictionary<Object, Object> map)
+		{
+			m_props = new Dictionary<string, object>(m_props);
+			m_owner = null;
+		}
+	}
+}

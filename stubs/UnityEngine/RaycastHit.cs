@@ -1,0 +1,10 @@
+// Stand-in for Unity 4's RaycastHit.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+	}
+}

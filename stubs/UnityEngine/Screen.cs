@@ -1,0 +1,10 @@
+// Stand-in for Unity 4's Screen: its size is a host setting.
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width = 800;
+		public static int height = 480;
+		public static bool fullScreen;
+	}
+}
