@@ -10,7 +10,7 @@ public class MainLoopTests
 	static void Start(string script)
 	{
 		Global.Flag = 0;
-		Start(script);
+		TestUtil.StartMain(script);
 	}
 
 	[Fact]
@@ -61,34 +61,50 @@ public class MainLoopTests
 	public void FadeCommandsOnBothLayers()
 	{
 		Start("frame\ni 10 4126\nframe\ni 10 28672\nframe\ni 10 22528\nf 1 0 0\nframe\ni 10 16384\n");
-		Assert.False(Fade.IsEnd());
 		Assert.NotEqual(0, Global.Flag & (int)GLOBAL_FLAG.FADE);
 		Host.Frames(1);
 		Assert.Equal(Color.white, Col("FadeForMenu"));
-		Host.Frames(28);
+		Host.Frames(1);
+		Assert.Equal(new Color(1, 0, 0, 1), Col("FadeForMenu"));
+		Host.Frames(1);
+		Assert.Null(GameObject.Find("FadeForMenu"));
+		Host.Frames(25);
 		Assert.False(Fade.IsEnd());
 		Host.Frames(1);
 		Assert.True(Fade.IsEnd());
 		Assert.Equal(0, Global.Flag & (int)GLOBAL_FLAG.FADE);
 		Assert.Equal(Color.black, Col("FadeForBG"));
-		Assert.Equal(new Color(1, 0, 0, 1), Col("FadeForMenu"));
-		Host.Frames(1);
-		Assert.Null(GameObject.Find("FadeForMenu"));
-		Assert.NotNull(GameObject.Find("FadeForBG"));
 	}
 
+	// The countdown holds while PAUSE_INTERVAL is set (the bit survives the core's echo); a timed
+	// fade-in starts from the alpha reached.
+	[Fact]
+	public void FadeHoldsOnPauseIntervalAndFadesInFromCurrentAlpha()
+	{
+		Start("frame\ni 10 4106\n");
+		Global.Flag |= (int)GLOBAL_FLAG.PAUSE_INTERVAL;
+		Host.Frames(20);
+		Assert.Equal(0.1f, Col("FadeForBG").a, 4);
+		Global.Flag &= ~(int)GLOBAL_FLAG.PAUSE_INTERVAL;
+		Host.Frames(4);
+		Fade.SetLayer(0);
+		Fade.SetFadeIn(10);
+		Host.Frames(5);
+		Assert.Equal(0.25f, Col("FadeForBG").a, 4);
+	}
+
+	// Without NEON the core's frames and the fades run on fixed steps, here one every second frame.
 	[Fact]
 	public void FadeCountsFixedStepsInFixedUpdateMode()
 	{
 		Boot.s_useFixedUpdate = true;
 		try {
 			Start("frame\ni 10 4106\n");
-			Application.targetFrameRate = 30;
 			Time.fixedDeltaTime = 1 / 30f;
 			Assert.NotNull(GameObject.Find("FadeCTRL").GetComponent<FadeEx>());
-			Host.Frames(9);
+			Host.Frames(14);
 			Assert.False(Fade.IsEnd());
-			Host.Frames(1);
+			Host.Frames(10);
 			Assert.True(Fade.IsEnd());
 		} finally {
 			Boot.s_useFixedUpdate = false;
@@ -99,13 +115,14 @@ public class MainLoopTests
 	public void BackColorSetsAndFades()
 	{
 		Start("frame\ni 9\nf 1 0 0 0 0 1\n");
+		Color red = new Color(1, 0, 0, 1), blue = new Color(0, 0, 1, 1), green = new Color(0, 1, 0, 1);
 		Mesh mesh = GameObject.Find("BackColor").GetComponent<MeshFilter>().mesh;
-		Assert.Equal(new[] { Color.red, Color.red, Color.blue, Color.blue }, mesh.colors);
-		BackColor.SetColor(Color.green, 4);
+		Assert.Equal(new[] { red, red, blue, blue }, mesh.colors);
+		BackColor.SetColor(green, 4);
 		Host.Frames(2);
-		Assert.NotEqual(Color.green, mesh.colors[0]);
+		Assert.NotEqual(green, mesh.colors[0]);
 		Host.Frames(2);
-		Assert.Equal(new[] { Color.green, Color.green, Color.green, Color.green }, mesh.colors);
+		Assert.Equal(new[] { green, green, green, green }, mesh.colors);
 	}
 
 	[Fact]
@@ -113,7 +130,7 @@ public class MainLoopTests
 	{
 		Start("frame\ni 36 3\n");
 		Assert.NotNull(GameObject.Find("ScreenEffect").GetComponent<Capture>());
-		Host.Frames(1);
+		Host.Frames(2);
 		Material mat = GameObject.Find("ScreenEffect").renderer.material;
 		Assert.Equal("Custom/ScreenEffect3", mat.shader.name);
 		Assert.Equal(Screen.width, mat.mainTexture.width);

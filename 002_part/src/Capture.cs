@@ -12,7 +12,6 @@ public class Capture : MonoBehaviour
 	const int c_frames = 30;
 
 	int m_no;
-	Texture2D m_tex;
 
 	public static void ScreenEffect(int no)
 	{
@@ -22,9 +21,9 @@ public class Capture : MonoBehaviour
 	IEnumerator Start()
 	{
 		yield return new WaitForEndOfFrame();
-		m_tex = new Texture2D(Screen.width, Screen.height);
-		m_tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-		m_tex.Apply();
+		Texture2D tex = new Texture2D(Screen.width, Screen.height);
+		tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		tex.Apply();
 
 		// The same -1..1 quad as the fades, 20 units ahead of the touch pad's camera on layer 8.
 		transform.parent = TouchPad.m_camera.transform;
@@ -35,7 +34,7 @@ public class Capture : MonoBehaviour
 		mesh.uv = new Vector2[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) };
 		mesh.triangles = new int[] { 0, 2, 1, 2, 0, 3 };
 		Material mat = new Material(Shader.Find("Custom/ScreenEffect" + m_no));
-		mat.mainTexture = m_tex;
+		mat.mainTexture = tex;
 		gameObject.AddComponent<MeshRenderer>().material = mat;
 
 		for (int i = c_frames; i > 0; i--) {
@@ -43,7 +42,7 @@ public class Capture : MonoBehaviour
 			yield return 0;
 		}
 		Destroy(mat);
-		Destroy(m_tex);
+		Destroy(tex);
 		Destroy(gameObject);
 	}
 }

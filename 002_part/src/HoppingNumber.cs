@@ -17,7 +17,7 @@ public class HoppingNumber : MenuParts {
 	int		m_count;
 
 	public static HoppingNumber Create (Vector3 position, int value) {
-		HoppingNumber num = MenuParts.Create<HoppingNumber>(4, false);
+		HoppingNumber num = MenuParts.Create<HoppingNumber>(0, false);
 		num.AddTextMesh(Vector3.zero, 12, TextAlignment.Center, TextAnchor.LowerCenter).GetComponent<TextMesh>().text = value.ToString();
 		num.transform.position = num.m_base = position;
 		return num;

@@ -23,7 +23,7 @@ public class LicenseZalleren : MenuParts {
 	/// Makes the knob; the bar is as long as the licence window, whose height goes with ratio.
 	/// </summary>
 	public static LicenseZalleren Create (float ratio) {
-		LicenseZalleren bar = MenuParts.Create<LicenseZalleren>(4, false);
+		LicenseZalleren bar = MenuParts.Create<LicenseZalleren>(0, false);
 		bar.m_bar = 560 * ratio;
 		bar.AddSquare(Vector3.zero, 0, true, 6, 40);
 		return bar;

@@ -12,7 +12,6 @@ public class MenuPortItem : MenuPort
 	public List<MenuParts> m_buttonList = new List<MenuParts>();
 	// frames the item has been open
 	public int m_Ilocal;
-	public short m_type;
 
 	// (id << 16 | sub) -> the entry that takes the item parameter, looked up when it comes
 	private Dictionary<int, System.Func<MenuParts.IBase>> m_itemParam = new Dictionary<int, System.Func<MenuParts.IBase>>();
@@ -20,7 +19,6 @@ public class MenuPortItem : MenuPort
 
 	public MenuPortItem(short port, short type) : base(port)
 	{
-		m_type = type;
 	}
 
 	/// <summary>

@@ -12,6 +12,5 @@ public class MenuPortItemDebug : MenuPortItem
 	public override void NoticeReceive(Param prm)
 	{
 		Debug.Log("MenuPortItemDebug " + m_port + ": " + string.Join(" ", prm.m_data));
-		base.NoticeReceive(prm);
 	}
 }

@@ -19,7 +19,8 @@ public partial class MenuPortItemTable
 		public MenuParts posf;
 		public ICityMap imap;
 
-		Vector3 m_pos = new Vector3(0f, 1f, 0f);
+		// the mark's place in map pixels from the map's top-left corner
+		int m_x, m_y;
 
 		/// <summary>
 		/// Root's hit test: a touch on the window counts only once a map is loaded.
@@ -33,15 +34,15 @@ public partial class MenuPortItemTable
 		/// <summary>Code 1: the mark's x in map pixels from the map's left edge.</summary>
 		public void vs(short code)
 		{
-			m_pos.x = code * MAP_SCALE;
-			posf.transform.localPosition = m_pos;
+			m_x = code;
+			Place();
 		}
 
 		/// <summary>Code 2: the mark's y in map pixels from the map's top edge.</summary>
 		public void vt(short code)
 		{
-			m_pos.z = -code * MAP_SCALE;
-			posf.transform.localPosition = m_pos;
+			m_y = code;
+			Place();
 		}
 
 		/// <summary>Code 3: 0 hides the mark, any other value shows it.</summary>
@@ -63,6 +64,15 @@ public partial class MenuPortItemTable
 			{
 				imap.m_self.gameObject.SetActiveRecursively(code != 0);
 			}
+		}
+
+		/// <summary>
+		/// Puts the mark on its map pixel, on top of the map (the map's origin is its centre).
+		/// </summary>
+		void Place()
+		{
+			Vector2 size = (imap.m_self != null) ? imap.m_self.GetComponent<MenuParts>().m_size : Vector2.zero;
+			posf.transform.localPosition = new Vector3(m_x * MAP_SCALE - size.x * 0.5f, 1f, size.y * 0.5f - m_y * MAP_SCALE);
 		}
 	}
 }

@@ -23,12 +23,10 @@ public class ShakeFrame : MenuParts {
 	Vector3	m_rest;
 
 	/// <summary>
-	/// Gives every text of the frame the colour of the code (a MenuParts colour number).
+	/// Gives the frame's texts the colour `code` (an index of s_colorList).
 	/// </summary>
 	public void SetTextColor(short code) {
-		foreach(TextMesh text in GetComponentsInChildren<TextMesh>(true)) {
-			MenuParts.SetTextColor(text.renderer, code);
-		}
+		ChangeTextColor(code);
 	}
 
 	void Update () {

@@ -8,9 +8,9 @@ public class TapToStart : MenuParts {
 	int m_count;
 
 	public static TapToStart Create () {
-		TapToStart tap = MenuParts.Create<TapToStart>(4, false);
-		tap.AddIcon(4, 0, 4, 0, 0, true, 1);
-		tap.Build(4, 1, 0, 4, 120);
+		TapToStart tap = MenuParts.Create<TapToStart>(0, false);
+		tap.AddIcon(Vector3.zero, 0, false, 10, 1.5f);
+		tap.Build(4, 7, 0, 4, 120);
 		return tap;
 	}
 

@@ -1,4 +1,5 @@
 // The host's scene loader: builds each scene's objects with their inspector values, as Unity would load them.
+using System.IO;
 using UnityEngine;
 
 public static class Scenes
@@ -6,7 +7,28 @@ public static class Scenes
 	/// <summary>Builds the named scene; Application.LoadLevel reaches it through Host.SceneBuilder.</summary>
 	public static void Build(string name)
 	{
+		if (name == "boot") BuildBoot();
 		if (name == "dq5sp") BuildMain();
+	}
+
+	/// <summary>
+	/// The boot scene: the camera (orthographic, tagged MainCamera) with Boot, whose inspector fields
+	/// hold the assets of Assets/Boot (copied beside the player as Boot/).
+	/// </summary>
+	public static void BuildBoot()
+	{
+		Host.ResourceFolders.Add(Path.GetDirectoryName(typeof(Scenes).Assembly.Location));
+		var cam = new GameObject("Main Camera", typeof(Camera));
+		cam.tag = "MainCamera";
+		cam.camera.orthographic = true;
+		Boot boot = cam.AddComponent<Boot>();
+		boot.m_logoTexture = new Texture[] { Resources.Load<Texture2D>("Boot/logo0"), Resources.Load<Texture2D>("Boot/logo1") };
+		boot.m_logoShader = Shader.Find("Transparent/Diffuse");
+		boot.m_quitmsg = Resources.Load<TextAsset>("Boot/quitmsg");
+		boot.m_obbMenuParts = Resources.Load<TextAsset>("Boot/obbparts");
+		boot.m_obbFont = new Font[] { new Font { name = "obbfont", material = new Material(Shader.Find("GUI/Text Shader")) } };
+		boot.m_obbMat = new Material[] { new Material(Shader.Find("Unlit/Transparent")) { name = "obbparts" } };
+		boot.m_obbmsg = Resources.Load<TextAsset>("Boot/obbmsg");
 	}
 
 	/// <summary>

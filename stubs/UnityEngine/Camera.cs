@@ -5,12 +5,11 @@ namespace UnityEngine
 	{
 		public bool orthographic;
 		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
-		/// <summary>The viewport in 0..1 of the screen (or of targetTexture).</summary>
+		/// <summary>The viewport in 0..1 of the screen.</summary>
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		public int cullingMask = -1;
-		public RenderTexture targetTexture;
 		float m_aspect;
 		bool m_customProjection;
 		Matrix4x4 m_projection;
@@ -31,13 +30,11 @@ namespace UnityEngine
 		public Rect pixelRect
 		{
 			get {
-				float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height;
-				return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
+				return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 			}
 		}
 		/// <summary>Width over height of pixelRect unless set.</summary>
 		public float aspect { get { return m_aspect > 0 ? m_aspect : pixelRect.width / pixelRect.height; } set { m_aspect = value; } }
-		public void ResetAspect() { m_aspect = 0; }
 
 		/// <summary>OpenGL-style, from the orthographic or perspective settings unless set.</summary>
 		public Matrix4x4 projectionMatrix
@@ -50,7 +47,6 @@ namespace UnityEngine
 			}
 			set { m_projection = value; m_customProjection = true; }
 		}
-		public void ResetProjectionMatrix() { m_customProjection = false; }
 		/// <summary>The transform's inverse without scale, z flipped: the camera looks down -z.</summary>
 		public Matrix4x4 worldToCameraMatrix { get { return cameraToWorld.inverse; } }
 		Matrix4x4 cameraToWorld { get { return Matrix4x4.TRS(transform.position, transform.rotation, new Vector3(1, 1, -1)); } }
@@ -77,7 +73,7 @@ namespace UnityEngine
 		{
 			Vector3 a, b;
 			Unproject(position, out a, out b);
-			return cameraToWorld.MultiplyPoint3x4(a + (b - a) * ((position.z - a.z) / (b.z - a.z)));
+			return cameraToWorld.MultiplyPoint3x4(a + (b - a) * ((-position.z - a.z) / (b.z - a.z)));
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 		/// <summary>From the near plane through the screen point.</summary>
@@ -88,13 +84,13 @@ namespace UnityEngine
 			Matrix4x4 m = cameraToWorld;
 			return new Ray(m.MultiplyPoint3x4(a), m.MultiplyPoint3x4(b) - m.MultiplyPoint3x4(a));
 		}
-		/// <summary>The viewport point on the near and far planes, in camera space with z pointing forward.</summary>
+		/// <summary>The viewport point on the near and far planes, in camera space (looking down -z).</summary>
 		void Unproject(Vector3 viewport, out Vector3 near, out Vector3 far)
 		{
 			Matrix4x4 inv = projectionMatrix.inverse;
 			float x = viewport.x * 2 - 1, y = viewport.y * 2 - 1;
-			near = Vector3.Scale(inv.MultiplyPoint(new Vector3(x, y, -1)), new Vector3(1, 1, -1));
-			far = Vector3.Scale(inv.MultiplyPoint(new Vector3(x, y, 1)), new Vector3(1, 1, -1));
+			near = inv.MultiplyPoint(new Vector3(x, y, -1));
+			far = inv.MultiplyPoint(new Vector3(x, y, 1));
 		}
 	}
 

@@ -117,6 +117,8 @@ namespace UnityEngine
 			}
 		}
 
+		public static GameObject CreatePrimitive(PrimitiveType type) { return Prefab.Primitive(type); }
+
 		/// <summary>Finds an active object by name, or by a path of names separated by '/'.</summary>
 		public static GameObject Find(string name)
 		{
@@ -170,4 +172,6 @@ namespace UnityEngine
 			Host.s_objects.Remove(this);
 		}
 	}
+
+	public enum PrimitiveType { Quad = 5 }
 }

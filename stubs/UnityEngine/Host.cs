@@ -102,10 +102,14 @@ namespace UnityEngine
 				}
 				b.m_coroutines.RemoveAll(c => c.m_done);
 			}
-			foreach (Object o in s_destroyQueue.ToArray()) {
-				Object.DestroyImmediate(o);
+			// what an OnDestroy destroys goes too
+			while (s_destroyQueue.Count > 0) {
+				Object[] q = s_destroyQueue.ToArray();
+				s_destroyQueue.Clear();
+				foreach (Object o in q) {
+					Object.DestroyImmediate(o);
+				}
 			}
-			s_destroyQueue.Clear();
 			Touches.Clear();
 			KeysDown.Clear();
 			if (s_pendingLevel != null) {

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's Material: a shader and named properties (colours, floats, textures with offset and scale).
+// Stand-in for Unity 4's Material: a shader and named properties (colours, textures with offset and scale).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,8 +31,6 @@ namespace UnityEngine
 		/// <summary>An unset colour reads as the usual shader default, white.</summary>
 		public Color GetColor(string name) { return Get(name, Color.white); }
 		public void SetColor(string name, Color color) { m_props[name] = color; }
-		public float GetFloat(string name) { return Get(name, 0f); }
-		public void SetFloat(string name, float value) { m_props[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTexture(string name, Texture value) { m_props[name] = value; }
 		public Vector2 GetTextureOffset(string name) { return Get(name + ".offset", Vector2.zero); }
@@ -42,8 +40,6 @@ namespace UnityEngine
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		internal override void OnCloned(Dictionary<Object, Object> map)
 		{

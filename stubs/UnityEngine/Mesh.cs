@@ -8,7 +8,7 @@ namespace UnityEngine
 	public sealed class Mesh : Object
 	{
 		Vector3[] m_vertices = new Vector3[0], m_normals = new Vector3[0];
-		Vector2[] m_uv = new Vector2[0], m_uv2 = new Vector2[0];
+		Vector2[] m_uv = new Vector2[0];
 		Color[] m_colors = new Color[0];
 		List<int[]> m_triangles = new List<int[]> { new int[0] };
 		public Bounds bounds;
@@ -18,14 +18,12 @@ namespace UnityEngine
 		public Vector3[] vertices { get { return Copy(m_vertices); } set { m_vertices = Copy(value); } }
 		public Vector3[] normals { get { return Copy(m_normals); } set { m_normals = Copy(value); } }
 		public Vector2[] uv { get { return Copy(m_uv); } set { m_uv = Copy(value); } }
-		public Vector2[] uv2 { get { return Copy(m_uv2); } set { m_uv2 = Copy(value); } }
 		public Color[] colors { get { return Copy(m_colors); } set { m_colors = Copy(value); } }
 		public Color32[] colors32
 		{
 			get { return Array.ConvertAll(m_colors, c => (Color32)c); }
 			set { m_colors = value == null ? new Color[0] : Array.ConvertAll(value, c => (Color)c); }
 		}
-		public int vertexCount { get { return m_vertices.Length; } }
 
 		/// <summary>All submeshes' triangles in one list; setting makes a single submesh.</summary>
 		public int[] triangles
@@ -65,13 +63,12 @@ namespace UnityEngine
 		public void Clear()
 		{
 			m_vertices = new Vector3[0]; m_normals = new Vector3[0];
-			m_uv = new Vector2[0]; m_uv2 = new Vector2[0];
+			m_uv = new Vector2[0];
 			m_colors = new Color[0];
 			m_triangles = new List<int[]> { new int[0] };
 			bounds = new Bounds();
 		}
 		public void Optimize() { }
-		public void MarkDynamic() { }
 
 		internal override void OnCloned(Dictionary<Object, Object> map) { m_triangles = new List<int[]>(m_triangles); }
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's Texture: the size and sampling settings of an image, nothing is drawn.
+// Stand-in for Unity 4's Texture: the size of an image; nothing is drawn.
 namespace UnityEngine
 {
 	public class Texture : Object
@@ -6,10 +6,5 @@ namespace UnityEngine
 		internal int m_width, m_height;
 		public int width { get { return m_width; } }
 		public int height { get { return m_height; } }
-		public TextureWrapMode wrapMode;
-		public FilterMode filterMode = FilterMode.Bilinear;
 	}
-
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum FilterMode { Point, Bilinear, Trilinear }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 		Color32[] m_pixels;
 		public TextureFormat format { get; private set; }
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			m_width = width;
@@ -21,15 +21,13 @@ namespace UnityEngine
 		{
 			var h = new byte[24];
 			using (FileStream f = File.OpenRead(file)) f.Read(h, 0, 24);
-			return new Texture2D(h[16] << 24 | h[17] << 16 | h[18] << 8 | h[19], h[20] << 24 | h[21] << 16 | h[22] << 8 | h[23], TextureFormat.RGBA32, true) { name = name };
+			return new Texture2D(h[16] << 24 | h[17] << 16 | h[18] << 8 | h[19], h[20] << 24 | h[21] << 16 | h[22] << 8 | h[23]) { name = name };
 		}
 
 		/// <summary>Row by row from the bottom left, as Unity's.</summary>
 		Color32[] Pixels { get { return m_pixels ?? (m_pixels = new Color32[m_width * m_height]); } }
 		public void SetPixels32(Color32[] colors) { colors.CopyTo(Pixels, 0); }
 		public Color32[] GetPixels32() { return (Color32[])Pixels.Clone(); }
-		public void SetPixel(int x, int y, Color color) { Pixels[y * m_width + x] = color; }
-		public Color GetPixel(int x, int y) { return Pixels[y * m_width + x]; }
 		public void Apply() { }
 		/// <summary>Copies the screen into the texture; nothing is drawn here, so the pixels read blank.</summary>
 		public void ReadPixels(Rect source, int destX, int destY) { }

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// The message window at the bottom of the UI screen, which menus place themselves against.
+/// </summary>
+public static class MenuMessage
+{
+	public const float WINDOW_W = 430.0f;
+	public const float WINDOW_H = 88.0f;
+
+	private static MenuParts l_window;
+
+	/// <summary>
+	/// The window, built when first asked for (and again after it was destroyed).
+	/// </summary>
+	public static MenuParts m_window
+	{
+		get {
+			if (l_window == null) {
+				l_window = MenuParts.CreateWindow0(WINDOW_W, WINDOW_H);
+				l_window.name = "MenuMessage";
+				l_window.Build(7, 7, 0.0f, 0.0f, 8.0f);
+			}
+			return l_window;
+		}
+	}
+}
