@@ -178,6 +178,7 @@ public class MainLoopTests
 	public void BackKeyOpensQuitDialogAndNoUndoesIt()
 	{
 		Start("");
+		GetLangages.m_langagesNumber = 0;
 		ApplicationQuit.SystemInit("t\tm\ty\tn");
 		Host.Frames(2);
 		Host.KeysDown.Add(KeyCode.Escape);

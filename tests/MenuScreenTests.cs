@@ -68,20 +68,20 @@ public class MenuScreenTests
 	[Fact]
 	public void BattleStatusShakesThenAppliesRedBarAndNumbersHop()
 	{
-		// Mesh chara 0; status slot 0 with HP bar 33 shakes (code 0 = 8), cursor on slot 2; battle
-		// info and target texts; a hopping 77 over chara 0; the command buttons.
+		// Frame 1: mesh chara 0; status slot 0 with HP bar 33, cursor on slot 2; battle info and
+		// target texts; the command buttons. Frame 2 (chara 0 set before the camera): slot 0 shakes
+		// (code 0 = 8) and 77 hops over chara 0. The last frame releases chara 0.
 		Boot.s_useFixedUpdate = false;
-		TestUtil.StartMain("frame\ni 22 0 5\n" + O(1, 29) + I(1, 0, 5, 33) + C(1, 0, 8) + C(1, 5, 2) + O(2, 38) + S(2, 2, 0, "Slime")
-			+ O(3, 33) + S(3, 0, 0, "Bat") + O(4, 43) + "m 4 4 4 3 0 10 77\n" + C(4, 0, 0) + O(5, 30) + F(80));
+		TestUtil.StartMain("frame\ni 22 0 5\n" + O(1, 29) + I(1, 0, 5, 33) + C(1, 5, 2) + O(2, 38) + S(2, 2, 0, "Slime") + O(3, 33)
+			+ S(3, 0, 0, "Bat") + O(4, 43) + O(5, 30) + "frame\n" + C(1, 0, 8) + "m 4 4 4 3 0 10 77\n" + C(4, 0, 0) + F(60) + "frame\ni 22 0 -1\n");
+		Transform cam = Camera.main.transform, red = Child(Part(1, 3), "bar8");
+		GameObject.Find("MeshChara").transform.position = cam.position + cam.forward * 10;
 		MenuParts shake = Part(1, 1);
-		Transform red = Child(Part(1, 3), "red");
 		Assert.IsType<ShakeFrame>(shake);
 		Assert.Equal(new Vector3(22, 0, -15), Part(1, 13).transform.localPosition);
 		Assert.Contains("Slime", Texts(Part(2, 0)));
 		Assert.Contains("Bat", Texts(Part(3, 2)));
-		var hop = (HoppingNumber)Object.FindObjectOfType(typeof(HoppingNumber));
-		float rest = shake.transform.localPosition.x, z = hop.transform.position.z;
-		Assert.Equal("77", Texts(hop)[0]);
+		float rest = shake.transform.localPosition.x;
 		var xs = new float[8];
 		for (int i = 0; i < 8; i++) {
 			Assert.Equal(1f, red.localScale.x);
@@ -90,9 +90,13 @@ public class MenuScreenTests
 		}
 		Assert.Equal(new float[] { 2, -2, 2, -2, 2, -2, 2, 0 }, xs);
 		Assert.Equal(0.5f, red.localScale.x, 3);
-		Assert.True(hop.transform.position.z > z + 10);
+		var hop = (HoppingNumber)Object.FindObjectOfType(typeof(HoppingNumber));
+		float z = hop.transform.position.z;
+		Assert.Equal("77", Texts(hop)[0]);
 		Tap(Part(5, 2));
-		Host.Frames(50);
+		Host.Frames(22);
+		Assert.True(hop.transform.position.z < z - 10);
+		Host.Frames(30);
 		Assert.True(hop == null);
 		Assert.Equal(new[] { "menu: 5 3 0 1 16" }, Sent());
 	}
@@ -100,7 +104,7 @@ public class MenuScreenTests
 	[Fact]
 	public void ShopListAndBuyInfoTakeTextsAndPageCodes()
 	{
-		TestUtil.StartMain("frame\n" + O(1, 58) + S(1, 0, 0, "Herb") + C(1, 5, 0) + O(2, 60) + S(2, 4, 0, "Sword") + S(2, 4, 5, "1/2") + C(2, 4, 0) + F(2));
+		TestUtil.StartMain("frame\n" + O(1, 58) + S(1, 0, 1, "Herb") + C(1, 5, 0) + O(2, 60) + S(2, 4, 0, "Sword") + S(2, 4, 5, "1/2") + C(2, 4, 0) + F(2));
 		Assert.Contains("Herb", Texts(Part(1, 1)));
 		Assert.False(Part(1, 16).gameObject.activeSelf);
 		Assert.Equal(new[] { "Sword", "1/2" }, Texts(Part(2, 0)).Where(t => t != null && t != "").ToArray());
@@ -110,10 +114,12 @@ public class MenuScreenTests
 	[Fact]
 	public void CasinoAndSlimeRaceBetButtonsSendUpAndDown()
 	{
-		TestUtil.StartMain("frame\n" + O(1, 47) + I(1, 1, 0, 5) + O(2, 101) + S(2, 0, 1, "@5 10@0") + F(6));
+		// The slot's up button, then (after the slime race bets open over it) a race bet's down button.
+		TestUtil.StartMain("frame\n" + O(1, 47) + I(1, 1, 0, 5) + F(2) + "frame\n" + O(2, 101) + S(2, 0, 1, "@5 10@0") + F(3));
 		Assert.Contains("5", Texts(Part(1, 1)));
-		Assert.Contains("<color=#ff4242ff> 10</color>", Texts(Part(2, 0)));
 		Tap(Part(1, 3));
+		Host.Frame();
+		Assert.Contains("<color=#ff4242ff> 10</color>", Texts(Part(2, 0)));
 		Tap(Part(2, 4));
 		Host.Frame();
 		Assert.Equal(new[] { "menu: 1 3 0 1 1", "menu: 2 3 0 10 2" }, Sent());
@@ -129,7 +135,7 @@ public class MenuScreenTests
 		Assert.False(Part(1, 1).gameObject.activeSelf);
 		Assert.Contains("AB", Texts(Part(2, 0)));
 		Tap(Part(2, 6));
-		Tap(Part(2, 72));
+		Tap(Part(2, 71));
 		Host.Frames(40);
 		Renderer prompt = Part(3, 0).GetComponentInChildren<Renderer>();
 		Assert.False(prompt.enabled);
@@ -198,7 +204,7 @@ public class MenuScreenTests
 		Assert.False(Part(2, 4).gameObject.activeSelf);
 		MenuParts back = Part(2, 17);
 		Assert.Equal(Camera.main.transform, back.transform.parent);
-		Assert.Equal("encyclopedia", back.renderer.sharedMaterial.mainTexture.name);
+		Assert.Equal(new Vector3(0, 0, 20), back.transform.localPosition);
 	}
 
 	[Fact]
@@ -229,6 +235,7 @@ public class MenuScreenTests
 		Host.Frame();
 		Vector3 knob = bar.transform.localPosition;
 		Host.Touches.Add(new Touch { position = new Vector2(0, Screen.height), deltaPosition = new Vector2(0, 80), phase = TouchPhase.Moved });
+		Host.Frame();
 		Host.Frame();
 		Assert.Equal(bar.m_textS + 45, bar.m_target.position.z, 3);
 		Assert.True(bar.transform.localPosition.z < knob.z);

@@ -5,10 +5,13 @@ using Xunit;
 /// <summary>The world field, characters, meshes, rise icons, models and particles, played by the core (NativeManager commands 13-34 and 40).</summary>
 public class WorldTests : System.IDisposable
 {
-	/// <summary>Drops the map and every slot, whose objects the next Host.Reset destroys under them.</summary>
+	static System.Type s_nm = typeof(MainLoop).Assembly.GetType("NativeManager");
+
+	/// <summary>Forgets the map and every slot, whose objects the next Host.Reset destroys under them.</summary>
 	public void Dispose()
 	{
-		typeof(MainLoop).Assembly.GetType("NativeManager").GetMethod("ReleaseStage").Invoke(null, null);
+		s_nm.GetField("m_fld_load", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Global.Flag = 0;
 		foreach (string f in new[] { "m_chara", "m_dssa", "m_rise", "m_model" }) {
 			System.Array a = N<System.Array>(f);
 			System.Array.Clear(a, 0, a.Length);
@@ -19,7 +22,7 @@ public class WorldTests : System.IDisposable
 	{
 		return (T)t.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	}
-	static T N<T>(string name) { return S<T>(typeof(MainLoop).Assembly.GetType("NativeManager"), name); }
+	static T N<T>(string name) { return S<T>(s_nm, name); }
 	static Chara Ch(int slot) { return N<Chara[]>("m_chara")[slot]; }
 	static MeshChara Mc(int slot) { return N<MeshChara[]>("m_dssa")[slot]; }
 	static void Near(Vector3 e, Vector3 a) { Assert.True(e == a, e + " != " + a); }

@@ -34,7 +34,7 @@ public class LicenseZalleren : MenuParts {
 	}
 
 	void Update () {
-		if(Input.touchCount == 0 || m_target == null || m_textH <= 0) {
+		if(Input.touchCount == 0 || m_textH <= 0) {
 			return;
 		}
 		Touch touch = Input.GetTouch(0);

@@ -128,7 +128,6 @@ public class MenuParts : MonoBehaviour
 	public static MenuParts AttachMenuParts(GameObject go, int indent, float x, float y, float z)
 	{
 		MenuParts mp = go.AddComponent<MenuParts>();
-		mp.ChangeParts(0, false);
 		mp.Build(indent, indent, x, y, z);
 		return mp;
 	}
@@ -470,7 +469,7 @@ public class MenuParts : MonoBehaviour
 	private bool IsHit(ref Ray ray)
 	{
 		RaycastHit hit;
-		return collider != null && collider.enabled && collider.Raycast(ray, out hit, float.MaxValue);
+		return collider != null && collider.enabled && m_button.m_bEnable && collider.Raycast(ray, out hit, float.MaxValue);
 	}
 
 	private void AddFrame(int frame)

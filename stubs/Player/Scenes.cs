@@ -13,11 +13,12 @@ public static class Scenes
 
 	/// <summary>
 	/// The boot scene: the camera (orthographic, tagged MainCamera) with Boot, whose inspector fields
-	/// hold the assets of Assets/Boot (copied beside the player as Boot/).
+	/// hold the assets of Assets/Boot. The build copies Assets beside the player (where the engine
+	/// also finds Assets/Resources); the engine's loader reads Boot's files from there.
 	/// </summary>
 	public static void BuildBoot()
 	{
-		Host.ResourceFolders.Add(Path.GetDirectoryName(typeof(Scenes).Assembly.Location));
+		Host.ResourceFolders.Add(Path.Combine(Path.GetDirectoryName(typeof(Scenes).Assembly.Location), "Assets"));
 		var cam = new GameObject("Main Camera", typeof(Camera));
 		cam.tag = "MainCamera";
 		cam.camera.orthographic = true;

@@ -33,7 +33,7 @@ namespace UnityEngine
 			m_time = 0;
 			m_stamp = at;
 		}
-		/// <summary>Stops a clip that does not wrap once it has reached its end (time back to 0, as Unity's); tells the moment it ended.</summary>
+		/// <summary>Stops a Once (or Default) state that has reached its clip's end, time back to 0 as Unity's; tells the moment it ended.</summary>
 		internal bool Finish(out float at)
 		{
 			at = 0;
