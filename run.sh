@@ -5,6 +5,6 @@ set -e
 d="$(dirname "$0")"
 args=()
 [ -n "$ARTIFACTS" ] && args=(--artifacts-path "$ARTIFACTS")
-dotnet build "$d/stubs/Player/Player.csproj" -nologo -v q -clp:"ErrorsOnly;NoSummary" "${args[@]}" >&2
+log=$(dotnet build "$d/stubs/Player/Player.csproj" -nologo -v q -clp:ErrorsOnly "${args[@]}") || { echo "$log" >&2; exit 1; }
 if [ -n "$ARTIFACTS" ]; then out="$ARTIFACTS/bin/Player/debug"; else out="$d/stubs/Player/bin/Debug/net48"; fi
 exec mono-boehm "$out/Player.exe" "$@"
