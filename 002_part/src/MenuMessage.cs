@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The message window at the bottom of the UI screen, which menus place themselves against.
+/// The message window near the bottom of the UI screen, which menus place themselves against:
+/// the yes/no menu hangs below it, others stand above it.
 /// </summary>
 public static class MenuMessage
 {
@@ -19,7 +20,7 @@ public static class MenuMessage
 			if (l_window == null) {
 				l_window = MenuParts.CreateWindow0(WINDOW_W, WINDOW_H);
 				l_window.name = "MenuMessage";
-				l_window.Build(7, 7, 0.0f, 0.0f, 8.0f);
+				l_window.Build(7, 7, 0.0f, 0.0f, 56.0f);
 			}
 			return l_window;
 		}

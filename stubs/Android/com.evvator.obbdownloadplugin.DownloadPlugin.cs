@@ -36,7 +36,7 @@ namespace com.evvator.obbdownloadplugin
 		public static bool checkSDCardCapacity(int fileSize)
 		{
 			string free = Host.Setting("obbfree", null);
-			return (free != null ? long.Parse(free) : new DriveInfo(Card).AvailableFreeSpace) >= fileSize;
+			return (free != null ? long.Parse(free) : new DriveInfo(Path.GetFullPath(Card)).AvailableFreeSpace) >= fileSize;
 		}
 
 		/// <summary>Delivered: the file is in place with the server's size.</summary>

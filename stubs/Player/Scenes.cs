@@ -56,6 +56,8 @@ public static class Scenes
 		tp.m_siColDebug = Part("ColDebug", pad.transform, typeof(BoxCollider)).collider;
 		GameObject move = Part("ColMove", pad.transform, typeof(SphereCollider), typeof(MeshRenderer));
 		tp.m_siColMove = move.collider;
+		// The move pad's local z points at the camera: its knob rests above it, its arrows turn in the screen plane.
+		move.transform.rotation = Quaternion.Euler(270, 0, 0);
 		tp.m_siMovePad = Part("MovePad", move.transform).transform;
 		tp.m_siMoveCurNormal = Part("CurNormal", tp.m_siMovePad, typeof(MeshRenderer)).renderer;
 		tp.m_siMoveCurBS = Part("CurBS", tp.m_siMovePad, typeof(MeshRenderer)).transform;
