@@ -223,7 +223,7 @@ public class MenuScreenTests
 	[Fact]
 	public void LicenceSplitsTextScrollsByDragAndPolicySends()
 	{
-		// 300 lines of licence: split after line 244; a drag of 80 pixels up scrolls 45 units.
+		// 300 lines of licence: split after line 244; a drag of 80 pixels up scrolls 80 pixels' worth of the 450-wide screen.
 		GetLangages.m_langagesNumber = 1;
 		TestUtil.StartMain("frame\nframe\n" + O(1, 80) + F(6));
 		Resource("Menu/License_list_A.txt", Encoding.UTF8.GetBytes(string.Concat(Enumerable.Range(0, 300).Select(i => "L" + i + "\n"))));
@@ -237,7 +237,7 @@ public class MenuScreenTests
 		Host.Touches.Add(new Touch { position = new Vector2(0, Screen.height), deltaPosition = new Vector2(0, 80), phase = TouchPhase.Moved });
 		Host.Frame();
 		Host.Frame();
-		Assert.Equal(bar.m_textS + 45, bar.m_target.position.z, 3);
+		Assert.Equal(bar.m_textS + 80 * 450f / Screen.width, bar.m_target.position.z, 3);
 		Assert.True(bar.transform.localPosition.z < knob.z);
 		Tap(Part(1, 4));
 		Host.Frame();

@@ -59,8 +59,8 @@ namespace UnityEngine
 			}
 			Time.Reset();
 			Input.Reset();
-			Screen.width = 800;
-			Screen.height = 480;
+			Screen.width = 480;
+			Screen.height = 800;
 			Application.Reset();
 		}
 

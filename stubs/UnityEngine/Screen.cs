@@ -3,8 +3,8 @@ namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width = 800;
-		public static int height = 480;
+		public static int width = 480;
+		public static int height = 800;
 		public static bool fullScreen;
 	}
 }
