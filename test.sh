@@ -9,11 +9,12 @@ args=()
 dotnet build tests/Tests.csproj -nologo -v q -clp:ErrorsOnly "${args[@]}"
 if [ -n "$ARTIFACTS" ]; then out="$ARTIFACTS/bin/Tests/debug"; else out=tests/bin/Debug/net48; fi
 set +e
-(cd "$out" && mono-boehm runner/xunit.console.exe Tests.dll -noshadow -parallel none -nologo "$@") | tee /tmp/xunit.$$.log
+log=$(mktemp)
+(cd "$out" && mono-boehm runner/xunit.console.exe Tests.dll -noshadow -parallel none -nologo "$@") | tee "$log"
 rc=${PIPESTATUS[0]}
-total=$(grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+' /tmp/xunit.$$.log | tail -1)
+total=$(grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+' "$log" | tail -1)
 t=$(echo "$total" | sed -E 's/Total: ([0-9]+).*/\1/'); e=$(echo "$total" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); f=$(echo "$total" | sed -E 's/.*Failed: ([0-9]+)/\1/')
-rm -f /tmp/xunit.$$.log
+rm -f "$log"
 [ -z "$total" ] && { echo "0 passed, 1 failed"; exit 1; }
 echo "$((t - e - f)) passed, $((e + f)) failed"
 exit $rc
