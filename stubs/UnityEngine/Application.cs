@@ -8,7 +8,6 @@ namespace UnityEngine
 		public static string persistentDataPath { get; set; }
 		public static int targetFrameRate { get; set; }
 		public static string loadedLevelName { get; internal set; }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		internal static void Reset()
 		{
@@ -24,6 +23,4 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
 		public static void Quit() { Host.QuitRequested = true; }
 	}
-
-	public enum RuntimePlatform { Android = 11 }
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { m_props[name] = value; }
 		public Vector2 GetTextureOffset(string name) { return Get(name + ".offset", Vector2.zero); }
 		public void SetTextureOffset(string name, Vector2 offset) { m_props[name + ".offset"] = offset; }
-		public Vector2 GetTextureScale(string name) { return Get(name + ".scale", new Vector2(1, 1)); }
 		public void SetTextureScale(string name, Vector2 scale) { m_props[name + ".scale"] = scale; }
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

@@ -54,87 +54,38 @@ namespace UnityEngine
 		/// <summary>Runs the routine up to its first yield now; the frame loop resumes it once a frame after Update.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var c = new Coroutine(routine, this);
+			var c = new Coroutine(routine);
 			m_coroutines.Add(c);
 			Host.s_coroutineOwners.Add(this);
 			c.Step();
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-		public void StopCoroutine(string methodName)
-		{
-			m_coroutines.RemoveAll(c => c.m_name == methodName);
-		}
-		public void StopAllCoroutines() { m_coroutines.Clear(); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
-	/// <summary>A running routine: what it waits for, and the step that resumes it.</summary>
+	/// <summary>A running routine; whatever it yields, it resumes in the next frame.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
-		Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-		internal string m_name;
+		IEnumerator m_routine;
 		internal bool m_done;
-		object m_wait;
 		int m_frame = -1;
 
-		internal Coroutine(IEnumerator routine, MonoBehaviour owner)
+		internal Coroutine(IEnumerator routine)
 		{
-			m_stack.Push(routine);
-			string n = routine.GetType().Name;
-			m_name = n.StartsWith("<") ? n.Substring(1, n.IndexOf('>') - 1) : n;
+			m_routine = routine;
 		}
 
-		/// <summary>null, 0 and an AsyncOperation wait for the next frame; the others until their time or routine is over.</summary>
-		bool Ready()
-		{
-			var s = m_wait as WaitForSeconds;
-			if (s != null) return Time.time >= s.m_until;
-			var c = m_wait as Coroutine;
-			if (c != null) return c.m_done;
-			return Time.frameCount > m_frame;
-		}
-
-		/// <summary>Resumes the routine unless it still waits; nested enumerators run inside it.</summary>
+		/// <summary>Runs the routine to its next yield, once a frame.</summary>
 		internal void Step()
 		{
-			if (m_done || m_frame >= 0 && !Ready()) return;
-			while (m_stack.Count > 0) {
-				IEnumerator e = m_stack.Peek();
-				if (!e.MoveNext()) {
-					m_stack.Pop();
-					continue;
-				}
-				m_wait = e.Current;
-				m_frame = Time.frameCount;
-				if (m_wait is IEnumerator) {
-					m_stack.Push((IEnumerator)m_wait);
-					continue;
-				}
-				var s = m_wait as WaitForSeconds;
-				if (s != null) s.m_until = Time.time + s.m_seconds;
-				return;
-			}
-			m_done = true;
+			if (m_done || m_frame == Time.frameCount) return;
+			m_frame = Time.frameCount;
+			m_done = !m_routine.MoveNext();
 		}
 	}
 
 	public class YieldInstruction { }
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float m_seconds, m_until;
-		public WaitForSeconds(float seconds) { m_seconds = seconds; }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1; } }
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float maximumDeltaTime = 0.3333333f;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
 
@@ -22,8 +21,7 @@ namespace UnityEngine
 
 		internal static void Advance()
 		{
-			unscaledDeltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
-			deltaTime = unscaledDeltaTime * timeScale;
+			deltaTime = timeScale / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
 			time += deltaTime;
 			frameCount++;
 		}

@@ -44,13 +44,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public void DetachChildren()
-		{
-			foreach (Transform t in m_children.ToArray()) {
-				t.parent = null;
-			}
-		}
-		public bool IsChildOf(Transform t) { return this == t || m_parent != null && m_parent.IsChildOf(t); }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -83,7 +76,6 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		/// <summary>Moves in this object's own axes, as Unity's default Space.Self.</summary>
 		public void Translate(Vector3 v) { position += rotation * v; }
