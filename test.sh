@@ -12,9 +12,8 @@ set +e
 log=$(mktemp)
 (cd "$out" && mono-boehm runner/xunit.console.exe Tests.dll -noshadow -parallel none -nologo "$@") | tee "$log"
 rc=${PIPESTATUS[0]}
-total=$(grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+' "$log" | tail -1)
-t=$(echo "$total" | sed -E 's/Total: ([0-9]+).*/\1/'); e=$(echo "$total" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); f=$(echo "$total" | sed -E 's/.*Failed: ([0-9]+)/\1/')
+set -- $(grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+' "$log" | tail -1 | grep -oE '[0-9]+')
 rm -f "$log"
-[ -z "$total" ] && { echo "0 passed, 1 failed"; exit 1; }
-echo "$((t - e - f)) passed, $((e + f)) failed"
+[ $# = 3 ] || { echo "0 passed, 1 failed"; exit 1; }
+echo "$(($1 - $2 - $3)) passed, $(($2 + $3)) failed"
 exit $rc

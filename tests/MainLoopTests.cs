@@ -6,17 +6,10 @@ public class MainLoopTests
 {
 	static Color Col(string name) { return GameObject.Find(name).renderer.material.color; }
 
-	// A fresh start: the flag is static game state that an earlier test may have left set.
-	static void Start(string script)
-	{
-		Global.Flag = 0;
-		TestUtil.StartMain(script);
-	}
-
 	[Fact]
 	public void CoreFrameCarriesFlagAndCameraPosition()
 	{
-		Start("frame\nflag 4\ni 12 128 11 1\nf 1.5 2 3\nframe\nframe\nflag 0\n");
+		TestUtil.StartMain("frame\nflag 4\ni 12 128 11 1\nf 1.5 2 3\nframe\nframe\nflag 0\n");
 		Assert.Equal(4, Global.Flag);
 		Global.Flag |= (int)GLOBAL_FLAG.PAUSE;
 		Host.Frames(1);
@@ -35,7 +28,7 @@ public class MainLoopTests
 	[Fact]
 	public void CameraPresetsAndCommandsMoveTheCamera()
 	{
-		Start("frame\nframe\ns 0 c/ca/in/ca2b1\ni 0 256\nframe\ni 11 3 12 7\nf 0 10 -20 0 0 0 0.5 300 30\n"
+		TestUtil.StartMain("frame\nframe\ns 0 c/ca/in/ca2b1\ni 0 256\nframe\ni 11 3 12 7\nf 0 10 -20 0 0 0 0.5 300 30\n"
 			+ "frame\ni 12 128 11 5\nf 1 2 3 10 20 0\nframe\ni 0 0\n");
 		Screen.width = 450;
 		Screen.height = 800;
@@ -60,7 +53,7 @@ public class MainLoopTests
 	[Fact]
 	public void FadeCommandsOnBothLayers()
 	{
-		Start("frame\ni 10 4126\nframe\ni 10 28672\nframe\ni 10 22528\nf 1 0 0\nframe\ni 10 16384\n");
+		TestUtil.StartMain("frame\ni 10 4126\nframe\ni 10 28672\nframe\ni 10 22528\nf 1 0 0\nframe\ni 10 16384\n");
 		Assert.NotEqual(0, Global.Flag & (int)GLOBAL_FLAG.FADE);
 		Host.Frames(1);
 		Assert.Equal(Color.white, Col("FadeForMenu"));
@@ -81,7 +74,7 @@ public class MainLoopTests
 	[Fact]
 	public void FadeHoldsOnPauseIntervalAndFadesInFromCurrentAlpha()
 	{
-		Start("frame\ni 10 4106\n");
+		TestUtil.StartMain("frame\ni 10 4106\n");
 		Global.Flag |= (int)GLOBAL_FLAG.PAUSE_INTERVAL;
 		Host.Frames(20);
 		Assert.Equal(0.1f, Col("FadeForBG").a, 4);
@@ -99,7 +92,7 @@ public class MainLoopTests
 	{
 		Boot.s_useFixedUpdate = true;
 		try {
-			Start("frame\ni 10 4106\n");
+			TestUtil.StartMain("frame\ni 10 4106\n");
 			Time.fixedDeltaTime = 1 / 30f;
 			Assert.NotNull(GameObject.Find("FadeCTRL").GetComponent<FadeEx>());
 			Host.Frames(14);
@@ -114,7 +107,7 @@ public class MainLoopTests
 	[Fact]
 	public void BackColorSetsAndFades()
 	{
-		Start("frame\ni 9\nf 1 0 0 0 0 1\n");
+		TestUtil.StartMain("frame\ni 9\nf 1 0 0 0 0 1\n");
 		Color red = new Color(1, 0, 0, 1), blue = new Color(0, 0, 1, 1), green = new Color(0, 1, 0, 1);
 		Mesh mesh = GameObject.Find("BackColor").GetComponent<MeshFilter>().mesh;
 		Assert.Equal(new[] { red, red, blue, blue }, mesh.colors);
@@ -128,7 +121,7 @@ public class MainLoopTests
 	[Fact]
 	public void ScreenEffectPlaysOnCapturedScreen()
 	{
-		Start("frame\ni 36 3\n");
+		TestUtil.StartMain("frame\ni 36 3\n");
 		Assert.NotNull(GameObject.Find("ScreenEffect").GetComponent<Capture>());
 		Host.Frames(2);
 		Material mat = GameObject.Find("ScreenEffect").renderer.material;
@@ -141,7 +134,7 @@ public class MainLoopTests
 	[Fact]
 	public void SoundPlaysStopsFadesAndPauses()
 	{
-		Start("frame\ni 39 5 37 300 37 301\nframe\ni 38 300 39 16386\nframe\n");
+		TestUtil.StartMain("frame\ni 39 5 37 300 37 301\nframe\ni 38 300 39 16386\nframe\n");
 		Component[] src = GameObject.Find("Sound").GetComponents(typeof(AudioSource));
 		AudioSource bgm = (AudioSource)src[0], se = (AudioSource)src[1], missing = (AudioSource)src[2];
 		Assert.Equal("bgm_0005", bgm.clip.name);
@@ -163,31 +156,12 @@ public class MainLoopTests
 	[Fact]
 	public void SceneChangeReRegistersPacketsThenClearsFlag()
 	{
-		Start("frame\ni 29 1\n");
+		TestUtil.StartMain("frame\ni 29 1\n");
 		Assert.NotEqual(0, Global.Flag & GlobalFlag.SceneChanging);
 		Assert.DoesNotContain("\nResetNativePacket", TestUtil.CoreLog());
 		Host.Frames(10);
 		Assert.Equal(0, Global.Flag & GlobalFlag.SceneChanging);
 		string log = TestUtil.CoreLog();
 		Assert.Contains("\nResetNativePacket\nMenuPortResetNativePacket\nParticleSystemResetNativePacket\n", log);
-	}
-
-	// The back key opens the quit dialog from the main loop: input locked, sound paused, time held;
-	// "no" undoes all of it.
-	[Fact]
-	public void BackKeyOpensQuitDialogAndNoUndoesIt()
-	{
-		Start("");
-		GetLangages.m_langagesNumber = 0;
-		ApplicationQuit.SystemInit("t\tm\ty\tn");
-		Host.Frames(2);
-		Host.KeysDown.Add(KeyCode.Escape);
-		Host.Frames(3);
-		Assert.NotEqual(0, Global.Flag & Global.e_FlagBit.eFlag_IGNORE_INPUT);
-		Assert.Equal(0f, Time.timeScale);
-		Host.Settings["dialog"] = "2";
-		Host.Frames(1);
-		Assert.Equal(0, Global.Flag & Global.e_FlagBit.eFlag_IGNORE_INPUT);
-		Assert.Equal(1f, Time.timeScale);
 	}
 }

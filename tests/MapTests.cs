@@ -57,7 +57,6 @@ public class MapTests
 
 	static void Start(string script)
 	{
-		Global.Flag = 0;
 		TestUtil.StartMain(script);
 		Host.ResourceFolders.Add(TestUtil.Dir);
 	}

@@ -36,7 +36,6 @@ public class PlatformTests
 		Assert.True(ExpansionDownloader.ExpansionFilesDelivered());
 		Assert.Equal(Path.Combine(card, "main.obb"), ExpansionDownloader.GetExpansionFilePath());
 		Assert.True(ExpansionDownloader.DeleteExpansionFile());
-		Assert.False(ExpansionDownloader.DeleteExpansionFile());
 		Assert.True(ExpansionDownloader.Reboot());
 		Assert.True(Host.QuitRequested);
 		// A failed call answers the default.

@@ -9,10 +9,11 @@ public static class TestUtil
 {
 	public static string Dir;
 
-	/// <summary>Resets the engine, points the core at the script, builds dq5sp and runs its first frame.</summary>
+	/// <summary>Resets the engine and the flag, points the core at the script, builds dq5sp and runs its first frame.</summary>
 	public static void StartMain(string script)
 	{
 		Host.Reset();
+		Global.Flag = 0;
 		Host.ResourceFolders.Add(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "data"));
 		Dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Dir);

@@ -11,7 +11,6 @@ public class WorldTests : System.IDisposable
 	public void Dispose()
 	{
 		s_nm.GetField("m_fld_load", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Global.Flag = 0;
 		foreach (string f in new[] { "m_chara", "m_dssa", "m_rise", "m_model" }) {
 			System.Array a = N<System.Array>(f);
 			System.Array.Clear(a, 0, a.Length);

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Game-wide state shared with the native core. Flag goes to the core as m_output[0] before every
 /// GameUpdate and comes back as the first int of its reply. The core owns the low bits (the pad

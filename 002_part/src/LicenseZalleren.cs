@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class LicenseZalleren : MenuParts {
 
-	/// <summary>UI units across the screen (eIndent's screen).</summary>
-	const float UI_WIDTH = 450;
-
 	public Transform	m_target;
 	/// <summary>The text's height (world z) when not scrolled.</summary>
 	public float		m_textS;
@@ -42,7 +39,7 @@ public class LicenseZalleren : MenuParts {
 			return;
 		}
 		// The text follows the finger: a drag up shows lines further down.
-		m_scroll = Mathf.Clamp(m_scroll + touch.deltaPosition.y * UI_WIDTH / Screen.width, 0, m_textH);
+		m_scroll = Mathf.Clamp(m_scroll + touch.deltaPosition.y * TouchPad.SCREEN_WIDTH_SIZE / Screen.width, 0, m_textH);
 		Vector3 pos = m_target.position;
 		pos.z = m_textS + m_scroll;
 		m_target.position = pos;

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class MenuMessage
 {
-	public const float WINDOW_W = 430.0f;
-	public const float WINDOW_H = 88.0f;
+	private const float WINDOW_W = 430.0f;
+	private const float WINDOW_H = 88.0f;
 
 	private static MenuParts l_window;
 

@@ -64,9 +64,9 @@ public class MenuParts : MonoBehaviour
 	public const short BACK_MATERIAL = 16;
 	public const float BIAS_FONT_SIZE = 1.0f;
 	public const float BIAS_FONT_Y = 1.5f;
-	public const float ICON_SIZE = 16.0f;
-	public const float FRAME_W = 450.0f;
-	public const float FRAME_H = 337.5f;
+	private const float ICON_SIZE = 16.0f;
+	private const float FRAME_W = 450.0f;
+	private const float FRAME_H = 337.5f;
 	private const int COLOR_PUSH = 4;
 
 	/// <summary>

@@ -121,8 +121,8 @@ public static class MenuPortSystem
 	private static void UpdateTouch()
 	{
 		bool press = Input.touchCount > 0 && Input.touches[0].phase != TouchPhase.Ended && Input.touches[0].phase != TouchPhase.Canceled;
-		Ray ray = (Input.touchCount > 0) ? TouchPad.m_camera.ScreenPointToRay(Input.touches[0].position) : new Ray();
 		if (press) {
+			Ray ray = TouchPad.m_camera.ScreenPointToRay(Input.touches[0].position);
 			if (!l_press) {
 				l_hit = FindButton(ref ray);
 			} else if (l_hit != null) {
@@ -148,9 +148,9 @@ public static class MenuPortSystem
 			if (item == null) {
 				continue;
 			}
-			for (int j = item.m_partsList.Count - 1; j >= 0; j--) {
-				MenuParts mp = item.m_partsList[j];
-				if (mp != null && mp.m_button != null && mp.m_button.m_bEnable && mp.gameObject.activeInHierarchy && mp.m_isHit(ref ray)) {
+			for (int j = item.m_buttonList.Count - 1; j >= 0; j--) {
+				MenuParts mp = item.m_buttonList[j];
+				if (mp != null && mp.gameObject.activeInHierarchy && mp.m_isHit(ref ray)) {
 					if (mp.m_se) {
 						Sound.PlaySE(300);
 					}

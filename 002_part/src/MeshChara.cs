@@ -21,7 +21,6 @@ public class MeshChara : BillboardObject
 	{
 		m_chara = new GameObject( "MeshChara" ).transform;
 		m_meshFilter = m_chara.gameObject.AddComponent<MeshFilter>();
-		m_meshFilter.mesh = new Mesh();
 		m_material = new Material( Shader.Find( l_shaderNames[mode] ) );
 		SetTexture( id );
 		m_chara.gameObject.AddComponent<MeshRenderer>().material = m_material;

@@ -21,7 +21,7 @@ public class ParticleSystem
 	public delegate void Func( int v );
 	public static Func[] s_funcs = { Start, Draw, Stop };
 
-	public const int	c_max = 256;
+	const int			c_max = 256;
 	static Vector3[]	s_pos = new Vector3[c_max];
 	static int[]		s_id = new int[c_max];
 	static Vector3[]	s_vel = new Vector3[c_max];
@@ -55,7 +55,7 @@ public class ParticleSystem
 		Stop( v );
 		Group g = s_groups[(v >> 8) & 15] = new Group();
 		g.m_obj = new GameObject( "Particle" );
-		g.m_mesh = g.m_obj.AddComponent<MeshFilter>().mesh = new Mesh();
+		g.m_mesh = g.m_obj.AddComponent<MeshFilter>().mesh;
 		g.m_material = new Material( Shader.Find( "Custom/Mesh" ) );
 		g.m_material.mainTexture = Resources.Load( "CharaTex/h" + NativeManager.GetIntEx().ToString( "D3" ), typeof( Texture2D ) ) as Texture2D;
 		g.m_obj.AddComponent<MeshRenderer>().material = g.m_material;

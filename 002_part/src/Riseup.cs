@@ -15,7 +15,7 @@ public class Riseup : BillboardObject
 	public Riseup( int id )
 	{
 		m_obj = new GameObject( "Riseup" ).transform;
-		Mesh m = m_obj.gameObject.AddComponent<MeshFilter>().mesh = new Mesh();
+		Mesh m = m_obj.gameObject.AddComponent<MeshFilter>().mesh;
 		m.vertices = new Vector3[]
 		{
 			new Vector3( -c_size, -c_size, 0 ),

@@ -50,9 +50,7 @@ public static class Sound
 	/// <summary>Plays the SE from its start, cutting it if it still plays.</summary>
 	public static void PlaySE(int id)
 	{
-		AudioSource src = SE(id);
-		src.Stop();
-		src.Play();
+		SE(id).Play();
 	}
 
 	public static void StopSE(int id)
@@ -64,7 +62,6 @@ public static class Sound
 	public static void PlayBGM(int id)
 	{
 		Root();
-		l_bgm.Stop();
 		l_bgm.clip = Clip("bgm", id);
 		l_bgm.volume = 1;
 		l_bgm.Play();

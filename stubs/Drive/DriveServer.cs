@@ -79,17 +79,15 @@ namespace Drive
 				} else if (!(m = Regex.Match(path, "^/(upload/)?drive/v3/files/([^/]+)$")).Success || !m_files.TryGetValue(m.Groups[2].Value, out e)) {
 					status = 404;
 					json = Error(404, "File not found: " + path.Substring(path.LastIndexOf('/') + 1) + ".");
-				} else if (method == "PATCH" && m.Groups[1].Success) {
+				} else if (method == "PATCH") {
 					e.Data = ms.ToArray();
 					e.Modified = DateTime.UtcNow;
 					json = Json(e);
 				} else if (method == "DELETE") {
 					m_files.Remove(e.Id);
 					status = 204;
-				} else if (q.QueryString["alt"] == "media")
+				} else
 					data = e.Data;
-				else
-					json = Json(e);
 			}
 			c.Response.StatusCode = status;
 			if (json != null) {

@@ -27,7 +27,7 @@ public static class Scenes
 		boot.m_logoShader = Shader.Find("Transparent/Diffuse");
 		boot.m_quitmsg = Resources.Load<TextAsset>("Boot/quitmsg");
 		boot.m_obbMenuParts = Resources.Load<TextAsset>("Boot/obbparts");
-		boot.m_obbFont = new Font[] { new Font { name = "obbfont", material = new Material(Shader.Find("GUI/Text Shader")) } };
+		boot.m_obbFont = new Font[] { new Font { name = "obbfont" } };
 		boot.m_obbMat = new Material[] { new Material(Shader.Find("Unlit/Transparent")) { name = "obbparts" } };
 		boot.m_obbmsg = Resources.Load<TextAsset>("Boot/obbmsg");
 	}

@@ -9,11 +9,11 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 
 		/// <summary>Slab test in local space; the local ray keeps the world ray's distances.</summary>
-		internal override bool Cast(Ray ray, out float t, out Vector3 normal)
+		internal override bool Cast(Ray ray, out float t)
 		{
 			Matrix4x4 m = transform.worldToLocalMatrix;
 			Vector3 lo = m.MultiplyPoint3x4(ray.origin) - center, ld = m.MultiplyVector(ray.direction);
-			float[] o = { lo.x, lo.y, lo.z }, d = { ld.x, ld.y, ld.z }, h = { size.x / 2, size.y / 2, size.z / 2 }, n = new float[3];
+			float[] o = { lo.x, lo.y, lo.z }, d = { ld.x, ld.y, ld.z }, h = { size.x / 2, size.y / 2, size.z / 2 };
 			float near = float.MinValue, far = float.MaxValue;
 			for (int i = 0; i < 3; i++) {
 				if (d[i] == 0) {
@@ -21,18 +21,11 @@ namespace UnityEngine
 					continue;
 				}
 				float a = (-h[i] - o[i]) / d[i], b = (h[i] - o[i]) / d[i];
-				if (Math.Min(a, b) > near) {
-					near = Math.Min(a, b);
-					n = new float[3];
-					n[i] = -Math.Sign(d[i]);
-				}
+				near = Math.Max(near, Math.Min(a, b));
 				far = Math.Min(far, Math.Max(a, b));
 			}
 			t = near;
-			normal = WorldNormal(new Vector3(n[0], n[1], n[2]));
 			return near <= far && near >= 0;
 		}
-
-		public override Bounds bounds { get { return Renderer.WorldBounds(transform, new Bounds(center, size)); } }
 	}
 }

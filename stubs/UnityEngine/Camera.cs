@@ -10,7 +10,6 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		public int cullingMask = -1;
-		float m_aspect;
 		bool m_customProjection;
 		Matrix4x4 m_projection;
 
@@ -33,8 +32,8 @@ namespace UnityEngine
 				return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 			}
 		}
-		/// <summary>Width over height of pixelRect unless set.</summary>
-		public float aspect { get { return m_aspect > 0 ? m_aspect : pixelRect.width / pixelRect.height; } set { m_aspect = value; } }
+		/// <summary>Width over height of pixelRect.</summary>
+		public float aspect { get { return pixelRect.width / pixelRect.height; } }
 
 		/// <summary>OpenGL-style, from the orthographic or perspective settings unless set.</summary>
 		public Matrix4x4 projectionMatrix

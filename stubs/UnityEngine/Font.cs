@@ -1,8 +1,7 @@
-// Stand-in for Unity 4's Font: an asset with the material its text would be drawn with.
+// Stand-in for Unity 4's Font: an asset that text meshes refer to.
 namespace UnityEngine
 {
 	public sealed class Font : Object
 	{
-		public Material material;
 	}
 }

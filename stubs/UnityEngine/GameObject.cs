@@ -25,7 +25,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -36,7 +35,6 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = this;
 			m_components.Add(c);
-			c.OnAdded();
 			if (c is MonoBehaviour && activeInHierarchy) ((MonoBehaviour)c).Awake();
 			return c;
 		}
@@ -50,41 +48,29 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
+		public T GetComponentInChildren<T>() where T : Component
 		{
-			foreach (Component c in m_components) {
-				if (c.GetType().Name == type && !c.m_destroyed) return c;
-			}
-			return null;
-		}
-		public Component GetComponentInChildren(Type type)
-		{
-			Component[] all = GetComponentsInChildren(type);
+			T[] all = GetComponentsInChildren<T>();
 			return all.Length > 0 ? all[0] : null;
-		}
-		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			var list = new List<Component>();
-			Collect(type, includeInactive, list);
-			return list.ToArray();
 		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
 		{
-			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
+			var list = new List<T>();
+			Collect(includeInactive, list);
+			return list.ToArray();
 		}
 		public Component[] GetComponents(Type type)
 		{
 			return m_components.FindAll(c => type.IsInstanceOfType(c) && !c.m_destroyed).ToArray();
 		}
-		void Collect(Type type, bool includeInactive, List<Component> list)
+		void Collect<T>(bool includeInactive, List<T> list) where T : Component
 		{
 			if (!includeInactive && !activeInHierarchy) return;
 			foreach (Component c in m_components) {
-				if (type.IsInstanceOfType(c) && !c.m_destroyed) list.Add(c);
+				if (c is T && !c.m_destroyed) list.Add((T)c);
 			}
 			foreach (Transform t in m_transform.m_children) {
-				t.gameObject.Collect(type, includeInactive, list);
+				t.gameObject.Collect(includeInactive, list);
 			}
 		}
 

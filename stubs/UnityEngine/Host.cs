@@ -93,8 +93,10 @@ namespace UnityEngine
 				b.Send("Update");
 			}
 			foreach (MonoBehaviour b in new List<MonoBehaviour>(s_coroutineOwners)) {
+				// an inactive object's routines stop, as Unity's
 				if (b.m_destroyed || !b.gameObject.activeInHierarchy) {
 					s_coroutineOwners.Remove(b);
+					b.m_coroutines.Clear();
 					continue;
 				}
 				foreach (Coroutine c in b.m_coroutines.ToArray()) {

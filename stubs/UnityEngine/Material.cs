@@ -28,17 +28,13 @@ namespace UnityEngine
 			object v;
 			return m_props.TryGetValue(key, out v) ? (T)v : def;
 		}
-		/// <summary>An unset colour reads as the usual shader default, white.</summary>
-		public Color GetColor(string name) { return Get(name, Color.white); }
-		public void SetColor(string name, Color color) { m_props[name] = color; }
-		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
-		public void SetTexture(string name, Texture value) { m_props[name] = value; }
 		public Vector2 GetTextureOffset(string name) { return Get(name + ".offset", Vector2.zero); }
 		public void SetTextureOffset(string name, Vector2 offset) { m_props[name + ".offset"] = offset; }
 		public void SetTextureScale(string name, Vector2 scale) { m_props[name + ".scale"] = scale; }
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		/// <summary>An unset colour reads as the usual shader default, white.</summary>
+		public Color color { get { return Get("_Color", Color.white); } set { m_props["_Color"] = value; } }
+		public Texture mainTexture { get { return Get<Texture>("_MainTex", null); } set { m_props["_MainTex"] = value; } }
 
 		internal override void OnCloned(Dictionary<Object, Object> map)
 		{

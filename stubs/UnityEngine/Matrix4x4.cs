@@ -41,7 +41,6 @@ namespace UnityEngine
 			return new Matrix4x4 { m00 = x.x, m10 = x.y, m20 = x.z, m01 = y.x, m11 = y.y, m21 = y.z, m02 = z.x, m12 = z.y, m22 = z.z,
 				m03 = pos.x, m13 = pos.y, m23 = pos.z, m33 = 1 };
 		}
-		public static Matrix4x4 Scale(Vector3 s) => new Matrix4x4 { m00 = s.x, m11 = s.y, m22 = s.z, m33 = 1 };
 		/// <summary>OpenGL-style projections, as Unity's: the view looks down -z, clip z runs -1..1.</summary>
 		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar) => new Matrix4x4 {
 			m00 = 2 / (right - left), m11 = 2 / (top - bottom), m22 = -2 / (zFar - zNear),

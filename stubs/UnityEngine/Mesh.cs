@@ -11,7 +11,6 @@ namespace UnityEngine
 		Vector2[] m_uv = new Vector2[0];
 		Color[] m_colors = new Color[0];
 		List<int[]> m_triangles = new List<int[]> { new int[0] };
-		public Bounds bounds;
 
 		static T[] Copy<T>(T[] a) { return a == null ? new T[0] : (T[])a.Clone(); }
 
@@ -29,10 +28,7 @@ namespace UnityEngine
 		public int[] triangles
 		{
 			get { return m_triangles.SelectMany(t => t).ToArray(); }
-			set {
-				m_triangles = new List<int[]> { Copy(value) };
-				RecalculateBounds();
-			}
+			set { m_triangles = new List<int[]> { Copy(value) }; }
 		}
 		public int subMeshCount
 		{
@@ -42,23 +38,8 @@ namespace UnityEngine
 				while (m_triangles.Count < value) m_triangles.Add(new int[0]);
 			}
 		}
-		public void SetTriangles(int[] triangles, int submesh)
-		{
-			m_triangles[submesh] = Copy(triangles);
-			RecalculateBounds();
-		}
+		public void SetTriangles(int[] triangles, int submesh) { m_triangles[submesh] = Copy(triangles); }
 		public int[] GetTriangles(int submesh) { return Copy(m_triangles[submesh]); }
-
-		public void RecalculateBounds()
-		{
-			if (m_vertices.Length == 0) { bounds = new Bounds(); return; }
-			Vector3 min = m_vertices[0], max = min;
-			foreach (Vector3 v in m_vertices) {
-				min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-				max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-			}
-			bounds = new Bounds((min + max) * 0.5f, max - min);
-		}
 
 		public void Clear()
 		{
@@ -66,7 +47,6 @@ namespace UnityEngine
 			m_uv = new Vector2[0];
 			m_colors = new Color[0];
 			m_triangles = new List<int[]> { new int[0] };
-			bounds = new Bounds();
 		}
 		public void Optimize() { }
 

@@ -8,10 +8,10 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 
 		/// <summary>The nearest triangle the ray crosses (both faces), tested in local space.</summary>
-		internal override bool Cast(Ray ray, out float t, out Vector3 normal)
+		internal override bool Cast(Ray ray, out float t)
 		{
 			Matrix4x4 m = transform.worldToLocalMatrix;
-			Vector3 o = m.MultiplyPoint3x4(ray.origin), d = m.MultiplyVector(ray.direction), n = Vector3.zero;
+			Vector3 o = m.MultiplyPoint3x4(ray.origin), d = m.MultiplyVector(ray.direction);
 			Vector3[] v = sharedMesh.vertices;
 			int[] tri = sharedMesh.triangles;
 			t = float.MaxValue;
@@ -20,15 +20,9 @@ namespace UnityEngine
 				float det = Vector3.Dot(e1, p);
 				if (Math.Abs(det) < 1e-12f) continue;
 				float u = Vector3.Dot(s, p) / det, w = Vector3.Dot(d, q) / det, h = Vector3.Dot(e2, q) / det;
-				if (u < 0 || w < 0 || u + w > 1 || h < 0 || h >= t) continue;
-				t = h;
-				n = Vector3.Cross(e1, e2);
-				if (Vector3.Dot(n, d) > 0) n = -n;
+				if (u >= 0 && w >= 0 && u + w <= 1 && h >= 0 && h < t) t = h;
 			}
-			normal = WorldNormal(n);
 			return t < float.MaxValue;
 		}
-
-		public override Bounds bounds { get { return Renderer.WorldBounds(transform, sharedMesh.bounds); } }
 	}
 }

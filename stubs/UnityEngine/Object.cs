@@ -28,9 +28,7 @@ namespace UnityEngine
 
 		/// <summary>Destroys the object at the end of the current frame.</summary>
 		public static void Destroy(Object o) { if (!IsNull(o)) Host.s_destroyQueue.Add(o); }
-		public static void Destroy(Object o, float t) { Destroy(o); }
 		public static void DestroyImmediate(Object o) { if (!IsNull(o)) o.DestroyNow(); }
-		public static void DestroyImmediate(Object o, bool allowAssets) { DestroyImmediate(o); }
 		internal virtual void DestroyNow() { m_destroyed = true; }
 
 		/// <summary>Keeps the root of a GameObject (or of a component's GameObject) across LoadLevel.</summary>
@@ -40,21 +38,12 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.m_keep = true;
 		}
 
-		public static Object Instantiate(Object o, Vector3 position, Quaternion rotation)
-		{
-			Object c = Instantiate(o);
-			Transform t = c is GameObject ? ((GameObject)c).transform : c is Component ? ((Component)c).transform : null;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return c;
-		}
-
 		/// <summary>Copies a GameObject hierarchy (references inside it point at the copies) or an asset.</summary>
 		public static Object Instantiate(Object o)
 		{
 			GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
 			if (go == null) {
-				Object a = (Object)o.MemberwiseClone();
-				a.m_id = ++l_nextId;
+				Object a = o.CloneRaw();
 				a.name = o.name + "(Clone)";
 				a.OnCloned(null);
 				return a;

@@ -3,12 +3,9 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static System.Random s_rand = new System.Random();
-		static int s_seed;
+		static System.Random l_rand = new System.Random();
 
-		/// <summary>Setting the seed restarts the sequence, so runs repeat.</summary>
-		public static int seed { get => s_seed; set { s_seed = value; s_rand = new System.Random(value); } }
 		/// <summary>An int from min up to, not including, max (min when they are equal).</summary>
-		public static int Range(int min, int max) => s_rand.Next(min, max);
+		public static int Range(int min, int max) => l_rand.Next(min, max);
 	}
 }

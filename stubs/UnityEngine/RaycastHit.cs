@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
-		public Collider collider;
+		public Vector3 point;
 	}
 }

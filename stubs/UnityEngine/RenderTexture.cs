@@ -3,13 +3,10 @@ namespace UnityEngine
 {
 	public class RenderTexture : Texture
 	{
-		public int depth;
-
 		public RenderTexture(int width, int height, int depth)
 		{
 			m_width = width;
 			m_height = height;
-			this.depth = depth;
 		}
 	}
 }

@@ -1,5 +1,4 @@
-// Stand-in for Unity 4's Renderer: its materials and bounds, a data holder; nothing is drawn.
-using System;
+// Stand-in for Unity 4's Renderer: its materials, a data holder; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -34,23 +33,6 @@ namespace UnityEngine
 				m_materials[i] = m = new Material(m) { name = m.name + " (Instance)", m_owner = this };
 			}
 			return m;
-		}
-
-		/// <summary>The world box around the mesh of this object's MeshFilter.</summary>
-		public Bounds bounds
-		{
-			get {
-				MeshFilter f = GetComponent<MeshFilter>();
-				return WorldBounds(transform, f != null && f.sharedMesh != null ? f.sharedMesh.bounds : new Bounds());
-			}
-		}
-		/// <summary>The world axis-aligned box around a box in the transform's local space.</summary>
-		internal static Bounds WorldBounds(Transform t, Bounds b)
-		{
-			Matrix4x4 m = t.localToWorldMatrix;
-			Vector3 e = b.extents;
-			Func<int, float> ext = r => Math.Abs(m[r, 0]) * e.x + Math.Abs(m[r, 1]) * e.y + Math.Abs(m[r, 2]) * e.z;
-			return new Bounds(m.MultiplyPoint3x4(b.center), new Vector3(ext(0), ext(1), ext(2)) * 2);
 		}
 
 		internal override void OnCloned(Dictionary<Object, Object> map)

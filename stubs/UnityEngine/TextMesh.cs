@@ -8,6 +8,5 @@ namespace UnityEngine
 		public float characterSize = 1, lineSpacing = 1, tabSize = 4;
 		public TextAnchor anchor = TextAnchor.UpperLeft;
 		public TextAlignment alignment = TextAlignment.Left;
-		public Color color = Color.white;
 	}
 }

@@ -6,15 +6,13 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color32[] m_pixels;
-		public TextureFormat format { get; private set; }
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		public Texture2D(int width, int height)
 		{
 			m_width = width;
 			m_height = height;
-			this.format = format;
 		}
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
 		/// <summary>Reads the size from the IHDR chunk (bytes 16-23, big-endian); the pixels stay blank.</summary>
 		internal static Texture2D LoadFile(string file, string name)
@@ -33,5 +31,5 @@ namespace UnityEngine
 		public void ReadPixels(Rect source, int destX, int destY) { }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 }
