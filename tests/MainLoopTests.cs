@@ -151,6 +151,22 @@ public class MainLoopTests
 		Host.Frames(1);
 		Assert.Equal(0, Sound.s_bgmState);
 		Assert.False(bgm.isPlaying);
+		// A one-shot SE ends after its clip (3 frames) and the quit dialog's "no" does not start it again.
+		Sound.PlaySE(300);
+		Host.Frames(4);
+		Assert.False(se.isPlaying);
+		Sound.SystemPause(true);
+		Sound.SystemPause(false);
+		Assert.False(se.isPlaying);
+	}
+
+	// A command id past the table throws in Update; as under Unity it is logged and the next frames run.
+	[Fact]
+	public void AScriptExceptionLeavesLaterFramesRunning()
+	{
+		TestUtil.StartMain("frame\ni 41\nframe\ni 29 1\n");
+		Host.Frames(10);
+		Assert.Contains("\nResetNativePacket\n", TestUtil.CoreLog());
 	}
 
 	[Fact]

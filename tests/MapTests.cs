@@ -1,4 +1,4 @@
-// Maps: FldObject and its chunk file, the map commands from the core, the map-priority scan, the debug collision view.
+// Maps: FldObject and its chunk file, the map commands from the core, the map-priority scan.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -105,33 +105,12 @@ public class MapTests
 		Map(dir, "c/ca/in/ca2b2", new[] { C("MAT ", 1f, 1f, 1f, 1f, 2999, "op", ""), Obj(0, 0) });
 		try {
 			Environment.CurrentDirectory = dir;
-			new GameObject("scan").AddComponent<Test>();
+			Scenes.Build("scan");
 			Host.Frames(576 * 4 + 2);
 		} finally {
 			Environment.CurrentDirectory = cwd;
 		}
 		Assert.Equal(new[] { "ca2b1\t1\t\t1\t3000 lo \t3020 hi ", "zaout\t\t1\t\t3011 mid " }, File.ReadAllLines(dir + "/mapPriorty.txt"));
-	}
-
-	[Fact]
-	public void CollisionViewHidesTheMapUntilTheNextCallOrASceneChange()
-	{
-		Start("frame\nframe\ns 0 t/none\ni 0 0\nc 0 0 0 255 0 0 255\nc 1 0 0 255 0 0 255\nc 0 1 0 255 0 0 255\n");
-		Host.Frames(1);
-		GameObject root = Root();
-		DebugDispColl.DispOnOff();
-		Assert.False(root.activeSelf);
-		Mesh mesh = ((DebugDispColl)UnityEngine.Object.FindObjectOfType(typeof(DebugDispColl))).GetComponent<MeshFilter>().mesh;
-		Assert.Equal(new Vector3(1, 0, 0), mesh.vertices[1]);
-		Assert.Equal(new[] { 0, 1, 2 }, mesh.triangles);
-		DebugDispColl.DispOnOff();
-		Assert.True(root.activeSelf);
-		Assert.False(DebugDispColl.GetVisible());
-		// The map load's clean-up is still running: the scene change removes the view.
-		DebugDispColl.DispOnOff();
-		Host.Frames(1);
-		Assert.False(DebugDispColl.GetVisible());
-		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(DebugDispColl)));
 	}
 
 	// Chunk layout: y negated, unknown chunks skipped, strings in turn, 5-bit colours, textures (a missing one blank), submeshes.

@@ -30,6 +30,8 @@ public class SlimeTouchTests
 		GameObject board = GameObject.Find("board_p(Clone)");
 		Renderer face = board.GetComponentInChildren<Renderer>();
 		Assert.True(face.enabled);
+		// the model is on a layer that the ortho camera draws
+		Assert.NotEqual(0, ortho.cullingMask & 1 << face.gameObject.layer);
 		Assert.Equal("bes", face.materials[1].mainTexture.name);
 		Assert.Equal("Take 003", board.animation.clip.name);
 		Host.Frames(40);

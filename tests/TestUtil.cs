@@ -14,7 +14,6 @@ public static class TestUtil
 	{
 		Host.Reset();
 		Global.Flag = 0;
-		Host.ResourceFolders.Add(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "data"));
 		Dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Dir);
 		string file = Path.Combine(Dir, "core.txt");

@@ -331,6 +331,9 @@ public class FldObject
 
 	public void SetRootVisible(bool visible)
 	{
-		m_root.gameObject.SetActive(visible);
+		// The world field loads no map, so there is no root to show or hide.
+		if (m_root != null) {
+			m_root.gameObject.SetActive(visible);
+		}
 	}
 }

@@ -298,6 +298,7 @@ public class TouchPad : MonoBehaviour
     {
         l_self = this;
         m_camera = camera;
+        AdjustCameraOrtho();
         SetVisibleColMove(false);
         eIndent.Init();
         DontDestroyOnLoad(gameObject);
@@ -675,6 +676,10 @@ public class TouchPad : MonoBehaviour
                     // begin check compares against it.
                     l_rotStart = new Vector2(v.x, v.z).magnitude;
                     MoveCheck(true, ref prs, m_siColMove.transform.position);
+                } else if (m_siColDebug.Raycast(m_pressRay, out raycastHit, float.MaxValue)) {
+                    // The press switches the debug collision view; the touch sends nothing to the core.
+                    DebugDispColl.DispOnOff();
+                    l_state = ePadState.PRESS_WAIT;
                 } else {
                     l_NoMove = true;
                     l_state = ePadState.ANY;

@@ -8,8 +8,9 @@ static class Program
 {
 	/// <summary>
 	/// Options (see README): -data PATH, -screen WxH, -script FILE (the core script), -input FILE,
-	/// -persist DIR, -frames N; any other -KEY VALUE sets the stand-ins' setting KEY (locale, gpu,
-	/// dialog, obb, obbsrc, obbfree, packages).
+	/// -persist DIR, -frames N, -res DIR (a resource folder searched first), -scene NAME (the scene
+	/// built first: boot, or scan); any other -KEY VALUE sets the stand-ins' setting KEY (locale,
+	/// gpu, dialog, obb, obbsrc, obbfree, packages).
 	/// Input file, one line each ('#' comments): "FRAME key NAME" (a KeyCode) or
 	/// "FRAME touch X Y [PHASE]" (screen pixels, a TouchPhase, Began if none); frames count from 1.
 	/// </summary>
@@ -17,6 +18,7 @@ static class Program
 	{
 		Host.SceneBuilder = Scenes.Build;
 		int frames = 600;
+		string scene = "boot";
 		string[][] input = new string[0][];
 		for (int i = 0; i + 1 < args.Length; i += 2) {
 			string v = args[i + 1];
@@ -27,10 +29,12 @@ static class Program
 			case "-input": input = File.ReadAllLines(v).Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).ToArray(); break;
 			case "-persist": Application.persistentDataPath = Path.GetFullPath(v); break;
 			case "-frames": frames = int.Parse(v); break;
+			case "-res": Host.ResourceFolders.Insert(0, Path.GetFullPath(v)); break;
+			case "-scene": scene = v; break;
 			default: Host.Settings[args[i].TrimStart('-')] = v; break;
 			}
 		}
-		Scenes.Build("boot");
+		Scenes.Build(scene);
 		int f = 1;
 		for (; f <= frames && !Host.QuitRequested; f++) {
 			foreach (string[] l in input.Where(l => int.Parse(l[0]) == f)) {

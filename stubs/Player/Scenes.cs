@@ -4,11 +4,15 @@ using UnityEngine;
 
 public static class Scenes
 {
-	/// <summary>Builds the named scene; Application.LoadLevel reaches it through Host.SceneBuilder.</summary>
+	/// <summary>
+	/// Builds the named scene; Application.LoadLevel reaches it through Host.SceneBuilder. The scene
+	/// "scan" holds only the map-priority scan (Test), which writes mapPriorty.txt in the current folder.
+	/// </summary>
 	public static void Build(string name)
 	{
 		if (name == "boot") BuildBoot();
 		if (name == "dq5sp") BuildMain();
+		if (name == "scan") new GameObject("Test").AddComponent<Test>();
 	}
 
 	/// <summary>
@@ -54,6 +58,9 @@ public static class Scenes
 		pad.transform.rotation = Quaternion.Euler(90, 0, 0);
 		TouchPad tp = pad.AddComponent<TouchPad>();
 		tp.m_siColDebug = Part("ColDebug", pad.transform, typeof(BoxCollider)).collider;
+		// The debug collision view's touch area: the screen's top left corner, 60 units square, on the pad's plane.
+		tp.m_siColDebug.transform.localPosition = new Vector3(-195, ui.orthographicSize - 30, 500);
+		tp.m_siColDebug.transform.localScale = new Vector3(60, 60, 1);
 		GameObject move = Part("ColMove", pad.transform, typeof(SphereCollider), typeof(MeshRenderer));
 		tp.m_siColMove = move.collider;
 		// The move pad's local z points at the camera: its knob rests above it, its arrows turn in the screen plane.

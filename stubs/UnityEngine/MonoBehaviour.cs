@@ -1,4 +1,5 @@
-// Stand-in for Unity 4's MonoBehaviour: messages found by reflection (Awake, Start, Update, FixedUpdate, OnDestroy) and coroutines.
+// Stand-in for Unity 4's MonoBehaviour: messages found by reflection (Awake, Start, Update, FixedUpdate, OnDestroy) and coroutines;
+// an exception that one throws is logged and the frame goes on, as under Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +14,7 @@ namespace UnityEngine
 		internal List<Coroutine> m_coroutines = new List<Coroutine>();
 		static Dictionary<string, MethodInfo> l_messages = new Dictionary<string, MethodInfo>();
 
-		/// <summary>Calls the named message if this behaviour's class has one; returns its result.</summary>
+		/// <summary>Calls the named message if this behaviour's class has one; returns its result (null if it throws).</summary>
 		internal object Send(string message)
 		{
 			MethodInfo m;
@@ -24,7 +25,12 @@ namespace UnityEngine
 				}
 				l_messages[key] = m;
 			}
-			return m == null ? null : m.Invoke(this, null);
+			try {
+				return m == null ? null : m.Invoke(this, null);
+			} catch (TargetInvocationException e) {
+				Debug.LogException(e.InnerException);
+				return null;
+			}
 		}
 
 		internal void Awake()
@@ -74,12 +80,17 @@ namespace UnityEngine
 			m_routine = routine;
 		}
 
-		/// <summary>Runs the routine to its next yield, once a frame.</summary>
+		/// <summary>Runs the routine to its next yield, once a frame; an exception ends it.</summary>
 		internal void Step()
 		{
 			if (m_done || m_frame == Time.frameCount) return;
 			m_frame = Time.frameCount;
-			m_done = !m_routine.MoveNext();
+			try {
+				m_done = !m_routine.MoveNext();
+			} catch (Exception e) {
+				m_done = true;
+				Debug.LogException(e);
+			}
 		}
 	}
 

@@ -7,6 +7,7 @@
 //   clip FRAMES WRAPMODE NAME   an animation clip of FRAMES frames of 1/60 s with a WrapMode
 //                               (Default, Once, Loop, PingPong, ClampForever); the first one is the
 //                               Animation's default clip
+//   layer N                     the layer of every object of the model
 // Example (fbx/c0001.prefab.txt):
 //   child 2 body
 //   clip 30 Once Take 001
@@ -22,10 +23,13 @@ namespace UnityEngine
 		internal static GameObject Load(string file, string name)
 		{
 			var root = new GameObject(name);
+			int layer = 0;
 			foreach (string line in File.ReadAllLines(file)) {
 				string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-				if (w.Length < 3 || w[0].StartsWith("#")) continue;
-				if (w[0] == "child") {
+				if (w.Length < 2 || w[0].StartsWith("#")) continue;
+				if (w[0] == "layer") {
+					layer = int.Parse(w[1]);
+				} else if (w[0] == "child" && w.Length > 2) {
 					Transform t = root.transform;
 					string path = string.Join(" ", w, 2, w.Length - 2);
 					foreach (string n in path == "." ? new string[0] : path.Split('/')) {
@@ -48,6 +52,7 @@ namespace UnityEngine
 			}
 			foreach (Transform t in root.GetComponentsInChildren<Transform>(true)) {
 				Host.s_objects.Remove(t.gameObject);
+				t.gameObject.layer = layer;
 			}
 			return root;
 		}

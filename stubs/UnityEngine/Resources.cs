@@ -13,7 +13,7 @@ namespace UnityEngine
 				string f = Path.Combine(dir, path);
 				if (File.Exists(f + ".prefab.txt")) return Prefab.Load(f + ".prefab.txt", Path.GetFileName(path));
 				if (File.Exists(f + ".png")) return Texture2D.LoadFile(f + ".png", Path.GetFileName(path));
-				if (File.Exists(f + ".wav")) return new AudioClip { name = Path.GetFileName(path) };
+				if (File.Exists(f + ".wav")) return AudioClip.LoadFile(f + ".wav", Path.GetFileName(path));
 				foreach (string ext in new[] { ".txt", ".bytes" }) {
 					if (File.Exists(f + ext)) return new TextAsset { m_bytes = File.ReadAllBytes(f + ext), name = Path.GetFileName(path) };
 				}
