@@ -82,6 +82,11 @@ public class BootTests
 		Assert.Equal("Download complete. Restarting.", Text());
 		Assert.Equal(1f, GameObject.Find("bar0").transform.localScale.x);
 		Assert.Equal(200000, new FileInfo(dir + "/card/main.obb").Length);
+		// No size from the server (the failed call's 0): no progress.
+		dir = StartBoot("game.apk");
+		Host.Settings["obbsrc"] = dir + "/none.obb";
+		Host.Frame();
+		Assert.Equal("Downloading additional data. 0%", Text());
 	}
 
 	// The message comes from the locale's line; a missing card or too little room ends the flow there.

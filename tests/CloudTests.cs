@@ -49,4 +49,15 @@ public class CloudTests
 			Assert.NotNull(cloud.ErrorMessage);
 		}
 	}
+
+	// A request with a body (sign-in) ends with the network error as one without.
+	[Fact]
+	public void UnreachableServiceEndsTheOperationWithTheError()
+	{
+		using (DriveServer server = new DriveServer()) GoogleDriveDriver.s_baseUrl = server.BaseUrl;
+		UnityCloud cloud = UnityCloud.Create();
+		Run(cloud.Auth());
+		Assert.True(cloud.IsOperationDone);
+		Assert.Contains("ConnectFailure", cloud.ErrorMessage);
+	}
 }

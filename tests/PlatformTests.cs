@@ -1,8 +1,7 @@
-// Platform calls: the expansion-file downloader, language and portal through the Java stand-ins, and the native core's libraries.
+// Platform calls: language and portal through the Java stand-ins, and the native core's libraries.
 using System;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -16,38 +15,10 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void ExpansionCallsReachTheDownloader()
-	{
-		Host.Reset();
-		string card = NewDir(), server = Path.Combine(NewDir(), "main.obb");
-		File.WriteAllBytes(server, new byte[300]);
-		Host.Settings["obb"] = card;
-		Host.Settings["obbsrc"] = server;
-		Host.Settings["obbfree"] = "1000";
-		Assert.True(ExpansionDownloader.CheckSDCardMount());
-		Assert.True(ExpansionDownloader.CheckSDCardCapacity(1000));
-		Assert.False(ExpansionDownloader.CheckSDCardCapacity(1001));
-		Assert.Equal(300, ExpansionDownloader.GetExpansionFileSize(0));
-		Assert.False(ExpansionDownloader.ExpansionFilesDelivered());
-		ExpansionDownloader.RequestDownload();
-		Assert.NotNull(GameObject.Find("UnitySharedObject"));
-		Host.Frame();
-		for (int i = 0; ExpansionDownloader.IsServiceRunning(); i++) { Assert.True(i < 5000); Thread.Sleep(1); }
-		Assert.True(ExpansionDownloader.ExpansionFilesDelivered());
-		Assert.Equal(Path.Combine(card, "main.obb"), ExpansionDownloader.GetExpansionFilePath());
-		Assert.True(ExpansionDownloader.DeleteExpansionFile());
-		Assert.True(ExpansionDownloader.Reboot());
-		Assert.True(Host.QuitRequested);
-		// A failed call answers the default.
-		Host.Settings.Remove("obbsrc");
-		Assert.Equal(0, ExpansionDownloader.GetExpansionFileSize(0));
-	}
-
-	[Fact]
 	public void LanguageComesFromTheLocaleAndPortalFromInstalledPackages()
 	{
 		Host.Reset();
-		foreach (string c in new[] { "ko_KR:2", "zh_TW:3", "zh_CN:4", "fr_FR:1" }) {
+		foreach (string c in new[] { "ko_KR:2", "zh_TW:3", "zh_CN:4", "zh:4", "fr_FR:1" }) {
 			Host.Settings["locale"] = c.Split(':')[0];
 			GetLangages.Init();
 			Assert.Equal(int.Parse(c.Split(':')[1]), GetLangages.m_langagesNumber);

@@ -70,9 +70,7 @@ public static class GetLangages
                 }
                 else if (string.Compare(langs[0], "zh", true) == 0)
                 {
-                    // A bare "zh" locale has no region part, so langs[1] throws
-                    // IndexOutOfRangeException here.
-                    if (string.Compare(langs[1], "TW", true) == 0 || string.Compare(langs[1], "HK", true) == 0)
+                    if (langs.Length > 1 && (string.Compare(langs[1], "TW", true) == 0 || string.Compare(langs[1], "HK", true) == 0))
                     {
                         retValue = (int)Lang.CHINESE_T;
                     }

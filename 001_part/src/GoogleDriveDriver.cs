@@ -143,7 +143,11 @@ public class GoogleDriveDriver : UnityCloud
 		if( data != null ) {
 			m_request.ContentType = type;
 			m_request.ContentLength = data.Length;
-			using( Stream s = m_request.GetRequestStream() ) s.Write( data, 0, data.Length );
+			try {
+				using( Stream s = m_request.GetRequestStream() ) s.Write( data, 0, data.Length );
+			} catch( WebException ) {
+				// The response ends with the same error, which Receive reports.
+			}
 		}
 		return m_request.BeginGetResponse( null, null );
 	}

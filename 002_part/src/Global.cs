@@ -27,6 +27,8 @@ public static class Global
 	/// <summary>Applies the camera preset of the mode (0 normal, 1 small battle view).</summary>
 	public static void InitCamera(int mode)
 	{
+		// A band is scaled by the camera's aspect (SetViewAndCenterY), which is the screen's only on the whole screen.
+		MainLoop.m_camera.rect = new UnityEngine.Rect(0f, 0f, 1f, 1f);
 		l_camera[mode].Apply();
 	}
 }

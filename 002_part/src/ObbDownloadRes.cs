@@ -62,14 +62,16 @@ public static class ObbDownloadRes
 			}
 			MenuParts.IBar bar = win.AddBar(0, 0, -1, -BAR_W * 0.5f, 1.0f, -30.0f, BAR_W, 12.0f);
 			ExpansionDownloader.RequestDownload();
+			// An unknown size (0) shows no progress.
+			long whole = size > 0 ? size : long.MaxValue;
 			// Progress is the part of the file already on the card; the last turn shows where the service stopped.
 			for (bool running = true; running; )
 			{
 				running = ExpansionDownloader.IsServiceRunning();
 				string path = ExpansionDownloader.GetExpansionFilePath();
 				long done = File.Exists(path) ? new FileInfo(path).Length : 0;
-				bar.Change((int)(BAR_W * done / size));
-				text.text = l_msg[MSG_DOWNLOAD] + " " + (done * 100 / size) + "%";
+				bar.Change((int)(BAR_W * done / whole));
+				text.text = l_msg[MSG_DOWNLOAD] + " " + (done * 100 / whole) + "%";
 				yield return 0;
 			}
 		}
