@@ -22,10 +22,10 @@ public class MenuScreenTests
 	static string[] Sent() { return TestUtil.CoreLog().Split('\n').Where(l => l.StartsWith("menu:")).ToArray(); }
 	static Color Color(Component c) { return c.GetComponent<Renderer>().sharedMaterial.color; }
 
-	// A touch on the part, then its release, one frame each.
+	// A touch on the centre of the part's button box, then its release, one frame each.
 	static void Tap(MenuParts mp)
 	{
-		Vector3 p = TouchPad.m_camera.WorldToScreenPoint(mp.transform.position);
+		Vector3 p = TouchPad.m_camera.WorldToScreenPoint(mp.transform.TransformPoint(((BoxCollider)mp.collider).center));
 		foreach (TouchPhase ph in new[] { TouchPhase.Began, TouchPhase.Ended }) {
 			Host.Touches.Add(new Touch { position = new Vector2(p.x, p.y), phase = ph });
 			Host.Frame();
@@ -169,7 +169,7 @@ public class MenuScreenTests
 		Resource("Menu/map/dq5ds_lmap0.bytes", Enumerable.Repeat((byte)255, 3 << 20).ToArray());
 		MenuParts map = Part(1, 2), mark = Part(1, 1);
 		Assert.Equal(map.transform, mark.transform.parent);
-		Assert.Equal(new Vector3(3 - map.m_size.x / 2, 1, map.m_size.y / 2 - 1.5f), mark.transform.localPosition);
+		Assert.Equal(new Vector3(3, 1, -1.5f), mark.transform.localPosition);
 		Assert.NotNull(Child(mark, "icon33"));
 		Tap(Part(1, 0));
 		Host.Frame();
@@ -234,7 +234,9 @@ public class MenuScreenTests
 		Assert.StartsWith("L244\n", texts[1]);
 		Host.Frame();
 		Vector3 knob = bar.transform.localPosition;
-		Host.Touches.Add(new Touch { position = new Vector2(0, Screen.height), deltaPosition = new Vector2(0, 80), phase = TouchPhase.Moved });
+		Host.Touches.Add(new Touch { position = new Vector2(0, Screen.height - 80), phase = TouchPhase.Began });
+		Host.Frame();
+		Host.Touches.Add(new Touch { position = new Vector2(0, Screen.height), phase = TouchPhase.Moved });
 		Host.Frame();
 		Host.Frame();
 		Assert.Equal(bar.m_textS + 80 * 450f / Screen.width, bar.m_target.position.z, 3);

@@ -14,6 +14,12 @@ public class MenuTests
 		return mp.GetComponentInChildren<TextMesh>().text;
 	}
 
+	// The centre of a part's button box, in the world.
+	static Vector3 Centre(MenuParts mp)
+	{
+		return mp.transform.TransformPoint(((BoxCollider)mp.collider).center);
+	}
+
 	// One frame of the first touch, at the screen point of a world position on the UI camera.
 	static void Touch(Vector3 world, TouchPhase phase)
 	{
@@ -33,11 +39,11 @@ public class MenuTests
 		MenuParts back = Part(7, 0), yes = Part(7, 1), no = Part(7, 2);
 		Assert.Equal(new[] { "Yes", "No" }, new[] { Text(yes), Text(no) });
 		// A press that slides off its button sends nothing; a tap on "No" sends its id 1 and key.
-		Touch(yes.transform.position, TouchPhase.Began);
-		Touch(yes.transform.position + new Vector3(0, 0, 50), TouchPhase.Moved);
-		Touch(yes.transform.position + new Vector3(0, 0, 50), TouchPhase.Ended);
-		Touch(no.transform.position, TouchPhase.Began);
-		Touch(no.transform.position, TouchPhase.Ended);
+		Touch(Centre(yes), TouchPhase.Began);
+		Touch(Centre(yes) + new Vector3(0, 0, 50), TouchPhase.Moved);
+		Touch(Centre(yes) + new Vector3(0, 0, 50), TouchPhase.Ended);
+		Touch(Centre(no), TouchPhase.Began);
+		Touch(Centre(no), TouchPhase.Ended);
 		Host.Frames(5);
 		Assert.Equal(new[] { "menu: 7 3 0 1 16" }, System.Array.FindAll(TestUtil.CoreLog().Split('\n'), l => l.StartsWith("menu:")));
 		Assert.Null(MenuPortSystem.Find(7));
@@ -60,5 +66,23 @@ public class MenuTests
 		Transform arrow = Part(9, 0).transform;
 		Assert.Equal(new Vector3(1, 2, -3), arrow.position);
 		Assert.Equal(90f, arrow.eulerAngles.y, 3);
+	}
+
+	[Fact]
+	public void PartsStandOnTheirAnchorPointsOfTheScreen()
+	{
+		// Money (type 2): the window's top-right corner is its origin, 2 past the screen's, and the
+		// amount stands 12 left of and 20 below it. Scope (type 92): the back button hangs under
+		// its window but stands 152.5 right of and 75 above the screen's bottom centre; a tap there
+		// sends its id 0 and key 512.
+		TestUtil.StartMain("frame\nm 1 3 1 2\nm 1 7 1 92\nframe\nframe\nframe\nframe\n");
+		Host.Frame();
+		Assert.Equal(eIndent.CalcScreenPosition(2, 2, 4, 2) + new Vector3(-12, 0, -20), Part(3, 0).GetComponentInChildren<TextMesh>().transform.position);
+		Vector3 back = Centre(Part(7, 1));
+		Assert.True(back == eIndent.CalcScreenPosition(7, 152.5f, 4, 75));
+		Touch(back, TouchPhase.Began);
+		Touch(back, TouchPhase.Ended);
+		Host.Frames(2);
+		Assert.Equal(new[] { "menu: 7 3 0 0 512" }, System.Array.FindAll(TestUtil.CoreLog().Split('\n'), l => l.StartsWith("menu:")));
 	}
 }

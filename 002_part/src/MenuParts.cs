@@ -6,7 +6,8 @@ using UnityEngine;
 /// it. Each of them (and a part's own frame or button first) is one entry of m_list, in the order
 /// added; item parameters drive the entries by that index. The art is a blank placeholder: a quad
 /// of the asked size (frames FRAME_W x FRAME_H), whose set, frame or icon number is kept as its name.
-/// Local space: x right, z up, y toward the UI camera; a part's origin is its centre.
+/// Local space: x right, z up, y toward the UI camera; a part's origin is the anchor its Build
+/// names (the centre until then): its quad, box and content lie around that point.
 /// </summary>
 public class MenuParts : MonoBehaviour
 {
@@ -100,6 +101,10 @@ public class MenuParts : MonoBehaviour
 	/// </summary>
 	public int m_textColorTargetBits;
 	public Vector2 m_size;
+	/// <summary>
+	/// The anchor of the part's rectangle that is its origin.
+	/// </summary>
+	public int m_align = ALIGNMENT_MODE_CENTER;
 	public bool m_push;
 	private int m_color;
 	private bool m_buttonTextColor;
@@ -159,7 +164,7 @@ public class MenuParts : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A text alone (entry 0), placed from anchor indent of the screen or of parent.
+	/// A text alone (entry 0), placed from anchor indent of the screen, in parent's space.
 	/// </summary>
 	public static MenuParts CreateBuildTextMenu(int indent, float x, float y, float z, Transform parent, float size, TextAlignment alignment, TextAnchor anchor, float lineSpacing = 1.0f)
 	{
@@ -248,20 +253,41 @@ public class MenuParts : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Places the part with its anchor align at pos, in parent's space (the world's without one).
+	/// Makes anchor align of the part its origin (its quad, box and content move around it) and
+	/// places that point at pos, in parent's space (the world's without one).
 	/// </summary>
 	public void Build(int align, Vector3 pos, Transform parent = null)
 	{
+		Vector3 d = eIndent.Anchor(m_align, m_size.x, m_size.y) - eIndent.Anchor(align, m_size.x, m_size.y);
+		m_align = align;
+		foreach (Transform t in transform) {
+			t.localPosition += d;
+		}
+		MeshFilter mf = GetComponent<MeshFilter>();
+		if (mf != null) {
+			Vector3[] v = mf.mesh.vertices;
+			for (int i = 0; i < v.Length; i++) {
+				v[i] += d;
+			}
+			mf.mesh.vertices = v;
+		}
+		if (collider != null) {
+			((BoxCollider)collider).center += d;
+		}
+		m_min += new Vector2(d.x, d.z);
+		m_max += new Vector2(d.x, d.z);
 		transform.parent = parent;
-		transform.localPosition = pos - eIndent.Anchor(align, m_size.x, m_size.y);
+		transform.localPosition = pos;
 	}
 
 	/// <summary>
-	/// Places the part with its anchor align at (x, y, z) from anchor posBase of parent, or of the screen.
+	/// Builds the part with its anchor align at (x, y, z) from anchor posBase of the screen, put
+	/// into parent's space.
 	/// </summary>
 	public void Build(int align, int posBase, float x, float y, float z, Transform parent = null)
 	{
-		Build(align, (parent == null) ? eIndent.CalcScreenPosition(posBase, x, y, z) : eIndent.CalcLocalPosition(parent.gameObject, posBase, x, y, z), parent);
+		Vector3 pos = eIndent.CalcScreenPosition(posBase, x, y, z);
+		Build(align, (parent == null) ? pos : parent.InverseTransformPoint(pos), parent);
 	}
 
 	/// <summary>
@@ -286,9 +312,12 @@ public class MenuParts : MonoBehaviour
 		return new Vector3(c.x, 0.0f, c.y) + eIndent.Anchor(indent, m_max.x - m_min.x, m_max.y - m_min.y) + new Vector3(x, y, z);
 	}
 
+	/// <summary>
+	/// A text at (x, y, z) from anchor indent of the screen, put into the part's space.
+	/// </summary>
 	public GameObject AddTextMesh(int indent, float x, float y, float z, float size, TextAlignment alignment, TextAnchor anchor, float lineSpacing = 1.0f)
 	{
-		return AddTextMesh(eIndent.CalcLocalPosition(gameObject, indent, x, y, z), size, alignment, anchor, lineSpacing);
+		return AddTextMesh(transform.InverseTransformPoint(eIndent.CalcScreenPosition(indent, x, y, z)), size, alignment, anchor, lineSpacing);
 	}
 
 	/// <summary>
@@ -397,6 +426,7 @@ public class MenuParts : MonoBehaviour
 	{
 		BoxCollider box = gameObject.AddComponent<BoxCollider>();
 		box.size = new Vector3(m_size.x, 1.0f, m_size.y);
+		box.center = -eIndent.Anchor(m_align, m_size.x, m_size.y);
 		m_button = new IButton();
 		m_button.m_id = id;
 		m_button.m_intChanger = SetButtonColor;
@@ -481,15 +511,17 @@ public class MenuParts : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The part's own w x h quad.
+	/// The part's own w x h quad, around its origin's anchor.
 	/// </summary>
 	private void SetQuad(float w, float h)
 	{
 		m_size = new Vector2(w, h);
+		Vector3 c = -eIndent.Anchor(m_align, w, h);
 		if (collider != null) {
 			((BoxCollider)collider).size = new Vector3(w, 1.0f, h);
+			((BoxCollider)collider).center = c;
 		}
-		Quad(gameObject, w, h, Vector3.zero, m_maker.m_now);
+		Quad(gameObject, w, h, c, m_maker.m_now);
 	}
 
 	private GameObject Child(string childName, Vector3 pos)

@@ -67,12 +67,11 @@ public partial class MenuPortItemTable
 		}
 
 		/// <summary>
-		/// Puts the mark on its map pixel, on top of the map (the map's origin is its centre).
+		/// Puts the mark on its map pixel, on top of the map (the map's origin is its top-left).
 		/// </summary>
 		void Place()
 		{
-			Vector2 size = (imap.m_self != null) ? imap.m_self.GetComponent<MenuParts>().m_size : Vector2.zero;
-			posf.transform.localPosition = new Vector3(m_x * MAP_SCALE - size.x * 0.5f, 1f, size.y * 0.5f - m_y * MAP_SCALE);
+			posf.transform.localPosition = new Vector3(m_x * MAP_SCALE, 1f, -m_y * MAP_SCALE);
 		}
 	}
 }

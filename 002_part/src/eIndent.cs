@@ -37,13 +37,14 @@ public static class eIndent
 	}
 
 	/// <summary>
-	/// Position (x, y, z) from anchor indent of the object's part, in the object's own space.
+	/// Position (x, y, z) from anchor indent of the object's part, in the object's own space
+	/// (whose origin is the part's anchor m_align).
 	/// </summary>
 	public static Vector3 CalcLocalPosition(GameObject go, int indent, float x, float y, float z)
 	{
 		MenuParts mp = go.GetComponent<MenuParts>();
 		Vector2 size = (mp != null) ? mp.m_size : Vector2.zero;
-		return Anchor(indent, size.x, size.y) + new Vector3(x, y, z);
+		return Anchor(indent, size.x, size.y) - Anchor((mp != null) ? mp.m_align : 4, size.x, size.y) + new Vector3(x, y, z);
 	}
 
 	public static Vector3 CalcPosition(GameObject go, int indent, float x, float y, float z)
