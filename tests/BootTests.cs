@@ -82,6 +82,10 @@ public class BootTests
 		Assert.Equal("Download complete. Restarting.", Text());
 		Assert.Equal(1f, GameObject.Find("bar0").transform.localScale.x);
 		Assert.Equal(200000, new FileInfo(dir + "/card/main.obb").Length);
+		// The request's operation is done a frame later.
+		ExpansionOperation op = ExpansionDownloader.RequestDownload();
+		Host.Frame();
+		Assert.True(op._isFinished && !op._hasError && op._percent == ExpansionDownloader.MAX_PROGRESS);
 		// No size from the server (the failed call's 0): no progress.
 		dir = StartBoot("game.apk");
 		Host.Settings["obbsrc"] = dir + "/none.obb";

@@ -67,6 +67,10 @@ public class MainLoopTests
 		Assert.True(Fade.IsEnd());
 		Assert.Equal(0, Global.Flag & (int)GLOBAL_FLAG.FADE);
 		Assert.Equal(Color.black, Col("FadeForBG"));
+		// The front layer's constant selects the menu plane.
+		Fade.SetLayer(Fade.frontLayerNo);
+		Fade.SetFadeOutWhite(0);
+		Assert.Equal(Color.white, Col("FadeForMenu"));
 	}
 
 	// The countdown holds while PAUSE_INTERVAL is set (the bit survives the core's echo); a timed

@@ -132,7 +132,9 @@ public class MenuScreenTests
 		// by code 0 on frame 46.
 		TestUtil.StartMain("frame\n" + O(1, 53) + C(1, 0, 0) + O(2, 55) + S(2, 0, 0, "AB") + O(3, 73) + F(45) + C(3, 0, 0) + F(2));
 		Assert.Equal("frame216", Part(1, 0).name);
-		Assert.False(Part(1, 1).gameObject.activeSelf);
+		// Code 0 hides the icon button (entry 6, after the frame, the title and four buttons), not the title.
+		Assert.True(Part(1, 1).gameObject.activeSelf);
+		Assert.False(Part(1, 6).gameObject.activeSelf);
 		Assert.Contains("AB", Texts(Part(2, 0)));
 		Tap(Part(2, 6));
 		Tap(Part(2, 71));
@@ -220,11 +222,14 @@ public class MenuScreenTests
 		Assert.Equal(new[] { "menu: 1 3 0 3 32" }, Sent());
 	}
 
-	[Fact]
-	public void LicenceSplitsTextScrollsByDragAndPolicySends()
+	// In Japanese (0) and English (1), each with its own line height.
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void LicenceSplitsTextScrollsByDragAndPolicySends(int lang)
 	{
-		// 300 lines of licence: split after line 244; a drag of 80 pixels up scrolls 80 pixels' worth of the 450-wide screen.
-		GetLangages.m_langagesNumber = 1;
+		// 300 lines of licence: split after line 244, the second half below the first; a drag of 80 pixels up scrolls 80 pixels' worth of the 450-wide screen.
+		GetLangages.m_langagesNumber = lang;
 		TestUtil.StartMain("frame\nframe\n" + O(1, 80) + F(6));
 		Resource("Menu/License_list_A.txt", Encoding.UTF8.GetBytes(string.Concat(Enumerable.Range(0, 300).Select(i => "L" + i + "\n"))));
 		Host.Frame();
@@ -232,6 +237,7 @@ public class MenuScreenTests
 		string[] texts = Texts(Part(1, 1));
 		Assert.Equal(244, texts[0].Count(c => c == '\n'));
 		Assert.StartsWith("L244\n", texts[1]);
+		Assert.True(Part(1, 1).GetComponentsInChildren<TextMesh>()[1].transform.localPosition.y < -3000);
 		Host.Frame();
 		Vector3 knob = bar.transform.localPosition;
 		Host.Touches.Add(new Touch { position = new Vector2(0, Screen.height - 80), phase = TouchPhase.Began });

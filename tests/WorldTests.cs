@@ -58,10 +58,11 @@ public class WorldTests : System.IDisposable
 	public void Characters()
 	{
 		// Slot 0: scale, translucent colour, position, pattern (2,3), separate shadow with position and alpha, pose to size type 2.
-		// Slot 1 in field mode at a field position; then slot 0 off, slot 1 lying (dir 0x4000, offset 0.5), a camera move, release.
+		// Slot 1 in field mode at a field position; then slot 0 off, slot 1 lying (dir 0x4000, offset 0.5), a camera move, release;
+		// then scale, colour and field position for the empty slot 0, whose operands are read and skipped, and slot 2 loads.
 		TestUtil.StartMain("frame\ni 13 0 0x180005 13 1 0x1006 14 0x7800 0x302 14 0x8001 16 0x3F00 19 0x28000700\n" +
 			"f 2 1 1 1 0.5 1 2 3 10 20 30 5 6 7 0.25\n" +
-			"frame\ni 15 0 0 17 0x4000701 18 0 2048 11 1\nf 0 1 -5\nframe\ni 13 0 -1\n");
+			"frame\ni 15 0 0 17 0x4000701 18 0 2048 11 1\nf 0 1 -5\nframe\ni 13 0 -1 14 0x9800 13 2 5\nf 2 1 1 1 1 1 2 3\n");
 		Chara c = Ch(0), f = Ch(1);
 		Near(new Vector3(3.6f, 3.6f, 1.8f), c.m_chara.localScale);
 		Assert.Equal(0.5f, c.m_material.color.a);
@@ -84,7 +85,7 @@ public class WorldTests : System.IDisposable
 		Assert.Equal(0.32f, f.m_chara.GetComponent<MeshFilter>().sharedMesh.vertices[0].z);
 		Transform t = c.m_chara;
 		Host.Frame();
-		Assert.True(t == null && Ch(0) == null);
+		Assert.True(t == null && Ch(0) == null && Ch(2) != null);
 	}
 
 	[Fact]
@@ -151,7 +152,8 @@ public class WorldTests : System.IDisposable
 	{
 		// An opaque colour leaves the shared shadow; the first translucent one gives the shadow its own material, which keeps fading after.
 		// Rise slot 15 loads and blinks, then releases and stops. A placed symbol only changes alpha, except slot 24, which changes picture.
-		TestUtil.StartMain("frame\ni 29 1 13 0 5 14 0x1000 20 15 3 31 0x518 31 0x503\nf 1 1 1 1 0 0 1 0 0 1\n" +
+		// Symbol 1's quad is its tile, 64 units square.
+		TestUtil.StartMain("frame\ni 29 1 13 0 5 14 0x1000 20 15 3 31 0x518 31 0x503 31 0x104\nf 1 1 1 1 0 0 1 0 0 1 0 0 1\n" +
 			"frame\ni 14 0x1000 20 15 -1 31 0x618 31 0x603\nf 1 1 1 0.5 0 0 0.5 0 0 0.5\nframe\ni 14 0x1000\nf 1 1 1 1\n");
 		Chara c = Ch(0);
 		Material shared = S<Material>(typeof(Chara), "s_matCharaShadow");
@@ -162,6 +164,7 @@ public class WorldTests : System.IDisposable
 		Assert.True(sym[24].m_symbol.GetComponent<MeshFilter>().mesh.uv[0] == new Vector2(FieldSymbol.s_symbols[6].x, FieldSymbol.s_symbols[6].y));
 		Assert.True(sym[3].m_symbol.GetComponent<MeshFilter>().mesh.uv[0] == new Vector2(FieldSymbol.s_symbols[5].x, FieldSymbol.s_symbols[5].y));
 		Assert.Equal(0.5f, sym[3].m_material.color.a);
+		Assert.True(sym[4].m_symbol.GetComponent<MeshFilter>().mesh.vertices[2] == new Vector3(64, 0, -64));
 		Host.Frame();
 		Assert.True(c.m_shadow.renderer.sharedMaterial != shared && c.m_shadow.renderer.sharedMaterial.color.a == 1);
 	}

@@ -59,23 +59,35 @@ public static class ExpansionDownloader
         }
         catch (System.Exception exc)
         {
-            // Only exceptions thrown while starting the coroutine land here; failures inside the
-            // Java call propagate out of the coroutine and do not set _hasError.
+            // Only exceptions thrown while starting the coroutine land here; the coroutine itself
+            // sets _hasError when the Java call fails.
             op._hasError = true;
         }
-        // _isFinished and _percent are never set here, so progress must come from elsewhere.
+        // The coroutine sets _isFinished once the request is issued or has failed.
         return op;
     }
 
     private static IEnumerator RequestDownload(ExpansionOperation op)
     {
-        using (AndroidJavaClass plugin = new AndroidJavaClass(DOWNLOAD_CLASSNAME))
+        // Cleared once the request is issued, so a failed Java call leaves it set.
+        op._hasError = true;
+        try
         {
-            plugin.CallStatic(DOWNLOAD_FUNCNAME);
+            using (AndroidJavaClass plugin = new AndroidJavaClass(DOWNLOAD_CLASSNAME))
+            {
+                plugin.CallStatic(DOWNLOAD_FUNCNAME);
+                op._hasError = false;
+                op._percent = MAX_PROGRESS;
 
-            // Yields one frame so the plugin class is disposed only after the download request has
-            // been issued.
-            yield return null;
+                // Yields one frame so the plugin class is disposed only after the download request has
+                // been issued.
+                yield return null;
+            }
+        }
+        finally
+        {
+            // Set in finally so callers polling _isFinished are released even when the Java call throws.
+            op._isFinished = true;
         }
     }
 

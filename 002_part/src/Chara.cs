@@ -158,6 +158,7 @@ public class Chara : BillboardObject
 	{
 		Destroy( m_chara.GetComponent<MeshFilter>() );
 		Destroy( m_material );
+		Destroy( l_shadowMat );
 		Destroy( m_chara.gameObject );
 
 		Destroy( m_shadow.GetComponent<MeshFilter>() );

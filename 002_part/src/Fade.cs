@@ -13,7 +13,7 @@ public class Fade : MonoBehaviour
   public const int OUT = 8;
 
   public const int bgLayerNo = 0;
-  public const int frontLayerNo = 8;
+  public const int frontLayerNo = 1;
 
   static int l_targetLayer = bgLayerNo;
 

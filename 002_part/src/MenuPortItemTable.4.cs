@@ -83,7 +83,6 @@ public partial class MenuPortItemTable {
         frames.SetButtonColliderOut( -1, 128 );
         // Slot 4 param 0 writes to element 0 of the frame part.
         item.SetTableForItemParam( 4, 0, item.AddParts( frames ), 0 );
-        item.AddParts( frames );
 
         return item;
     }

@@ -382,7 +382,6 @@ public partial class MenuPortItemTable
 			menuParts = MenuParts.CreateBuildFrameParts(223, 6, 0f, 0f, -2f, false, false);
 			menuParts.AddTextMesh(new Vector3(61.5f, 4f, 186f), 9f, TextAlignment.Left, TextAnchor.MiddleCenter, 1f);
 		}
-		menuPortItem.AddParts(menuParts, false);
 		menuPortItem.SetTableForItemParam(6, 0, (int)menuPortItem.AddParts(menuParts, false), 1);
 		// The two shop buttons sit symmetrically at x ±95.7 on the same row.
 		MenuPortItemTable.Sub_ShopButton(menuPortItem, menuParts, 9.5f, 0, -95.700005f, 110.5f, 110f);

@@ -422,15 +422,15 @@ public partial class MenuPortItemTable{
 		//テーブルに登録
 		item.SetTableForItemParam((short)5,(short)0,item.AddParts(mp),1);
 
-		// Code 0 switches the frame text to 216 and hides parts entry 1, the icon button; any
+		// Code 0 switches the frame text to 216 and hides parts entry 6, the icon button; any
 		// other code switches it to 218 but does not show the icon button again, so it stays
 		// hidden once code 0 has run.
 		item.SetTableForCode((short)0,delegate (short code){
 			if(code==0){
 				fameMp.m_list[0].m_intChanger(216);
-				// Index 1 is the icon button only because it is the second part added, after the
-				// frame; adding a part earlier shifts this index.
-				item.m_partsList[1].gameObject.SetActiveRecursively(false);		
+				// Index 6 is the icon button because the frame, the title and the four buttons are
+				// added before it; adding a part earlier shifts this index.
+				item.m_partsList[6].gameObject.SetActiveRecursively(false);		
 			}else{
 				fameMp.m_list[0].m_intChanger(218);	
 			}

@@ -279,7 +279,7 @@ public partial class MenuPortItemTable
         var fonsSize = 4.525f;
 
         // bias is the line height used to place and scroll the text for each language. Languages 1
-        // and 2 also scale the font, and language 0 keeps bias 0.
+        // and 2 also scale the font.
         if (GetLangages.m_langagesNumber == 1)
         {
             bias = 13.912499f;
@@ -289,7 +289,7 @@ public partial class MenuPortItemTable
         {
             bias = 11.6375f;
             fonsSize *= 0.875f;
-        }else if (GetLangages.m_langagesNumber == 3 || GetLangages.m_langagesNumber == 4)
+        }else if (GetLangages.m_langagesNumber == 0 || GetLangages.m_langagesNumber == 3 || GetLangages.m_langagesNumber == 4)
         {
             bias = 13.3f;
         }

@@ -90,9 +90,15 @@ public static class SceneCamera
             SceneCamera.SetTargetCamera (targetCamera);
             // Viewport comes last so its Y stretch uses the camera's current aspect.
             SceneCamera.SetViewAndCenterY (view, yOffset);
+            // The old clear plane goes with its mesh and material, and the field is cleared at once,
+            // so a preset with bBGClear builds its bands anew for its own viewport.
+            if (SceneCamera.s_clearPlane != null) {
+                UnityEngine.Object.Destroy (SceneCamera.s_clearPlane.GetComponent<MeshFilter> ().sharedMesh);
+                UnityEngine.Object.Destroy (SceneCamera.s_clearPlane.renderer.sharedMaterial);
+                UnityEngine.Object.Destroy (SceneCamera.s_clearPlane);
+                SceneCamera.s_clearPlane = null;
+            }
             if (bBGClear) {
-                // The clear plane is built once and reused; a later preset with bBGClear keeps the
-                // old geometry even if the viewport changed.
                 if (SceneCamera.s_clearPlane == null) {
                     Mesh mesh = (SceneCamera.s_clearPlane = new GameObject ()).AddComponent<MeshFilter> ().mesh;
                     MeshRenderer meshRenderer = s_clearPlane.AddComponent<MeshRenderer> ();
@@ -132,12 +138,6 @@ public static class SceneCamera
                     meshRenderer.material = clear;
                     // Layer 8 decides which cameras draw the bands.
                     s_clearPlane.layer = 8;
-                }
-            } else {
-                if (SceneCamera.s_clearPlane != null) {
-                    // Destroy is deferred and the field is not cleared, so a later Apply with
-                    // bBGClear still finds a non-null reference and builds no new plane.
-                    UnityEngine.Object.Destroy (SceneCamera.s_clearPlane);
                 }
             }
         }

@@ -82,7 +82,7 @@ public class Sepia : MonoBehaviour {
 
     static void DestroyObject(GameObject go)
     {
-        for (int i = 0; i < go.transform.childCount; i++)
+        for (int i = go.transform.childCount - 1; i >= 0; i--)
         {
             DestroyObject2(go.transform.GetChild(i).gameObject);
         }
@@ -99,7 +99,7 @@ public class Sepia : MonoBehaviour {
 
     static void DestroyObject2(GameObject go)
     {
-        for (int i = 0; i < go.transform.childCount; i++)
+        for (int i = go.transform.childCount - 1; i >= 0; i--)
         {
             DestroyObject2(go.transform.GetChild(i).gameObject);
         }

@@ -632,10 +632,9 @@ public class Test : MonoBehaviour
 			// report file is written.
 			foreach (Renderer r in GameObject.Find ("fld_root").GetComponentsInChildren<Renderer> ())
 			{
-				// Reading materials hands back per-renderer material instances, so Unity appends
-				// "(Instance)" to their names. A material shared by several renderers is listed
-				// once per renderer.
-				foreach (Material mm in r.materials)
+				// The shared materials are read, so no per-renderer copies are made. A material
+				// shared by several renderers is listed once per renderer.
+				foreach (Material mm in r.sharedMaterials)
 				{
 					int qu = mm.renderQueue;
 					// 3000 is where Unity's Transparent queue starts, so only transparent-range

@@ -95,6 +95,10 @@ public class FbxObject
 
   public void Release()
   {
+    foreach (Material m in m_materials)
+    {
+      UnityEngine.Object.Destroy(m);
+    }
     UnityEngine.Object.Destroy(m_obj.gameObject);
     m_obj = null;
   }

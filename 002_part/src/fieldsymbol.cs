@@ -21,7 +21,7 @@ public class FieldSymbol {
 	// uv coordinates of the symbols in the ui texture: left, bottom, right, top
 	public static Rect[] s_symbols = {
 		new Rect (0f, 23f / 32, 2f / 32, 3f / 4),//0
-		new Rect (2f / 32, 23f / 32, 4f / 32, 0.77125f),
+		new Rect (2f / 32, 23f / 32, 4f / 32, 25f / 32),
 		new Rect (4f / 32, 23f / 32, 6f / 32, 25f / 32),
 		new Rect (6f / 32, 23f / 32, 15f / 64, 24f / 32),
 		new Rect (15f / 64, 23f / 32, 9f / 32, 24f / 32),

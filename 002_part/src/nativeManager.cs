@@ -305,7 +305,10 @@ static class NativeManager
 		int i = GetInt();
 		Chara chara = m_chara[i&255];
 		if (btst(i,2048)) {
-			chara.SetScale(GetFloat());
+			float scale = GetFloat();
+			if (chara != null) {
+				chara.SetScale(scale);
+			}
 		}
 		if (btst(i,4096)) {
 			Color color;
@@ -313,7 +316,9 @@ static class NativeManager
 			color.g = GetFloat();
 			color.b = GetFloat();
 			color.a = GetFloat();
-			chara.SetColor(color);
+			if (chara != null) {
+				chara.SetColor(color);
+			}
 		}
 		if (btst(i,8192)) {
 			Vector3 v3 = GetVector3();
@@ -329,7 +334,10 @@ static class NativeManager
 			}
 		}
 		if (btst(i,32768)) {
-			chara.SetFieldPosition(GetVector3());
+			Vector3 v3 = GetVector3();
+			if (chara != null) {
+				chara.SetFieldPosition(v3);
+			}
 		}
 	}
 
