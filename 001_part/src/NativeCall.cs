@@ -10,10 +10,10 @@ public class NativeCall
 	public static int s_deviceInfo;		// GPU bits set by Boot (1: PowerVR/SGX/Vivante, 16: Adreno 320)
 
 	/// <summary>
-	/// Passed to DevInit as its nullAddress argument. It stays 0 unless assigned before DeviceInit
+	/// Passed to DevInit as its resNum argument. It stays 0 unless assigned before DeviceInit
 	/// runs.
 	/// </summary>
-	public static int nnn;
+	public static int s_resNum;
 
 
 	/// <summary>
@@ -45,11 +45,11 @@ public class NativeCall
 
 	public static bool DeviceInit()
 	{
-		string tmp = Application.streamingAssetsPath;
-		tmp = tmp.Substring( 11, tmp.Length - 11 -8 );
+		string path = Application.streamingAssetsPath;
+		path = path.Substring( 11, path.Length - 11 -8 );
 		// Has a trailing "/" so a file name can be appended directly.
 		s_systempath = Application.persistentDataPath + "/";
-		return DevInit( tmp, s_systempath, 1, nnn );
+		return DevInit( path, s_systempath, 1, s_resNum );
 	}
 
 	/// <summary>
@@ -86,26 +86,26 @@ public class NativeCall
 	/// Both the Neon and NoNeon methods must match these signatures, or the field initializers and
 	/// SetNoNeonMode will not compile.
 	/// </summary>
-	public delegate bool type_DevInit( string path, string systempath, int cnt, int nullAddress );
-	public delegate void type_GameInit( int[] offset, int[] cnst, float[] tex_offset, System.IntPtr[] funcs );
-	public delegate void type_ResetNativePacket( int[] offset, int[] flag, float[] tex_offset, System.IntPtr[] bg_tex );
-	public delegate void type_GameUpdate( int hz0, int hz1 );
+	public delegate bool type_DevInit( string path, string galPath, int fileMode, int resNum );
+	public delegate void type_GameInit( int[] array_i_out, int[] array_i_in, float[] array_f_in, System.IntPtr[] array_buffer );
+	public delegate void type_ResetNativePacket( int[] array_i_out, int[] array_i_in, float[] array_f_in, System.IntPtr[] array_buffer );
+	public delegate void type_GameUpdate( int press, int toggle );
 	
-	public delegate void type_MenuPortInit( short page, short[] index, short total_page, short[] cursor_index, short moneris );
-	public delegate void type_MenuPortResetNativePacket( short[] config, short[] status );
+	public delegate void type_MenuPortInit( short num_id, short[] id, short num_se, short[] se, short num_pict );
+	public delegate void type_MenuPortResetNativePacket( short[] array_s_out, short[] array_s_in );
 	
-	public delegate void type_UnityRenderEvent( int type );
-	public delegate void type_DebugSetMapName( string filename );
-	public delegate void type_DebugSetValue( int number, int value, int flags = 0 );
-	public delegate int type_DebugGetValue( int number, int[] flags );
+	public delegate void type_UnityRenderEvent( int eventId );
+	public delegate void type_DebugSetMapName( string mapName );
+	public delegate void type_DebugSetValue( int valueId, int value1, int value2 = 0 );
+	public delegate int type_DebugGetValue( int valueId, int[] outValue1 );
 	public delegate void type_DebugCollSetMesh( Vector3[] vertex, Color32[] color, int[] indices );
 	
-	public delegate void type_FieldSet( int hz0, int hz1, int[] c, Vector2[] v );
-	public delegate System.IntPtr type_FileReadAllBytes( string filename );
+	public delegate void type_FieldSet( int w, int h, int[] tiles, Vector2[] uv );
+	public delegate System.IntPtr type_FileReadAllBytes( string path );
 	public delegate void type_FreeFileMemory( System.IntPtr ptr );
 	
-	public delegate void type_ParticleSystemInit( Vector3[] pos, int[] id, Vector3[] speed, Vector2[] scale, Color32[] color );
-	public delegate void type_ParticleSystemResetNativePacket( Vector3[] pos, int[] id, Vector3[] speed, Vector2[] scale, Color32[] color );
+	public delegate void type_ParticleSystemInit( Vector3[] pos, int[] idx, Vector3[] vel, Vector2[] uv, Color32[] color );
+	public delegate void type_ParticleSystemResetNativePacket( Vector3[] pos, int[] idx, Vector3[] vel, Vector2[] uv, Color32[] color );
 
 	public delegate int type_IsLoadNativeCode();
 }

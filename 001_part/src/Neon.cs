@@ -36,7 +36,7 @@ public static class Neon {
 		[In, Out] float[] 	array_f_in,
 		[In, Out] IntPtr[] 	array_buffer);
 	[DllImport(DLLName, EntryPoint="GameUpdate")]
-	public static extern void GameUpdate(int rootIdx, int isGallery);
+	public static extern void GameUpdate(int press, int toggle);
 	/// <summary>
 	/// Each count is passed separately from its array and is a short, so it must not exceed its
 	/// array's length nor 32767.
@@ -63,10 +63,10 @@ public static class Neon {
 	[DllImport(DLLName, EntryPoint="DebugGetValue")]
 	public static extern int DebugGetValue(int valueId, [In, Out] int[] outValue1);
 	[DllImport(DLLName, EntryPoint="DebugCollSetMesh")]
-	public static extern void DebugCollSetMesh(Vector3[] v, Color32[] c, int[] i);
+	public static extern void DebugCollSetMesh(Vector3[] vertex, Color32[] color, int[] indices);
 
 	[DllImport(DLLName, EntryPoint="FieldSet")]
-	public static extern void FieldSet(int arg0, int arg1, int[] arg2, Vector2[] arg3);
+	public static extern void FieldSet(int w, int h, int[] tiles, Vector2[] uv);
 
 	// File
 	[DllImport(DLLName, EntryPoint="FileReadAllBytes")]
@@ -120,10 +120,10 @@ public static class NoNeon {
 		[In, Out] float[] 	array_f_in,
 		[In, Out] IntPtr[] 	array_buffer);
 	[DllImport(DLLName, EntryPoint="GameUpdate")]
-	public static extern void GameUpdate(int rootIdx, int isGallery);
+	public static extern void GameUpdate(int press, int toggle);
 	[DllImport(DLLName, EntryPoint="MenuPortInit")]
 	public static extern void MenuPortInit(
-		short 		  id_num,
+		short 		  num_id,
 		[In, Out] short[] id,
 		short 		  num_se,
 		[In, Out] short[] se,
@@ -143,10 +143,10 @@ public static class NoNeon {
 	[DllImport(DLLName, EntryPoint="DebugGetValue")]
 	public static extern int DebugGetValue(int valueId, [In, Out] int[] outValue1);
 	[DllImport(DLLName, EntryPoint="DebugCollSetMesh")]
-	public static extern void DebugCollSetMesh(Vector3[] v, Color32[] c, int[] i);
+	public static extern void DebugCollSetMesh(Vector3[] vertex, Color32[] color, int[] indices);
 
 	[DllImport(DLLName, EntryPoint="FieldSet")]
-	public static extern void FieldSet(int arg0, int arg1, int[] arg2, Vector2[] arg3);
+	public static extern void FieldSet(int w, int h, int[] tiles, Vector2[] uv);
 	
 	// File
 	[DllImport(DLLName, EntryPoint="FileReadAllBytes")]
