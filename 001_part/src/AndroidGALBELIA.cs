@@ -22,7 +22,7 @@ internal class AndroidGALBELIA : UnityGALBELIA
 
 		static bool launchGALBELIA 						= true;
 
-		AndroidJavaClass					_jsqmkSharedObjClazz;
+		AndroidJavaClass					_jsqmkActivityClazz;
 
 		public AndroidGALBELIA()
 		{
@@ -30,10 +30,10 @@ internal class AndroidGALBELIA : UnityGALBELIA
 			{
 				try
 				{
-					_jsqmkSharedObjClazz = new AndroidJavaClass(GALBELIA_ANDROID_ACTIVITY);
+					_jsqmkActivityClazz = new AndroidJavaClass(GALBELIA_ANDROID_ACTIVITY);
 					// Runs once per process, because launchGALBELIA is static and cleared after the
 					// first construction, even if the call threw.
-					_jsqmkSharedObjClazz.CallStatic(strGALBELIAConst(fucLaunchUnityPlayer));
+					_jsqmkActivityClazz.CallStatic(strGALBELIAConst(fucLaunchUnityPlayer));
 				}
 				catch(System.Exception exc)
 				{
@@ -45,7 +45,7 @@ internal class AndroidGALBELIA : UnityGALBELIA
 
 		~AndroidGALBELIA()
 		{
-			if (_jsqmkSharedObjClazz != null) _jsqmkSharedObjClazz.Dispose();
+			if (_jsqmkActivityClazz != null) _jsqmkActivityClazz.Dispose();
 		}
 
     public override GALBELIAOperation GetInfoOperation(int id)
@@ -92,14 +92,13 @@ internal class AndroidGALBELIA : UnityGALBELIA
 			return saOperation;
 		}
 
-		private IEnumerator ProgressFunction(GALBELIAOperation saOperation, int progressType, params object[] objArgment)
+		private IEnumerator ProgressFunction(GALBELIAOperation saOperation, int progressType, params object[] args)
 		{
 			// Android独自SQMKオブジェクトを生成
 			using (AndroidJavaObject jsqmkShared = new AndroidJavaObject(GALBELIA_SHAREDOBJ_JAVA))
 			{
 				try
 				{
-					object[] args = objArgment;
 					// The druid value is passed straight to strGALBELIAFunc, so GETINFO, GETDISTCODE
 					// and VERIFYCODE call Java methods "b", "c" and "d".
 					jsqmkShared.Call(strGALBELIAFunc(progressType), args);
@@ -117,16 +116,16 @@ internal class AndroidGALBELIA : UnityGALBELIA
 			}
 		}
 
-		string strGALBELIAConst(int argv)
+		string strGALBELIAConst(int index)
 		{
 			// Maps 0 to "a", 1 to "b" and so on, so the native method names depend on the numeric
 			// values of the fuc and druid constants; renumbering them changes which Java method is
 			// called.
-			return new string(new char[] { (char)((int)argv + (int)'a') });
+			return new string(new char[] { (char)(index + 'a') });
 		}
 
-		string strGALBELIAFunc(int argv)
+		string strGALBELIAFunc(int index)
 		{
-			return strGALBELIAConst(argv);
+			return strGALBELIAConst(index);
 		}
 }
