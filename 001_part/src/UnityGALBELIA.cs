@@ -83,12 +83,12 @@ public class UnityGALBELIA
 		return null;
 	}
 
-	public virtual GALBELIAOperation GetDistCodeOperation( string language )
+	public virtual GALBELIAOperation GetDistCodeOperation( string uniqueCode )
 	{
 		return null;
 	}
 
-	public virtual GALBELIAOperation VerifyCodeOperation( string code, string language )
+	public virtual GALBELIAOperation VerifyCodeOperation( string uniqueCode, string serialcode )
 	{
 		return null;
 	}
@@ -109,31 +109,31 @@ public class UnityGALBELIA
 		/// </summary>
 		public static AppCampInfoData[] Parse( string data )
 		{
-			string[] at_info = SplitByLine( data );
-			int at_count = at_info.Length / 7;
-			AppCampInfoData[] ace_object = new AppCampInfoData[at_count];
+			string[] lines = SplitByLine( data );
+			int count = lines.Length / 7;
+			AppCampInfoData[] result = new AppCampInfoData[count];
 			try {
-				// a1 is recomputed after a0 increments, so each record starts at line a0*7.
-				for( int a0 = 0, a1 = 0; a0 < at_count; ++a0, a1 = (a0*7) )
+				// line is recomputed after i increments, so each record starts at line i*7.
+				for( int i = 0, line = 0; i < count; ++i, line = (i*7) )
 				{
-					ace_object[a0] = new AppCampInfoData();
-					ace_object[a0].campaignCode =  at_info [a1 +0]; // campaignCode
-					ace_object[a0].campaignTitle = at_info [a1 +1]; // campaignTitle
+					result[i] = new AppCampInfoData();
+					result[i].campaignCode =  lines [line +0]; // campaignCode
+					result[i].campaignTitle = lines [line +1]; // campaignTitle
 					// A non-numeric or out-of-range flag throws, and the catch below discards
 					// every record.
-					ace_object[a0].useFlg =     int.Parse( at_info [a1 +2] ); // useFlg
-					ace_object[a0].completeFlg =int.Parse( at_info [a1 +3] ); // completeFlg
-					ace_object[a0].linkUrl =     at_info [a1 +4]; // linkUrl
-					ace_object[a0].message =     at_info [a1 +5]; // message
-					ace_object[a0].linkTarget =  at_info [a1 +6]; // linkTarget
+					result[i].useFlg =     int.Parse( lines [line +2] ); // useFlg
+					result[i].completeFlg =int.Parse( lines [line +3] ); // completeFlg
+					result[i].linkUrl =     lines [line +4]; // linkUrl
+					result[i].message =     lines [line +5]; // message
+					result[i].linkTarget =  lines [line +6]; // linkTarget
 				}
 			}
 			catch( Exception ) {
 				// Parsing is all or nothing: any failure returns an empty array, never a partial
 				// one.
-				ace_object = new AppCampInfoData[0];
+				result = new AppCampInfoData[0];
 			}
-			return ace_object;
+			return result;
 		}
 	}
 
@@ -151,24 +151,24 @@ public class UnityGALBELIA
 		/// </summary>
 		public static AppCampaignData[] Parse( string data )
 		{
-			string[] at_info = SplitByLine( data );
-			int at_count = at_info.Length / 5;
-			AppCampaignData[] ace_object = new AppCampaignData[at_count];
+			string[] lines = SplitByLine( data );
+			int count = lines.Length / 5;
+			AppCampaignData[] result = new AppCampaignData[count];
 			try {
-				for( int a0 = 0, a1 = 0; a0 < at_count; ++a0, a1 = (a0*5) )
+				for( int i = 0, line = 0; i < count; ++i, line = (i*5) )
 				{
-					ace_object[a0] = new AppCampaignData();
-					ace_object[a0].settingId =     int.Parse( at_info [a1 +0] ); // settingId
-					ace_object[a0].settingItemId = int.Parse( at_info [a1 +1] ); // settingItemId
-					ace_object[a0].codeUse =       at_info [a1 +2]; // codeUse
-					ace_object[a0].rewardType =    at_info [a1 +3]; // rewardType
-					ace_object[a0].rewardUnit =    at_info [a1 +4]; // rewardUnit
+					result[i] = new AppCampaignData();
+					result[i].settingId =     int.Parse( lines [line +0] ); // settingId
+					result[i].settingItemId = int.Parse( lines [line +1] ); // settingItemId
+					result[i].codeUse =       lines [line +2]; // codeUse
+					result[i].rewardType =    lines [line +3]; // rewardType
+					result[i].rewardUnit =    lines [line +4]; // rewardUnit
 				}
 			}
 			catch( Exception ) {
-				ace_object = new AppCampaignData[0];
+				result = new AppCampaignData[0];
 			}
-			return ace_object;
+			return result;
 		}
 	}
 
@@ -185,23 +185,23 @@ public class UnityGALBELIA
 		/// </summary>
 		public static AppCampDistCdData[] Parse( string data )
 		{
-			string[] at_info = SplitByLine( data );
-			int at_count = at_info.Length / 4;
-			AppCampDistCdData[] ace_object = new AppCampDistCdData[at_count];
+			string[] lines = SplitByLine( data );
+			int count = lines.Length / 4;
+			AppCampDistCdData[] result = new AppCampDistCdData[count];
 			try {
-				for( int a0 = 0, a1 = 0; a0 < at_count; ++a0, a1 = (a0*4) )
+				for( int i = 0, line = 0; i < count; ++i, line = (i*4) )
 				{
-					ace_object[a0] = new AppCampDistCdData();
-					ace_object[a0].distCd =    at_info [a1 +0]; // distCd
-					ace_object[a0].createdDay =at_info [a1 +1]; // createdDay
-					ace_object[a0].delFlg =    int.Parse( at_info [ a1+2] ); // delFlg
-					ace_object[a0].updatedDay= at_info [a1 +3]; // updatedDay
+					result[i] = new AppCampDistCdData();
+					result[i].distCd =    lines [line +0]; // distCd
+					result[i].createdDay =lines [line +1]; // createdDay
+					result[i].delFlg =    int.Parse( lines [ line+2] ); // delFlg
+					result[i].updatedDay= lines [line +3]; // updatedDay
 				}
 			}
 			catch( Exception ) {
-				ace_object = new AppCampDistCdData[0];
+				result = new AppCampDistCdData[0];
 			}
-			return ace_object;
+			return result;
 		}
 	}
 }
