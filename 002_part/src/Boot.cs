@@ -81,8 +81,8 @@ public class Boot : MonoBehaviour {
             {
                 procCpuInfo = procCpuInfo.ToLower();
 			
-                string[] abc = procCpuInfo.Split('\n');
-                foreach( string str in abc )
+                string[] lines = procCpuInfo.Split('\n');
+                foreach( string str in lines )
                 {
                     if( str.StartsWith("features") )
                     {
@@ -100,14 +100,14 @@ public class Boot : MonoBehaviour {
         return retval;
     }
 
-	bool Touch(ref bool prs)
+	bool Touch(ref bool pressed)
 	{
         bool status = 0 < Input.touchCount;
 		// Reports only the frame where a touch begins. A finger that stays down does not trigger
 		// again.
-		bool dwn=(prs^status)&status;
-		prs = status;
-		return dwn;
+		bool down=(pressed^status)&status;
+		pressed = status;
+		return down;
 	}
 
     IEnumerator Logo()
