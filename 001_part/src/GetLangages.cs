@@ -49,11 +49,11 @@ public static class GetLangages
             {
                 if (localeClass != null)
                 {
-                    using (AndroidJavaObject j = localeClass.CallStatic<AndroidJavaObject>("getDefault"))
+                    using (AndroidJavaObject locale = localeClass.CallStatic<AndroidJavaObject>("getDefault"))
                     {
-                        if (j != null)
+                        if (locale != null)
                         {
-                            lang = j.Call<string>("toString");
+                            lang = locale.Call<string>("toString");
                         }
                     }
                 }
@@ -93,10 +93,10 @@ public static class GetLangages
         AndroidJNI.PushLocalFrame(0);
         try
         {
-            using (UnityEngine.AndroidJavaObject a = info.Call<UnityEngine.AndroidJavaObject>("get", index))
+            using (UnityEngine.AndroidJavaObject appInfo = info.Call<UnityEngine.AndroidJavaObject>("get", index))
             {
                 // Returns an empty string on any failure, and the caller skips empty names.
-                result = a.Get<string>("packageName");
+                result = appInfo.Get<string>("packageName");
             }
         }
         catch (Exception)
