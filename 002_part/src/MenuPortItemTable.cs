@@ -419,31 +419,31 @@ public partial class MenuPortItemTable
 	public static MenuPortItem Make_ViewVolumeDecision(short port, short type)
 	{
 		MenuPortItem item = new MenuPortItem(port, type);
-		// Receives num points of three floats each, with z negated on read. It sends back one bit
+		// Receives count points of three floats each, with z negated on read. It sends back one bit
 		// per point whose viewport x and y lie strictly between 0 and 1. A count of zero or less
 		// sends {2, 0, 0}.
-		item.SetTableForCode(0, delegate(short num)
+		item.SetTableForCode(0, delegate(short count)
 		{
 			MenuPort.Param param = item.Receive();
-			uint num2 = 0u;
+			uint mask = 0u;
 			Vector3 position = Vector3.zero;
 			Camera camera = MainLoop.m_camera;
-			int num3 = 0;
-			int num4 = 0;
-			while (num3 < num)
+			int point = 0;
+			int index = 0;
+			while (point < count)
 			{
-				position.Set(param.GetFloat(num4++), param.GetFloat(num4++), 0f - param.GetFloat(num4++));
+				position.Set(param.GetFloat(index++), param.GetFloat(index++), 0f - param.GetFloat(index++));
 				position = camera.WorldToViewportPoint(position);
 				if (0f < position.x && position.x < 1f && 0f < position.y && position.y < 1f)
 				{
-					num2 |= (uint)(1 << num3);
+					mask |= (uint)(1 << point);
 				}
-				num3++;
+				point++;
 			}
 			// The mask is split into low and high 16-bit halves after the leading 2. If points 0
 			// and 17 are visible, the mask is 0x20001 and the reply is {2, 1, 2}. A low half with
 			// bit 15 set reads as negative in a short.
-			item.Send(new short[] { 2, (short)(num2 & 0xFFFFu), (short)(num2 >> 16) });
+			item.Send(new short[] { 2, (short)(mask & 0xFFFFu), (short)(mask >> 16) });
 		});
 		return item;
 	}
@@ -479,9 +479,9 @@ public partial class MenuPortItemTable
 	public static void Sub_BattleUpStatus(MenuPortItem item, short no, Transform parent)
 	{
 		// Each slot is offset 111 units per index, so slot 3 sits at x 333.
-		float num = 111f * (float)no;
+		float x = 111f * (float)no;
 		// When fixed update is in use, ShakeFrameEx is built in place of ShakeFrame.
-		ShakeFrame shake = ((!Boot.s_useFixedUpdate) ? MenuParts.CreateBuildFrameParts<ShakeFrame>(196, 0, num, 0f, 0f, false, false) : MenuParts.CreateBuildFrameParts<ShakeFrameEx>(196, 0, num, 0f, 0f, false, false));
+		ShakeFrame shake = ((!Boot.s_useFixedUpdate) ? MenuParts.CreateBuildFrameParts<ShakeFrame>(196, 0, x, 0f, 0f, false, false) : MenuParts.CreateBuildFrameParts<ShakeFrameEx>(196, 0, x, 0f, 0f, false, false));
 		MenuParts mp = MenuParts.Create(9);
 		MenuParts.APPLY_HERO = 1;
 		shake.AddTextMesh(new Vector3(58f, 4f, -34.5f), 8.5f, TextAlignment.Center, TextAnchor.UpperCenter);
@@ -506,7 +506,7 @@ public partial class MenuPortItemTable
 		item.SetTableForItemParam(no, 3, mix, 3);
 		item.SetTableForItemParam(no, 4, mix, 4);
 		MenuParts menuParts = MenuParts.CreateIconTexture(0, 0f, 0f, 0f, 28.800001f);
-		menuParts.Build(4, 0, 57f + num, 0f, -15.5f, shake.transform);
+		menuParts.Build(4, 0, 57f + x, 0f, -15.5f, shake.transform);
 		item.SetTableForItemParam(no, 0, item.AddParts(menuParts), 0);
 		BattleBar battleBar = new BattleBar(mp.AddBar(0, 4, 8, 0f, 0f, 28f, 66f, 2f));
 		mp.AddBar(0, 6, -1, 0f, 0f, 0f, 66f, 2f);
