@@ -181,10 +181,10 @@ public partial class MenuPortItemTable {
 
 		// The index returned by AddParts is the key for both the code table and the parameter
 		// table, so it must be taken after the text mesh is attached.
-		short go = item.AddParts(parts);
-		item.SetTableForCode(buttonId, go);
+		short partIndex = item.AddParts(parts);
+		item.SetTableForCode(buttonId, partIndex);
 
-		item.SetTableForItemParam(buttonId, 0, go, 2);	// モンスター名
+		item.SetTableForItemParam(buttonId, 0, partIndex, 2);	// モンスター名
 	}
 
 
@@ -200,9 +200,9 @@ public partial class MenuPortItemTable {
 		parts.AddTextMesh(new Vector3(48, 4, BATTLE_UP_INFO_Y), 9, TextAlignment.Center, TextAnchor.MiddleCenter, 1);	// 戦闘頭
 		parts.AddTextMesh(new Vector3(SHOP_YCUR, 4, BATTLE_UP_INFO_Y), 9, TextAlignment.Center, TextAnchor.MiddleCenter, 1);	// 戦闘対象指定頭
 
-		var tt = item.AddParts(parts);
-		item.SetTableForItemParam(MenuPort.CODE_4, 0, tt, 1);	// 戦闘頭
-		item.SetTableForItemParam(MenuPort.CODE_4, 1, tt, 2);	// 戦闘対象指定
+		var partIndex = item.AddParts(parts);
+		item.SetTableForItemParam(MenuPort.CODE_4, 0, partIndex, 1);	// 戦闘頭
+		item.SetTableForItemParam(MenuPort.CODE_4, 1, partIndex, 2);	// 戦闘対象指定
 		Sub_BackButton(item, false).transform.parent = parts.transform;
 
 		Sub_BattleTarget(item, 0, parts.transform, -BATTLE_BUTTON_X, 4, BATTLE_BUTTON_Y1);
@@ -230,10 +230,10 @@ public partial class MenuPortItemTable {
 		parts.AddTextMesh(new Vector3(SHOP_YCUR, 4, BATTLE_UP_INFO_Y), 9, TextAlignment.Center, TextAnchor.MiddleCenter, 1);	// 戦闘対象指定頭
 		parts.AddTextMesh(new Vector3(191.5f, 4, BATTLE_UP_INFO_Y), 9, TextAlignment.Left, TextAnchor.MiddleLeft, 1);
 
-		var tt = item.AddParts(parts);
-		item.SetTableForItemParam(MenuPort.CODE_4, 0, tt, 1);	// 戦闘頭
-		item.SetTableForItemParam(MenuPort.CODE_4, 1, tt, 2);	// 戦闘対象指定
-		item.SetTableForItemParam(MenuPort.CODE_4, 2, tt, 3);	// HIT数
+		var partIndex = item.AddParts(parts);
+		item.SetTableForItemParam(MenuPort.CODE_4, 0, partIndex, 1);	// 戦闘頭
+		item.SetTableForItemParam(MenuPort.CODE_4, 1, partIndex, 2);	// 戦闘対象指定
+		item.SetTableForItemParam(MenuPort.CODE_4, 2, partIndex, 3);	// HIT数
 		Sub_BackButton(item, false).transform.parent = parts.transform;
 
 		Sub_BattleTarget(item, 0, parts.transform, -BATTLE_BUTTON_X, 4, BATTLE_BUTTON_Y1);
@@ -263,10 +263,10 @@ public partial class MenuPortItemTable {
 		} else {
 			parts.AddTextMesh(new Vector3(0, 4, -0.5f), 7.05f, TextAlignment.Center, TextAnchor.MiddleCenter, 1.1f);
 		}
-		short go = item.AddParts(parts);
-		item.SetTableForCode(buttonId, go);
+		short partIndex = item.AddParts(parts);
+		item.SetTableForCode(buttonId, partIndex);
 
-		item.SetTableForItemParam(buttonId, 0, go, 1);	// モンスター名
+		item.SetTableForItemParam(buttonId, 0, partIndex, 1);	// モンスター名
 		// Slot 1 recolours the label text instead of setting a value.
 		item.SetTableForItemParamTextColorChanger(buttonId, 1, parts);	// モンスターの捕獲可不可をカラーで示す
 	}
@@ -285,10 +285,10 @@ public partial class MenuPortItemTable {
 		parts.AddTextMesh(new Vector3(SHOP_YCUR, 4, BATTLE_UP_INFO_Y), 9, TextAlignment.Center, TextAnchor.MiddleCenter, 1);	// 戦闘対象指定頭
 		parts.AddTextMesh(new Vector3(191.5f, 4, BATTLE_UP_INFO_Y), 9, TextAlignment.Left, TextAnchor.MiddleLeft, 1);
 
-		var tt = item.AddParts(parts);
-		item.SetTableForItemParam(MenuPort.CODE_4, 0, tt, 1);	// 戦闘頭
-		item.SetTableForItemParam(MenuPort.CODE_4, 1, tt, 2);	// 戦闘対象指定
-	 	item.SetTableForItemParam(MenuPort.CODE_4, 2, tt, 3);	// HIT数
+		var partIndex = item.AddParts(parts);
+		item.SetTableForItemParam(MenuPort.CODE_4, 0, partIndex, 1);	// 戦闘頭
+		item.SetTableForItemParam(MenuPort.CODE_4, 1, partIndex, 2);	// 戦闘対象指定
+	 	item.SetTableForItemParam(MenuPort.CODE_4, 2, partIndex, 3);	// HIT数
 
 		Sub_BackButton(item, false).transform.parent = parts.transform;
 
@@ -328,13 +328,13 @@ public partial class MenuPortItemTable {
 		// 道具名
 		parts.AddTextMesh(new Vector3(-36, 4, 0), TEXT_SIZE3, TextAlignment.Left, TextAnchor.MiddleLeft, 1.05f);
 
-		short go = item.AddParts(parts);
-		item.SetTableForCode(buttonId, go);
+		short partIndex = item.AddParts(parts);
+		item.SetTableForCode(buttonId, partIndex);
 
-		item.SetTableForItemParam(buttonId, 0, go, 1);	// 道具名
-		item.SetTableForItemParam(buttonId, 1, go, 2);	// 魔宝アイコン
+		item.SetTableForItemParam(buttonId, 0, partIndex, 1);	// 道具名
+		item.SetTableForItemParam(buttonId, 1, partIndex, 2);	// 魔宝アイコン
 		// Slot 2 drives the same icon in its unset state.
-		item.SetTableForItemParam(buttonId, 2, go, 3);	// 魔宝アイコン(not設定)
+		item.SetTableForItemParam(buttonId, 2, partIndex, 3);	// 魔宝アイコン(not設定)
 	}
 
 
@@ -355,7 +355,7 @@ public partial class MenuPortItemTable {
 		// 戦闘Lv.
 		parts.AddTextMesh(new Vector3(-78, 4, -13), TEXT_SIZE5, TextAlignment.Left, TextAnchor.MiddleLeft, 1);
 
-		short go = item.AddParts(parts);
+		short partIndex = item.AddParts(parts);
 		// Code 0 hides the button and returns early, so it skips the darkening at the end. Codes
 		// outside 0 to 4 only reset the button tint to 0.
 		item.SetTableForCode(buttonId, delegate(short code) {
@@ -415,9 +415,9 @@ public partial class MenuPortItemTable {
 
 			item.SetTableForItemParam(buttonId, MenuPort.CODE_4, new StatusIconChanger(material, m.m_list[0], m.m_list[1]));
 		}
-		item.SetTableForItemParam(buttonId,  0, go, 1);	// 戦法名
-		item.SetTableForItemParam(buttonId,  1, go, 3);	// 戦法分類アイコン
-		item.SetTableForItemParam(buttonId,  2, go, 4);	// 使用可不可をカラーで示す
+		item.SetTableForItemParam(buttonId,  0, partIndex, 1);	// 戦法名
+		item.SetTableForItemParam(buttonId,  1, partIndex, 3);	// 戦法分類アイコン
+		item.SetTableForItemParam(buttonId,  2, partIndex, 4);	// 使用可不可をカラーで示す
 		item.SetTableForItemParamTextColorChanger(buttonId, 3, parts);		// 戦法ランクのカラー変更器
 	}
 
@@ -445,7 +445,7 @@ public partial class MenuPortItemTable {
 			MenuParts.SetTextColor(parts.AddTextMesh(new Vector3(80, 4, -15), 6, TextAlignment.Right, TextAnchor.MiddleRight, 1.05f).renderer, (short)6);
 		}
 
-		short go = item.AddParts(parts);
+		short partIndex = item.AddParts(parts);
 		// Code 1 centres the name vertically, and code 2 raises it (10 for language 1, 8
 		// otherwise) to make room for the cost line. Other non-zero codes keep the last position;
 		// code 0 hides the button.
@@ -460,8 +460,8 @@ public partial class MenuPortItemTable {
 								 		   parts.gameObject.SetActiveRecursively( code == 0 ? false : true );
 								 }
 		);
-		item.SetTableForItemParam(buttonId,  0, go, 1);	// 魔法名
-		item.SetTableForItemParam(buttonId,  1, go, 2); // 使用可不可をカラーで示す
+		item.SetTableForItemParam(buttonId,  0, partIndex, 1);	// 魔法名
+		item.SetTableForItemParam(buttonId,  1, partIndex, 2); // 使用可不可をカラーで示す
 	}
 
 
@@ -489,27 +489,27 @@ public partial class MenuPortItemTable {
 		MenuParts.APPLY_HERO = 1;	// 英雄のセットにする（戦闘2
 		parts.AddTextMesh(new Vector3(191.5f, 4, BATTLE_UP_INFO_Y), 9, TextAlignment.Left, TextAnchor.MiddleLeft, 1);
 
-       	short go = item.AddParts(parts);
+       	short partIndex = item.AddParts(parts);
 		// Parameter 3 goes to slot CODE_0 and parameters 0 to 2 go to CODE_1 to CODE_3, so the
 		// parameter numbers do not match the slot order.
-		item.SetTableForItemParam(MenuPort.CODE_4, 3, go, MenuPort.CODE_0);	// 戦闘魔法名
-		item.SetTableForItemParam(MenuPort.CODE_4, 0, go, MenuPort.CODE_1);	// 戦闘魔法戦闘0
-		item.SetTableForItemParam(MenuPort.CODE_4, 1, go, MenuPort.CODE_2);	// 戦闘魔法戦闘1
-		item.SetTableForItemParam(MenuPort.CODE_4, 2, go, MenuPort.CODE_3);	// 戦闘魔法戦闘2
+		item.SetTableForItemParam(MenuPort.CODE_4, 3, partIndex, MenuPort.CODE_0);	// 戦闘魔法名
+		item.SetTableForItemParam(MenuPort.CODE_4, 0, partIndex, MenuPort.CODE_1);	// 戦闘魔法戦闘0
+		item.SetTableForItemParam(MenuPort.CODE_4, 1, partIndex, MenuPort.CODE_2);	// 戦闘魔法戦闘1
+		item.SetTableForItemParam(MenuPort.CODE_4, 2, partIndex, MenuPort.CODE_3);	// 戦闘魔法戦闘2
 
-		go = item.AddParts(lists);
-		item.SetTableForItemParam(MenuPort.CODE_5, 0, go, MenuPort.CODE_0);
-		item.SetTableForCode(MenuPort.CODE_5, go);
-		MenuParts up = MenuParts.CreateButtonIcon(3, 34, MENU_SINGLE_ICON_SIZE, -1, 4);
+		partIndex = item.AddParts(lists);
+		item.SetTableForItemParam(MenuPort.CODE_5, 0, partIndex, MenuPort.CODE_0);
+		item.SetTableForCode(MenuPort.CODE_5, partIndex);
+		MenuParts arrow = MenuParts.CreateButtonIcon(3, 34, MENU_SINGLE_ICON_SIZE, -1, 4);
 		// The two arrow buttons mirror each other at x ∓198 on the list.
-		up.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
+		arrow.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
 					-198, 4, 87, lists.transform);
-		item.SetTableForCode(MenuPort.CODE_1, item.AddParts(up));
+		item.SetTableForCode(MenuPort.CODE_1, item.AddParts(arrow));
 
-		up = MenuParts.CreateButtonIcon(3, 35, MENU_SINGLE_ICON_SIZE, -1, 8);
-		up.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
+		arrow = MenuParts.CreateButtonIcon(3, 35, MENU_SINGLE_ICON_SIZE, -1, 8);
+		arrow.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
 					 198, 4, 87, lists.transform);
-		item.SetTableForCode(MenuPort.CODE_1, item.AddParts(up));
+		item.SetTableForCode(MenuPort.CODE_1, item.AddParts(arrow));
 
 		Sub_BackButton(item, false).transform.parent = parts.transform;
 
@@ -553,7 +553,7 @@ public partial class MenuPortItemTable {
 	/// <param name="type">Type.</param>
 	public static MenuPortItem Make_BattleChangeButton(short port, short type) {
 		MenuPortItem item = new MenuPortItem(port, type);
-		short        go;
+		short        partIndex;
 		MenuParts    parts = MenuParts.CreateButton(120, 20, 0, MenuParts.BACK_MATERIAL);
 
 		// Built with no parent, so it is placed at screen level.
@@ -565,9 +565,9 @@ public partial class MenuPortItemTable {
 							  						MenuParts.ALIGNMENT_MODE_CENTER, 0, 4, 0),
 										TEXT_SIZE, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
 
-		go = item.AddParts(parts);
-		item.SetTableForCode((short)0, go);
-		item.SetTableForItemParam(MenuPort.CODE_0, 0, go, 1);	// ▼
+		partIndex = item.AddParts(parts);
+		item.SetTableForCode((short)0, partIndex);
+		item.SetTableForItemParam(MenuPort.CODE_0, 0, partIndex, 1);	// ▼
 
 		MenuParts parts2 = MenuParts.CreateButton(120, 20, 1, MenuParts.BACK_MATERIAL);
 		parts2.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
@@ -578,9 +578,9 @@ public partial class MenuPortItemTable {
 							  						MenuParts.ALIGNMENT_MODE_CENTER, 0, 4, 0),
 										TEXT_SIZE, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
 
-		go = item.AddParts(parts2);
-		item.SetTableForCode(MenuPort.CODE_1, go);
-		item.SetTableForItemParam(MenuPort.CODE_1, 0, go, 1);	// ▲
+		partIndex = item.AddParts(parts2);
+		item.SetTableForCode(MenuPort.CODE_1, partIndex);
+		item.SetTableForItemParam(MenuPort.CODE_1, 0, partIndex, 1);	// ▲
 		// Parenting happens after both parts are registered. From here on, moving or hiding the ▲
 		// button also moves or hides the ▼ button.
 		parts.transform.parent = parts2.transform;
