@@ -89,29 +89,29 @@ public partial class MenuPortItemTable
     }
 
     //開始ボタン
-    private static MenuParts Sub_CasinoEnter(MenuPortItem item, short bid, short pad, Transform parent, short cid, short did)
+    private static MenuParts Sub_CasinoEnter(MenuPortItem item, short bid, short pad, Transform parent, short id, short sub)
     {
-        MenuParts data = MenuParts.CreateButton(68.5f, MONSTER_Y_OFFSET / 2 + 8.5f, bid, pad);
-        data.Build(4, 7, 96, 4, 30 + 4, null);
-        data.AddTextMesh(new Vector3(0, 8, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
+        MenuParts button = MenuParts.CreateButton(68.5f, MONSTER_Y_OFFSET / 2 + 8.5f, bid, pad);
+        button.Build(4, 7, 96, 4, 30 + 4, null);
+        button.AddTextMesh(new Vector3(0, 8, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
         // AddParts returns the index of the new part, and entry 1 of that part's list is tied to
         // the given slot.
-        item.SetTableForItemParam(cid, did, item.AddParts(data, false), 1);
-        data.transform.parent = parent;
+        item.SetTableForItemParam(id, sub, item.AddParts(button, false), 1);
+        button.transform.parent = parent;
 
-        return data;
+        return button;
     }
 
     //スロット開始ボタン
-    private static MenuParts Sub_CasinoStart(MenuPortItem item , short bid, short pad, Transform parent, short cid, short did)
+    private static MenuParts Sub_CasinoStart(MenuPortItem item , short bid, short pad, Transform parent, short id, short sub)
     {
-        MenuParts data = MenuParts.CreateButton(96.5f, 26, bid, pad);
-        data.Build(4, 7, 91, 4,  138, null);
-        data.AddTextMesh(new Vector3(0, 8, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
-        item.SetTableForItemParam(cid, did, item.AddParts(data, false), 1);
-        data.transform.parent = parent;
+        MenuParts button = MenuParts.CreateButton(96.5f, 26, bid, pad);
+        button.Build(4, 7, 91, 4,  138, null);
+        button.AddTextMesh(new Vector3(0, 8, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
+        item.SetTableForItemParam(id, sub, item.AddParts(button, false), 1);
+        button.transform.parent = parent;
 
-        return data;
+        return button;
     }
 
     //スロットルート
@@ -185,14 +185,14 @@ public partial class MenuPortItemTable
 
         // Five digit columns are built, each stepping by ten times the previous one: 1, 10, 100,
         // 1000, 10000. The last still fits in a short.
-        short[] n = new short[5] { 0, 1, 2, 3, 4 };
-        short t = 1;
-        foreach (short i in n)
+        short[] columns = new short[5] { 0, 1, 2, 3, 4 };
+        short step = 1;
+        foreach (short i in columns)
         {
             // Column i takes item slot i + 1, so slot 0 stays free for the bar's own texts and
             // buttons.
-            Sub_CasinoBuyUD(item, i, t, parts_bar, 0);
-            t *= 10;
+            Sub_CasinoBuyUD(item, i, step, parts_bar, 0);
+            step *= 10;
         }
 
         MenuParts back = Sub_BackButton(item, false);
@@ -482,14 +482,14 @@ public partial class MenuPortItemTable
             // Rows are placed 55 units apart, from 264 down to 99 for the fourth.
             float y = 264 - 55 * i;
 
-            MenuParts item4 = MenuParts.CreateButton(190, 14, i, 16);
-            item4.Build(4, 6, 118, 4, y, parts_bar.transform);
-            item4.AddTextMesh(new Vector3(0, 4, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
-            item4.AddTextMesh(new Vector3(180, 4, 0), 9, TextAlignment.Left, TextAnchor.MiddleLeft);
+            MenuParts button = MenuParts.CreateButton(190, 14, i, 16);
+            button.Build(4, 6, 118, 4, y, parts_bar.transform);
+            button.AddTextMesh(new Vector3(0, 4, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
+            button.AddTextMesh(new Vector3(180, 4, 0), 9, TextAlignment.Left, TextAnchor.MiddleLeft);
             
             // barIndex is reused here, so after the loop it holds the last fighter button's index
             // rather than the bar's.
-            barIndex = item.AddParts(item4, false);
+            barIndex = item.AddParts(button, false);
             item.SetTableForCode(i, barIndex);
             item.SetTableForItemParam(i, 0, barIndex, 1); //TOUCH  
             item.SetTableForItemParam(i, 1, barIndex, 2); //NEXT
@@ -628,7 +628,7 @@ public partial class MenuPortItemTable
             item.SetTableForCode(index, (short code) =>
             {
                 MenuPort.Param prm;
-                int m_code = (code & 0xFF);
+                int iconValue = (code & 0xFF);
                 // The high byte of the code selects the action (1 = move, 2 = turn, 3 = change
                 // icon) and the low byte carries the icon value; e.g. 0x0305 changes the icon to
                 // 5.
@@ -651,7 +651,7 @@ public partial class MenuPortItemTable
                         break;
 
                     case 3:
-                        icon[index].m_list[0].Change(m_code);
+                        icon[index].m_list[0].Change(iconValue);
                         break;
                 }
             });
