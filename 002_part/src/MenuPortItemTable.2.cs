@@ -440,9 +440,9 @@ public partial class MenuPortItemTable {
 			// With language 1 the cost line is left-aligned with tabs; other languages right-align
 			// it at x 80.
 			li.GetComponent<TextMesh>().tabSize = 8;
-			MenuParts.SetTextColor(li.renderer, (short)6);
+			MenuParts.SetTextColor(li.renderer, 6);
 		} else {
-			MenuParts.SetTextColor(parts.AddTextMesh(new Vector3(80, 4, -15), 6, TextAlignment.Right, TextAnchor.MiddleRight, 1.05f).renderer, (short)6);
+			MenuParts.SetTextColor(parts.AddTextMesh(new Vector3(80, 4, -15), 6, TextAlignment.Right, TextAnchor.MiddleRight, 1.05f).renderer, 6);
 		}
 
 		short partIndex = item.AddParts(parts);
@@ -474,8 +474,8 @@ public partial class MenuPortItemTable {
 	public static MenuPortItem Make_BattleIM(short port, short type) {
 		MenuPortItem  item = new MenuPortItem(port, type);
 		MenuParts     parts = MenuParts.CreateBuildFrameParts((type == BattleMessageManager.BATTLE_TACTICS)
-																? (short)MenuPort.CODE_198
-																: (short)MenuPort.CODE_199, 6, 0, 0, -2, false, true);
+																? MenuPort.CODE_198
+																: MenuPort.CODE_199, 6, 0, 0, -2, false, true);
 		// The list is parented to the frame so that both move and show together.
 		MenuParts     lists = MenuParts.CreateBuildTextMenu(7, 0, 4, MONSTER_W_HALF_SIZE, null,
 															9, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
@@ -566,7 +566,7 @@ public partial class MenuPortItemTable {
 										TEXT_SIZE, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
 
 		partIndex = item.AddParts(parts);
-		item.SetTableForCode((short)0, partIndex);
+		item.SetTableForCode(0, partIndex);
 		item.SetTableForItemParam(MenuPort.CODE_0, 0, partIndex, 1);	// ▼
 
 		MenuParts parts2 = MenuParts.CreateButton(120, 20, 1, MenuParts.BACK_MATERIAL);

@@ -479,7 +479,7 @@ public partial class MenuPortItemTable
 	public static void Sub_BattleUpStatus(MenuPortItem item, short no, Transform parent)
 	{
 		// Each slot is offset 111 units per index, so slot 3 sits at x 333.
-		float x = 111f * (float)no;
+		float x = 111f * no;
 		// When fixed update is in use, ShakeFrameEx is built in place of ShakeFrame.
 		ShakeFrame shake = ((!Boot.s_useFixedUpdate) ? MenuParts.CreateBuildFrameParts<ShakeFrame>(196, 0, x, 0f, 0f, false, false) : MenuParts.CreateBuildFrameParts<ShakeFrameEx>(196, 0, x, 0f, 0f, false, false));
 		MenuParts mp = MenuParts.Create(9);
@@ -566,7 +566,7 @@ public partial class MenuPortItemTable
 			{
 				battleUpCursor.gameObject.SetActiveRecursively(true);
 				battleUpCursor.ForceUpdate();
-				battleUpCursor.transform.localPosition = new Vector3(-200f + BATTLE_STATUS_XD * (float)code, 0f, -15f);
+				battleUpCursor.transform.localPosition = new Vector3(-200f + BATTLE_STATUS_XD * code, 0f, -15f);
 			}
 		});
 		return menuPortItem;
