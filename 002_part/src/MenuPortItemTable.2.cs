@@ -500,13 +500,13 @@ public partial class MenuPortItemTable {
 		partIndex = item.AddParts(lists);
 		item.SetTableForItemParam(MenuPort.CODE_5, 0, partIndex, MenuPort.CODE_0);
 		item.SetTableForCode(MenuPort.CODE_5, partIndex);
-		MenuParts arrow = MenuParts.CreateButtonIcon(3, 34, MENU_SINGLE_ICON_SIZE, -1, 4);
+		MenuParts arrow = MenuParts.CreateButtonIcon(3, 34, MENU_SINGLE_ICON_SIZE, -1, PAD_L);
 		// The two arrow buttons mirror each other at x ∓198 on the list.
 		arrow.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
 					-198, 4, 87, lists.transform);
 		item.SetTableForCode(MenuPort.CODE_1, item.AddParts(arrow));
 
-		arrow = MenuParts.CreateButtonIcon(3, 35, MENU_SINGLE_ICON_SIZE, -1, 8);
+		arrow = MenuParts.CreateButtonIcon(3, 35, MENU_SINGLE_ICON_SIZE, -1, PAD_R);
 		arrow.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
 					 198, 4, 87, lists.transform);
 		item.SetTableForCode(MenuPort.CODE_1, item.AddParts(arrow));

@@ -7,7 +7,7 @@ public partial class MenuPortItemTable
         MenuPortItem item = new MenuPortItem(port, type);
         MenuParts parts_waku = MenuParts.Create(4, false);
 
-        parts_waku.AddSquare(Vector3.zero, 0, true, SHOP_BTN_W, 24);
+        parts_waku.AddSquare(Vector3.zero, 0, true, SHOP_BTN_W, SHOP_BTN_H);
         parts_waku.Build(1, eIndent.CalcPosition(MenuMessage.m_window.gameObject, 7, 0, 0, 1), null);
         item.AddParts(parts_waku, false);
 
@@ -93,7 +93,7 @@ public partial class MenuPortItemTable
     {
         MenuParts button = MenuParts.CreateButton(68.5f, MONSTER_Y_OFFSET / 2 + 8.5f, bid, pad);
         button.Build(4, 7, 96, 4, 30 + 4, null);
-        button.AddTextMesh(new Vector3(0, 8, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
+        button.AddTextMesh(new Vector3(0, 8, 0), TEXT_SIZE2, TextAlignment.Center, TextAnchor.MiddleCenter);
         // AddParts returns the index of the new part, and entry 1 of that part's list is tied to
         // the given slot.
         item.SetTableForItemParam(id, sub, item.AddParts(button, false), 1);
@@ -107,7 +107,7 @@ public partial class MenuPortItemTable
     {
         MenuParts button = MenuParts.CreateButton(96.5f, 26, bid, pad);
         button.Build(4, 7, 91, 4,  138, null);
-        button.AddTextMesh(new Vector3(0, 8, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
+        button.AddTextMesh(new Vector3(0, 8, 0), TEXT_SIZE2, TextAlignment.Center, TextAnchor.MiddleCenter);
         item.SetTableForItemParam(id, sub, item.AddParts(button, false), 1);
         button.transform.parent = parent;
 
@@ -482,10 +482,10 @@ public partial class MenuPortItemTable
             // Rows are placed 55 units apart, from 264 down to 99 for the fourth.
             float y = 264 - 55 * i;
 
-            MenuParts button = MenuParts.CreateButton(190, 14, i, 16);
+            MenuParts button = MenuParts.CreateButton(190, 14, i, PAD_A);
             button.Build(4, 6, 118, 4, y, parts_bar.transform);
-            button.AddTextMesh(new Vector3(0, 4, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
-            button.AddTextMesh(new Vector3(180, 4, 0), 9, TextAlignment.Left, TextAnchor.MiddleLeft);
+            button.AddTextMesh(new Vector3(0, 4, 0), TEXT_SIZE2, TextAlignment.Center, TextAnchor.MiddleCenter);
+            button.AddTextMesh(new Vector3(180, 4, 0), TEXT_SIZE2, TextAlignment.Left, TextAnchor.MiddleLeft);
             
             // barIndex is reused here, so after the loop it holds the last fighter button's index
             // rather than the bar's.

@@ -351,11 +351,11 @@ public partial class MenuPortItemTable
 		menuPortItem.AddParts(menuParts);
 		MenuParts mp = MenuParts.CreateButton(90f, 4f, 0, PAD_A);
 		mp.Build(4, new Vector3(-67.5f, 4f, -24.5f), menuParts.transform);
-		mp.AddTextMesh(new Vector3(0f, 6f, 1f), 9.5f, TextAlignment.Center, TextAnchor.MiddleCenter, 1f);
+		mp.AddTextMesh(new Vector3(0f, 6f, 1f), TEXT_SIZE, TextAlignment.Center, TextAnchor.MiddleCenter, 1f);
 		menuPortItem.AddParts(mp);
 		MenuParts mp2 = MenuParts.CreateButton(90f, 4f, 1, PAD_A);
 		mp2.Build(4, new Vector3(67.5f, 4f, -24.5f), menuParts.transform);
-		mp2.AddTextMesh(new Vector3(0f, 6f, 1f), 9.5f, TextAlignment.Center, TextAnchor.MiddleCenter, 1f);
+		mp2.AddTextMesh(new Vector3(0f, 6f, 1f), TEXT_SIZE, TextAlignment.Center, TextAnchor.MiddleCenter, 1f);
 		menuPortItem.AddParts(mp2);
 		// Param 0 and param 1 route to the two buttons, which are parts 1 and 2; part 0 is the
 		// backing squares.
@@ -407,7 +407,7 @@ public partial class MenuPortItemTable
 	{
 		// Uses PAD_B unless the button is toggled externally, in which case it uses mask 1024,
 		// which is outside the PAD_ bits defined here.
-		MenuParts menuParts = MenuParts.CreateButton(32f, 23.5f, -1, (short)(bExternalToggle ? 1024 : 32));
+		MenuParts menuParts = MenuParts.CreateButton(32f, 23.5f, -1, (short)(bExternalToggle ? 1024 : PAD_B));
 		menuParts.m_externalToggle = bExternalToggle;
 		menuParts.ChangeParts(3, false);
 		menuParts.AddIcon(4, 0f, 4f, 0f, 11, false, 1.3f);
@@ -479,7 +479,7 @@ public partial class MenuPortItemTable
 	public static void Sub_BattleUpStatus(MenuPortItem item, short no, Transform parent)
 	{
 		// Each slot is offset 111 units per index, so slot 3 sits at x 333.
-		float x = 111f * no;
+		float x = BATTLE_STATUS_XD * no;
 		// When fixed update is in use, ShakeFrameEx is built in place of ShakeFrame.
 		ShakeFrame shake = ((!Boot.s_useFixedUpdate) ? MenuParts.CreateBuildFrameParts<ShakeFrame>(196, 0, x, 0f, 0f, false, false) : MenuParts.CreateBuildFrameParts<ShakeFrameEx>(196, 0, x, 0f, 0f, false, false));
 		MenuParts mp = MenuParts.Create(9);
@@ -574,7 +574,7 @@ public partial class MenuPortItemTable
 
 	public static void Sub_BattleAction(MenuPortItem item, short buttonId, int icon, Transform parent, float x, float y, float z, int W = 136, float H = 20f, int ix = 0)
 	{
-		MenuParts menuParts = MenuParts.CreateButton(W, H, buttonId, 16);
+		MenuParts menuParts = MenuParts.CreateButton(W, H, buttonId, PAD_A);
 		menuParts.ChangeParts(3, false);
 		// ix moves the icon right and the label left by the same amount.
 		menuParts.AddIcon(4, -49 + ix, 4f, 0f, icon, false, 0.8f);
@@ -607,7 +607,7 @@ public partial class MenuPortItemTable
 	/// </summary>
 	public static Transform Sub_BattleInfo(MenuPortItem item, short buttonId, Transform parent)
 	{
-		MenuParts menuParts = MenuParts.CreateButton(136f, 20f, buttonId, 16);
+		MenuParts menuParts = MenuParts.CreateButton(136f, 20f, buttonId, PAD_A);
 		menuParts.ChangeParts(3, false);
 		menuParts.Build(4, 7, 0f, 0f, 0f, parent);
 		menuParts.AddTextMesh(new Vector3(0f, 4f, 0f), 9.5f, TextAlignment.Center, TextAnchor.MiddleCenter);
