@@ -430,54 +430,54 @@ public partial class MenuPortItemTable
 	{
 		MenuPortItem menuPortItem = new MenuPortItem(port, type);
 		MenuParts parent;
-		float num;
-		float num2;
-		float num3;
-		float num4;
-		float num5;
+		float headerZ;
+		float rowTop;
+		float rowPitch;
+		float columnZ;
+		float columnSpacing;
 		if (type == 0)
 		{
 			parent = MenuParts.CreateBuildFrameParts(225, 6, 0f, 0f, -2f, false, false);
-			num = 472f;
-			num2 = 393f;
-			num3 = 58f;
-			num4 = 404.5f;
-			num5 = 3.07f;
+			headerZ = 472f;
+			rowTop = 393f;
+			rowPitch = 58f;
+			columnZ = 404.5f;
+			columnSpacing = 3.07f;
 		}
 		else
 		{
 			parent = MenuParts.CreateBuildFrameParts(226, 6, 0f, 0f, -2f, false, false);
-			num = 321f;
-			num2 = 252f;
-			num3 = 52f;
-			num4 = 263.5f;
+			headerZ = 321f;
+			rowTop = 252f;
+			rowPitch = 52f;
+			columnZ = 263.5f;
 			// The column text's line spacing is scaled with the row pitch so the text stays level
 			// with the buttons. For example, 3.07 * 52 / 58 ≈ 2.75.
-			num5 = 3.07f * num3 / 58f;
+			columnSpacing = 3.07f * rowPitch / 58f;
 		}
 		if (GetLangages.m_langagesNumber <= 2)
 		{
-			parent.AddTextMesh(new Vector3(48f, 4f, num), 9f, TextAlignment.Left, TextAnchor.MiddleCenter, 1.25f);
+			parent.AddTextMesh(new Vector3(48f, 4f, headerZ), 9f, TextAlignment.Left, TextAnchor.MiddleCenter, 1.25f);
 		}
 		else
 		{
-			parent.AddTextMesh(new Vector3(18.5f, 4f, num), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.25f);
+			parent.AddTextMesh(new Vector3(18.5f, 4f, headerZ), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.25f);
 		}
-		parent.AddTextMesh(new Vector3(192f, 4f, num4), 9f, TextAlignment.Center, TextAnchor.UpperCenter, num5);
-		parent.AddTextMesh(new Vector3(252f, 4f, num4), 9f, TextAlignment.Center, TextAnchor.UpperCenter, num5);
-		parent.AddTextMesh(new Vector3(442.5f, 4f, num4), 9f, TextAlignment.Right, TextAnchor.UpperRight, num5);
+		parent.AddTextMesh(new Vector3(192f, 4f, columnZ), 9f, TextAlignment.Center, TextAnchor.UpperCenter, columnSpacing);
+		parent.AddTextMesh(new Vector3(252f, 4f, columnZ), 9f, TextAlignment.Center, TextAnchor.UpperCenter, columnSpacing);
+		parent.AddTextMesh(new Vector3(442.5f, 4f, columnZ), 9f, TextAlignment.Right, TextAnchor.UpperRight, columnSpacing);
 		short code = menuPortItem.AddParts(parent, false);
 		menuPortItem.SetTableForItemParam(6, 0, (int)code, 1);
 		menuPortItem.SetTableForItemParam(6, 1, (int)code, 2);
 		menuPortItem.SetTableForItemParam(6, 2, (int)code, 3);
 		menuPortItem.SetTableForItemParam(6, 3, (int)code, 4);
-		short num6 = 0;
-		while (num6 < 6)
+		short row = 0;
+		while (row < 6)
 		{
-			// Rows step down by num3 from num2. Type 0 gives 393, 335 … 103, and type 1 gives 252,
+			// Rows step down by rowPitch from rowTop. Type 0 gives 393, 335 … 103, and type 1 gives 252,
 			// 194 … -8.
-			MenuPortItemTable.Sub_ShopBuyButton(menuPortItem, parent, num2 - num3 * (float)num6, num6, true);
-			num6 += 1;
+			MenuPortItemTable.Sub_ShopBuyButton(menuPortItem, parent, rowTop - rowPitch * (float)row, row, true);
+			row += 1;
 		}
 		MenuPortItemTable.Sub_BackButton(menuPortItem, false).transform.parent = parent.transform;
 		return menuPortItem;
@@ -541,8 +541,8 @@ public partial class MenuPortItemTable
 	{
 		MenuPortItem menuPortItem = new MenuPortItem(port, type);
 		MenuParts menuParts;
-		float num = 0f;
-		float num2 = 0f;
+		float headerShift = 0f;
+		float charaShift = 0f;
 		if (type == 0)
 		{
 			menuParts = MenuParts.CreateBuildFrameParts(228, 6, 0f, 0f, -2f, false, false);
@@ -552,41 +552,41 @@ public partial class MenuPortItemTable
 			menuParts = MenuParts.CreateBuildFrameParts(229, 6, 0f, 0f, -2f, false, false);
 			// Type 1 moves the header text up by 247 and the character buttons by 220, and shows
 			// only two character buttons instead of four.
-			num = 247f;
-			num2 = 220f;
+			headerShift = 247f;
+			charaShift = 220f;
 		}
 		if (GetLangages.m_langagesNumber <= 2)
 		{
-			menuParts.AddTextMesh(new Vector3(48.5f, 4f, 472f - num), (GetLangages.m_langagesNumber != 1) ? 9f : 8.5f, TextAlignment.Left, TextAnchor.MiddleCenter, 1.25f);
+			menuParts.AddTextMesh(new Vector3(48.5f, 4f, 472f - headerShift), (GetLangages.m_langagesNumber != 1) ? 9f : 8.5f, TextAlignment.Left, TextAnchor.MiddleCenter, 1.25f);
 		}
 		else
 		{
-			menuParts.AddTextMesh(new Vector3(18.5f, 4f, 472f - num), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.25f);
+			menuParts.AddTextMesh(new Vector3(18.5f, 4f, 472f - headerShift), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.25f);
 		}
-		menuParts.AddTextMesh(new Vector3(176f, 4f, 497.5f - num), 9f, TextAlignment.Center, TextAnchor.MiddleCenter, 1.25f);
-		menuParts.AddTextMesh(new Vector3(140.5f, 4f, 458.5f - num), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.1f);
-		menuParts.AddTextMesh(new Vector3(269f, 4f, 472f - num), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.25f);
+		menuParts.AddTextMesh(new Vector3(176f, 4f, 497.5f - headerShift), 9f, TextAlignment.Center, TextAnchor.MiddleCenter, 1.25f);
+		menuParts.AddTextMesh(new Vector3(140.5f, 4f, 458.5f - headerShift), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.1f);
+		menuParts.AddTextMesh(new Vector3(269f, 4f, 472f - headerShift), 9f, TextAlignment.Left, TextAnchor.MiddleLeft, 1.25f);
 		menuParts.AddTextMesh(new Vector3(11.5f, 4f, 58f), 9f, TextAlignment.Left, TextAnchor.UpperLeft, 1.25f);
 		short code = menuPortItem.AddParts(menuParts, false);
-		short num3 = 0;
+		short param = 0;
 		// Params 4/0 to 4/4 point at list entries 1 to 5, the five text meshes added above. 4/5 is
 		// the page text set by Sub_ShopPageing, and 4/6 is the icon part.
-		while (num3 < 5)
+		while (param < 5)
 		{
-			menuPortItem.SetTableForItemParam(4, num3, (int)code, 1 + num3);
-			num3 += 1;
+			menuPortItem.SetTableForItemParam(4, param, (int)code, 1 + param);
+			param += 1;
 		}
 		MenuPortItemTable.Sub_ShopPageing(menuPortItem, menuParts, code, 4, 5, 4);
 		MenuParts menuParts2 = MenuParts.Create(0, false);
 		menuParts2.AddIcon(0, 0f, 0f, 0f, 0, true, 0.9f);
-		menuParts2.Build(4, 6, 117f, 4f, 458.5f - num, menuParts.transform);
+		menuParts2.Build(4, 6, 117f, 4f, 458.5f - headerShift, menuParts.transform);
 		menuPortItem.SetTableForItemParam(4, 6, (int)menuPortItem.AddParts(menuParts2, false), 0);
-		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 0, -104f, 345f - num2);
-		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 1, 104f, 345f - num2);
+		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 0, -104f, 345f - charaShift);
+		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 1, 104f, 345f - charaShift);
 		if (type == 0)
 		{
-			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 2, -104f, 205f - num2);
-			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 3, 104f, 205f - num2);
+			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 2, -104f, 205f - charaShift);
+			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 3, 104f, 205f - charaShift);
 		}
 		MenuPortItemTable.Sub_BackButton(menuPortItem, false).transform.parent = menuParts.transform;
 		return menuPortItem;
