@@ -239,37 +239,37 @@ public partial class MenuPortItemTable
 		GameObject[] blist = new GameObject[15];
 		// This is set before Build.
 		menuParts2.m_externalToggle = true;
-		short num = menuPortItem.AddParts(menuParts, false);
+		short partIndex = menuPortItem.AddParts(menuParts, false);
 		MenuParts.SetTextColor((blist[12] = menuParts.AddTextMesh(4, -192f, 8f, 151.5f, 9f, TextAlignment.Left, TextAnchor.UpperLeft, 1.78f)).renderer, Id.E_COLOR.black);
 		MenuParts.SetTextColor((blist[13] = menuParts.AddTextMesh(4, 8.5f, 8f, 151.5f, 9f, TextAlignment.Left, TextAnchor.UpperLeft, 1.78f)).renderer, Id.E_COLOR.black);
 		MenuParts.SetTextColor((blist[14] = menuParts.AddTextMesh(4, 198f, 8f, 151.5f, 9f, TextAlignment.Right, TextAnchor.UpperRight, 1.78f)).renderer, Id.E_COLOR.black);
-		menuPortItem.SetTableForItemParam(12, 2, (int)num, 1);
-		menuPortItem.SetTableForItemParam(12, 3, (int)num, 2);
-		menuPortItem.SetTableForItemParam(12, 4, (int)num, 3);
+		menuPortItem.SetTableForItemParam(12, 2, (int)partIndex, 1);
+		menuPortItem.SetTableForItemParam(12, 3, (int)partIndex, 2);
+		menuPortItem.SetTableForItemParam(12, 4, (int)partIndex, 3);
 		menuParts2.Build(4, 6, 189f, 4f, 32.5f, menuParts.transform);
 		menuParts2.AddTextMesh(new Vector3(0f, 4f, 0f), 9f, TextAlignment.Center, TextAnchor.MiddleCenter, 1f);
-		num = menuPortItem.AddParts(menuParts2, false);
-		menuPortItem.SetTableForCode(12, num);
-		menuPortItem.SetTableForItemParam(12, 0, (int)num, 0);
-		menuPortItem.SetTableForItemParam(12, 1, (int)num, 1);
+		partIndex = menuPortItem.AddParts(menuParts2, false);
+		menuPortItem.SetTableForCode(12, partIndex);
+		menuPortItem.SetTableForItemParam(12, 0, (int)partIndex, 0);
+		menuPortItem.SetTableForItemParam(12, 1, (int)partIndex, 1);
 		MenuParts menuParts3 = MenuParts.CreateButtonIcon(10, 0, 0.9f, 0, 4);
 		menuParts3.Build(4, new Vector3(-152f, 4f, 0f), menuParts2.transform);
 		menuPortItem.AddParts(menuParts3, false);
 		menuParts3 = MenuParts.CreateButtonIcon(10, 1, 0.9f, 0, 8);
 		menuParts3.Build(4, new Vector3(152f, 4f, 0f), menuParts2.transform);
 		menuPortItem.AddParts(menuParts3, false);
-		short num2 = 0;
-		short num3 = 0;
+		short row = 0;
+		short id = 0;
 		// Six rows of two columns, at x -103.5 and 103.5, with y = 140 - 56 * row, giving 140 down
 		// to -140. Button ids 0 to 11 follow row-major order.
-		while (num2 < 6)
+		while (row < 6)
 		{
-			float num4 = 140f - 56f * (float)num2;
-			blist[(int)num3] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, num3, -103.5f, num4);
-			num3 += 1;
-			blist[(int)num3] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, num3, 103.5f, num4);
-			num3 += 1;
-			num2 += 1;
+			float y = 140f - 56f * (float)row;
+			blist[(int)id] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, id, -103.5f, y);
+			id += 1;
+			blist[(int)id] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, id, 103.5f, y);
+			id += 1;
+			row += 1;
 		}
 		MenuPortItemTable.Sub_BackButton(menuPortItem, false).transform.parent = menuParts.transform;
 		// The quad's half-height scales with the camera aspect ratio. At an aspect of 4/3 it is
@@ -328,18 +328,18 @@ public partial class MenuPortItemTable
 		menuPortItem.SetTableForCode(13, delegate(short code)
 		{
 			bool flag = code != 0;
-			short num6;
+			short i;
 			// A nonzero code shows the entry buttons (0 to 11) and hides the header texts (12 to
-			// 14). Zero does the reverse. num6 carries over from the first loop into the second.
-			for (num6 = 0; num6 < 12; num6 += 1)
+			// 14). Zero does the reverse. i carries over from the first loop into the second.
+			for (i = 0; i < 12; i += 1)
 			{
-				blist[(int)num6].SetActiveRecursively(flag);
+				blist[(int)i].SetActiveRecursively(flag);
 			}
 			flag = !flag;
-			while (num6 < 15)
+			while (i < 15)
 			{
-				blist[(int)num6].SetActiveRecursively(flag);
-				num6 += 1;
+				blist[(int)i].SetActiveRecursively(flag);
+				i += 1;
 			}
 		});
 		return menuPortItem;
