@@ -9,7 +9,7 @@ public partial class MenuPortItemTable
 		MenuParts menuParts = MenuParts.CreateBuildFrameParts(268, 6, 0f, 0f, -2f, true, false);
 		menuParts.SetButtonColliderOut(-1, 128);
 		mpi.AddParts(menuParts, false);
-		for (short num = 0; num < 4; num += 1)
+		for (short row = 0; row < 4; row += 1)
 		{
 			MenuParts menuParts2 = MenuParts.Create(1, false);
 			menuParts2.AddIcon(0, 10f, 0f, 0f, 0, false, 0.95f);
@@ -21,23 +21,23 @@ public partial class MenuPortItemTable
 			menuParts2.AddIcon(0, 44f, 2f, 0f, 0, false, 1.1f);
 			menuParts2.AddIcon(0, 44f, 2f, -18f, 0, false, 1.1f);
 			// The four rows are 130 apart, at z 519, 389, 259 and 129.
-			menuParts2.Build(0, 6, 5f, 4f, 519f - 130f * (float)num, menuParts.transform);
+			menuParts2.Build(0, 6, 5f, 4f, 519f - 130f * (float)row, menuParts.transform);
 			MenuParts.APPLY_HERO = 1;
 			menuParts2.AddTextMesh(new Vector3(63f, 0f, -2f), 9.5f, TextAlignment.Left, TextAnchor.UpperLeft, 1f);
 			// Tabs are narrower, 5 instead of 8, when the language number is 2.
 			menuParts2.AddTextMesh(new Vector3(14f, 0f, -24f), 9f, TextAlignment.Left, TextAnchor.UpperLeft, 1.02f).GetComponent<TextMesh>().tabSize = (float)((GetLangages.m_langagesNumber != 2) ? 8 : 5);
 			menuParts2.AddTextMesh(new Vector3(1f, 4f, -1f), 8.5f, TextAlignment.Left, TextAnchor.UpperLeft, 1f);
-			short code = mpi.AddParts(menuParts2, false);
-			mpi.SetTableForCode(num, code);
+			short partIndex = mpi.AddParts(menuParts2, false);
+			mpi.SetTableForCode(row, partIndex);
 			// Each row's part lists its entries in add order: 0 is the first icon, 1 and 2 are the
 			// status icons, 3 to 5 are the text meshes. Params 0 to 3 point at entries 0, 3, 4 and
 			// 5. Reordering the Add calls above changes these indices.
-			mpi.SetTableForItemParam(num, 0, (int)code, 0);
-			mpi.SetTableForItemParam(num, 1, (int)code, 3);
-			mpi.SetTableForItemParam(num, 2, (int)code, 4);
-			mpi.SetTableForItemParam(num, 3, (int)code, 5);
-			mpi.SetTableForItemParamTextColorChanger(num, 4, menuParts2);
-			mpi.SetTableForItemParam(num, 5, new MenuPortItemTable.StatusIconChanger(nowMaterial, menuParts2.m_list[1], menuParts2.m_list[2]));
+			mpi.SetTableForItemParam(row, 0, (int)partIndex, 0);
+			mpi.SetTableForItemParam(row, 1, (int)partIndex, 3);
+			mpi.SetTableForItemParam(row, 2, (int)partIndex, 4);
+			mpi.SetTableForItemParam(row, 3, (int)partIndex, 5);
+			mpi.SetTableForItemParamTextColorChanger(row, 4, menuParts2);
+			mpi.SetTableForItemParam(row, 5, new MenuPortItemTable.StatusIconChanger(nowMaterial, menuParts2.m_list[1], menuParts2.m_list[2]));
 		}
 		return mpi;
 	}
