@@ -102,17 +102,17 @@ public partial class MenuPortItemTable {
 
     public static void Sub_RootMenuButton(MenuPortItem item, short id, short buttonId, int icon, Transform parent, float x, float y, float z, bool bFix = false)
     {
-        // A fixed button gets a different icon size, a shift of 8 and text alignment 7 instead of
+        // A fixed button gets a different icon size, an icon x shift of 8 and icon z 7 instead of
         // 14.
         float iconSize = (bFix ? MENU_SINGLE_ICON_SIZE : 0.86f);
         int iconPosBias = (bFix ? 8 : 0);
-        int textAlign = (bFix ? 7 : 14);
+        int iconPosZ = (bFix ? 7 : 14);
         MenuParts forItemUse;
         short result;
 
         forItemUse = MenuParts.CreateButton( 77, 40, buttonId );
         forItemUse.ChangeParts( 3, false, false );
-        forItemUse.AddIcon( 4, iconPosBias, 4, textAlign, icon, false, iconSize );
+        forItemUse.AddIcon( 4, iconPosBias, 4, iconPosZ, icon, false, iconSize );
         forItemUse.Build( 0, 8, x, y, z, parent );
         forItemUse.AddTextMesh( eIndent.CalcLocalPosition( forItemUse.gameObject, 7, 0, 4, 8 ), TEXT_SIZE, TextAlignment.Center, TextAnchor.LowerCenter );
         result = item.AddParts( forItemUse );
