@@ -21,7 +21,7 @@ public partial class MenuPortItemTable
 			menuParts2.AddIcon(0, 44f, 2f, 0f, 0, false, 1.1f);
 			menuParts2.AddIcon(0, 44f, 2f, -18f, 0, false, 1.1f);
 			// The four rows are 130 apart, at z 519, 389, 259 and 129.
-			menuParts2.Build(0, 6, 5f, 4f, 519f - 130f * (float)row, menuParts.transform);
+			menuParts2.Build(0, 6, 5f, 4f, 519f - 130f * row, menuParts.transform);
 			MenuParts.APPLY_HERO = 1;
 			menuParts2.AddTextMesh(new Vector3(63f, 0f, -2f), 9.5f, TextAlignment.Left, TextAnchor.UpperLeft, 1f);
 			// Tabs are narrower, 5 instead of 8, when the language number is 2.
@@ -32,10 +32,10 @@ public partial class MenuPortItemTable
 			// Each row's part lists its entries in add order: 0 is the first icon, 1 and 2 are the
 			// status icons, 3 to 5 are the text meshes. Params 0 to 3 point at entries 0, 3, 4 and
 			// 5. Reordering the Add calls above changes these indices.
-			mpi.SetTableForItemParam(row, 0, (int)partIndex, 0);
-			mpi.SetTableForItemParam(row, 1, (int)partIndex, 3);
-			mpi.SetTableForItemParam(row, 2, (int)partIndex, 4);
-			mpi.SetTableForItemParam(row, 3, (int)partIndex, 5);
+			mpi.SetTableForItemParam(row, 0, partIndex, 0);
+			mpi.SetTableForItemParam(row, 1, partIndex, 3);
+			mpi.SetTableForItemParam(row, 2, partIndex, 4);
+			mpi.SetTableForItemParam(row, 3, partIndex, 5);
 			mpi.SetTableForItemParamTextColorChanger(row, 4, menuParts2);
 			mpi.SetTableForItemParam(row, 5, new MenuPortItemTable.StatusIconChanger(nowMaterial, menuParts2.m_list[1], menuParts2.m_list[2]));
 		}
@@ -243,15 +243,15 @@ public partial class MenuPortItemTable
 		MenuParts.SetTextColor((blist[12] = menuParts.AddTextMesh(4, -192f, 8f, 151.5f, 9f, TextAlignment.Left, TextAnchor.UpperLeft, 1.78f)).renderer, Id.E_COLOR.black);
 		MenuParts.SetTextColor((blist[13] = menuParts.AddTextMesh(4, 8.5f, 8f, 151.5f, 9f, TextAlignment.Left, TextAnchor.UpperLeft, 1.78f)).renderer, Id.E_COLOR.black);
 		MenuParts.SetTextColor((blist[14] = menuParts.AddTextMesh(4, 198f, 8f, 151.5f, 9f, TextAlignment.Right, TextAnchor.UpperRight, 1.78f)).renderer, Id.E_COLOR.black);
-		menuPortItem.SetTableForItemParam(12, 2, (int)partIndex, 1);
-		menuPortItem.SetTableForItemParam(12, 3, (int)partIndex, 2);
-		menuPortItem.SetTableForItemParam(12, 4, (int)partIndex, 3);
+		menuPortItem.SetTableForItemParam(12, 2, partIndex, 1);
+		menuPortItem.SetTableForItemParam(12, 3, partIndex, 2);
+		menuPortItem.SetTableForItemParam(12, 4, partIndex, 3);
 		menuParts2.Build(4, 6, 189f, 4f, 32.5f, menuParts.transform);
 		menuParts2.AddTextMesh(new Vector3(0f, 4f, 0f), 9f, TextAlignment.Center, TextAnchor.MiddleCenter, 1f);
 		partIndex = menuPortItem.AddParts(menuParts2, false);
 		menuPortItem.SetTableForCode(12, partIndex);
-		menuPortItem.SetTableForItemParam(12, 0, (int)partIndex, 0);
-		menuPortItem.SetTableForItemParam(12, 1, (int)partIndex, 1);
+		menuPortItem.SetTableForItemParam(12, 0, partIndex, 0);
+		menuPortItem.SetTableForItemParam(12, 1, partIndex, 1);
 		MenuParts menuParts3 = MenuParts.CreateButtonIcon(10, 0, 0.9f, 0, 4);
 		menuParts3.Build(4, new Vector3(-152f, 4f, 0f), menuParts2.transform);
 		menuPortItem.AddParts(menuParts3, false);
@@ -264,10 +264,10 @@ public partial class MenuPortItemTable
 		// to -140. Button ids 0 to 11 follow row-major order.
 		while (row < 6)
 		{
-			float y = 140f - 56f * (float)row;
-			blist[(int)id] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, id, -103.5f, y);
+			float y = 140f - 56f * row;
+			blist[id] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, id, -103.5f, y);
 			id += 1;
-			blist[(int)id] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, id, 103.5f, y);
+			blist[id] = MenuPortItemTable.Sub_MonsterEncyclopediaButton(menuPortItem, menuParts.transform, id, 103.5f, y);
 			id += 1;
 			row += 1;
 		}
@@ -333,12 +333,12 @@ public partial class MenuPortItemTable
 			// 14). Zero does the reverse. i carries over from the first loop into the second.
 			for (i = 0; i < 12; i += 1)
 			{
-				blist[(int)i].SetActiveRecursively(flag);
+				blist[i].SetActiveRecursively(flag);
 			}
 			flag = !flag;
 			while (i < 15)
 			{
-				blist[(int)i].SetActiveRecursively(flag);
+				blist[i].SetActiveRecursively(flag);
 				i += 1;
 			}
 		});
@@ -476,7 +476,7 @@ public partial class MenuPortItemTable
 		{
 			// Rows step down by rowPitch from rowTop. Type 0 gives 393, 335 … 103, and type 1 gives 252,
 			// 194 … -8.
-			MenuPortItemTable.Sub_ShopBuyButton(menuPortItem, parent, rowTop - rowPitch * (float)row, row, true);
+			MenuPortItemTable.Sub_ShopBuyButton(menuPortItem, parent, rowTop - rowPitch * row, row, true);
 			row += 1;
 		}
 		MenuPortItemTable.Sub_BackButton(menuPortItem, false).transform.parent = parent.transform;
@@ -573,7 +573,7 @@ public partial class MenuPortItemTable
 		// the page text set by Sub_ShopPageing, and 4/6 is the icon part.
 		while (param < 5)
 		{
-			menuPortItem.SetTableForItemParam(4, param, (int)code, 1 + param);
+			menuPortItem.SetTableForItemParam(4, param, code, 1 + param);
 			param += 1;
 		}
 		MenuPortItemTable.Sub_ShopPageing(menuPortItem, menuParts, code, 4, 5, 4);
