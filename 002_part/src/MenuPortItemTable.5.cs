@@ -581,12 +581,12 @@ public partial class MenuPortItemTable
 		menuParts2.AddIcon(0, 0f, 0f, 0f, 0, true, 0.9f);
 		menuParts2.Build(4, 6, 117f, 4f, 458.5f - headerShift, menuParts.transform);
 		menuPortItem.SetTableForItemParam(4, 6, (int)menuPortItem.AddParts(menuParts2, false), 0);
-		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 0, -104f, 345f - charaShift);
-		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 1, 104f, 345f - charaShift);
+		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 0, -SHOP_CHARA_X, 345f - charaShift);
+		MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 1, SHOP_CHARA_X, 345f - charaShift);
 		if (type == 0)
 		{
-			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 2, -104f, 205f - charaShift);
-			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 3, 104f, 205f - charaShift);
+			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 2, -SHOP_CHARA_X, 205f - charaShift);
+			MenuPortItemTable.Sub_ShopCharaButton(menuPortItem, menuParts, 3, SHOP_CHARA_X, 205f - charaShift);
 		}
 		MenuPortItemTable.Sub_BackButton(menuPortItem, false).transform.parent = menuParts.transform;
 		return menuPortItem;
