@@ -47,7 +47,7 @@ public partial class MenuPortItemTable {
 
 
 		float x;
-		float xx;
+		float shiftedX;
 		float ts;
 		var align = TextAnchor.MiddleLeft;
 
@@ -55,7 +55,7 @@ public partial class MenuPortItemTable {
 		// uses TEXT_SIZE3.
 		if(GetLangages.m_langagesNumber < 3) {
 			x = 175 + 29;
-			xx = 48;
+			shiftedX = 48;
 			align = TextAnchor.MiddleCenter;
 
 			ts = GetLangages.m_langagesNumber == 1 ? TEXT_SIZE3 : 9;
@@ -63,7 +63,7 @@ public partial class MenuPortItemTable {
 		else
 		{
 			x = 175;
-			xx = 18.5f;
+			shiftedX = 18.5f;
 			ts = 9;	
 		}
 
@@ -71,7 +71,7 @@ public partial class MenuPortItemTable {
 		item.SetTableForItemParam((short)4 , (short)0 , (int)item.AddParts( title , false ) , 0 ) ;
 
 		// Code 4 moves the title: code 0 puts it back at x with width 472, any other code shifts
-		// it to xx with width 282.5. The lambda captures x and xx as set by the language branch
+		// it to shiftedX with width 282.5. The lambda captures x and shiftedX as set by the language branch
 		// above, so both must be assigned before this point.
 		item.SetTableForCode( 4, (code) =>
 		{
@@ -79,7 +79,7 @@ public partial class MenuPortItemTable {
 			if (code == 0)
 				pos = eIndent.CalcScreenPosition( 6 , x , pos.y , 472);
 			else
-				pos = eIndent.CalcScreenPosition( 6 , xx , pos.y , 282.5f);	
+				pos = eIndent.CalcScreenPosition( 6 , shiftedX , pos.y , 282.5f);	
 			title.transform.position = pos;
 		});
 
