@@ -26,11 +26,11 @@ public partial class MenuPortItemTable {
 		// AddIcon/AddTextMesh calls above shifts these slot numbers.
 		short	parts_id = item.AddParts( parts , false ) ;
 		item.SetTableForCode( no , parts_id ) ;
-		item.SetTableForItemParam((short)no, (short)0 , (int)parts_id , 1 );
-		item.SetTableForItemParam((short)no, (short)1, (int)parts_id , 2 );
-		item.SetTableForItemParam((short)no, (short)2 , (int)parts_id , 4 );
-		item.SetTableForItemParam((short)no, (short)3, (int)parts_id , 5 );
-		item.SetTableForItemParam((short)no, (short)4, (int)parts_id , 6 );
+		item.SetTableForItemParam(no, 0 , parts_id , 1 );
+		item.SetTableForItemParam(no, 1, parts_id , 2 );
+		item.SetTableForItemParam(no, 2 , parts_id , 4 );
+		item.SetTableForItemParam(no, 3, parts_id , 5 );
+		item.SetTableForItemParam(no, 4, parts_id , 6 );
 	}
 
 	public static MenuPortItem Make_ShopSellItemList( short port , short type )
@@ -68,7 +68,7 @@ public partial class MenuPortItemTable {
 		}
 
 		title = MenuParts.CreateBuildTextMenu(6 , x , 4 , 472 , parts.transform , ts , TextAlignment.Left   , align , 1.25f) ;
-		item.SetTableForItemParam((short)4 , (short)0 , (int)item.AddParts( title , false ) , 0 ) ;
+		item.SetTableForItemParam(4 , 0 , item.AddParts( title , false ) , 0 ) ;
 
 		// Code 4 moves the title: code 0 puts it back at x with width 472, any other code shifts
 		// it to shiftedX with width 282.5. The lambda captures x and shiftedX as set by the language branch
@@ -521,7 +521,7 @@ public partial class MenuPortItemTable {
 		// Code 0 points to the small text and code 1 to the button; both are parented to root, so
 		// moving root moves them too.
 		item.SetTableForCode(0, parts_id);
-		item.SetTableForItemParam((short)0, (short)1, (int)parts_id , 0);
+		item.SetTableForItemParam(0, 1, parts_id , 0);
 		parts.transform.parent = root.transform;
 
 		parts = MenuParts.CreateButton( 64 , 18 , 0 , 16 ) ;
@@ -590,7 +590,7 @@ public partial class MenuPortItemTable {
 		item.SetTableForItemParam(no, 2, (int)parts_id, 2);
 		item.SetTableForItemParam(no, 3, (int)parts_id, 3);
 		item.SetTableForItemParam(no, 4, (int)parts_id, 4);
-		item.SetTableForItemParam(no, (short)5, (int)parts_id, 5);
+		item.SetTableForItemParam(no, 5, parts_id, 5);
 		// Slot 6 takes the whole button, not a text, so the menu can change its text colour.
 		item.SetTableForItemParamTextColorChanger(no, (short)6, parts);
 	}
@@ -650,7 +650,7 @@ public partial class MenuPortItemTable {
 			null, TEXT_SIZE , TextAlignment.Left , TextAnchor.MiddleLeft, 1.00f) ;
 		item.AddParts(message, false);
 		// The message must stay the first part so that parts id 0 refers to it.
-		item.SetTableForItemParam((short)0, (short)0, 0 , (int)0);
+		item.SetTableForItemParam(0, 0, 0 , 0);
 
 		return item;
 	}
