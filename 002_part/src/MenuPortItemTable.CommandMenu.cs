@@ -165,7 +165,7 @@ public partial class MenuPortItemTable {
     public static Renderer Sub_NameButton(MenuPortItem item, short no, Transform parent, int start, int diffy, bool bSubText)
     {
         MenuParts button = MenuParts.CreateButton( 166, 18, no );
-        button.Build( 4, 8, -146, 4, start - diffy * no, parent );
+        button.Build( 4, 8, NAME_BUTTON_X, 4, start - diffy * no, parent );
         Renderer ret;
         {
             MenuParts.APPLY_HERO = 1;
