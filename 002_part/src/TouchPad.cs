@@ -434,28 +434,28 @@ public class TouchPad : MonoBehaviour
         float fSign;
         // size must be 0, 1 or 2, or the table lookup throws.
         float fScale = c_PadScaleTBL[size];
-        float a;
-        int pad1, pad2;
+        float shift;
+        int topIndent, bottomIndent;
         // The right-hand positions mirror the buttons with a positive sign and use pivot indents 0
         // and 6. The others use 2 and 8.
         if ((pos == PAD_POS_RIGHT) || (pos == PAD_POS_CENTER_RIGHT)) {
             fSign = 1.0f;
-            pad1 = 0;
-            pad2 = 6;
+            topIndent = 0;
+            bottomIndent = 6;
         } else {
             fSign = -1.0f;
-            pad1 = 2;
-            pad2 = 8;
+            topIndent = 2;
+            bottomIndent = 8;
         }
         // This is the offset that keeps the scaled pad anchored. Size 0 (scale 1.225) gives -18,
         // size 1 gives 0, and size 2 (scale 0.775) gives +18.
-        a = 80.0f - 80.0f * fScale;
+        shift = 80.0f - 80.0f * fScale;
         // Only the side positions, LEFT (0) and RIGHT (2), are shifted in x. The centre positions
         // keep x at 0.
         if((pos & 1) == 0) {
-            fx += (a * fSign);
+            fx += (shift * fSign);
         }
-        fy -= a;
+        fy -= shift;
 
         // Every touch threshold scales with the pad, so a smaller pad needs proportionally shorter
         // drags.
@@ -471,10 +471,10 @@ public class TouchPad : MonoBehaviour
         // The z scale is the inverse of the size factor.
         m_siColMove.transform.localScale = new Vector3(fScale, fScale, 1.0f / c_PadScaleTBL[size]);
         m_siColMove.transform.position = eIndent.CalcScreenPosition(7, fx, 0.0f, fy);
-        l_btMap.transform.position = eIndent.CalcScreenPosition(pad1, c_btnCMD_X * fSign, c_btnDepth, c_btnUpspc);
-        l_btCommand.transform.position = eIndent.CalcScreenPosition(pad2, c_btnCMD_X * fSign, c_btnDepth, c_btnCMD_Y);
-        l_btTalk.transform.position = eIndent.CalcScreenPosition(pad2, c_btnTalkX * fSign, c_btnDepth, c_btnTalkY);
-        l_btPadPos.transform.position = eIndent.CalcScreenPosition(pad2, c_btnSwapX * fSign, c_btnDepth, c_btnSwapY);
+        l_btMap.transform.position = eIndent.CalcScreenPosition(topIndent, c_btnCMD_X * fSign, c_btnDepth, c_btnUpspc);
+        l_btCommand.transform.position = eIndent.CalcScreenPosition(bottomIndent, c_btnCMD_X * fSign, c_btnDepth, c_btnCMD_Y);
+        l_btTalk.transform.position = eIndent.CalcScreenPosition(bottomIndent, c_btnTalkX * fSign, c_btnDepth, c_btnTalkY);
+        l_btPadPos.transform.position = eIndent.CalcScreenPosition(bottomIndent, c_btnSwapX * fSign, c_btnDepth, c_btnSwapY);
     }
 
     private void MoveCheck(bool begin, ref int prs, Vector3 centerPos)
