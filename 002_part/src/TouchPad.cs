@@ -211,13 +211,13 @@ public class TouchPad : MonoBehaviour
         Camera camera = l_self.camera;
         // This is read before orthographicSize changes, so it comes from the old projection. It is
         // then multiplied by the new size.
-        float a = camera.projectionMatrix[1, 1];
+        float rescale = camera.projectionMatrix[1, 1];
         // The half height is 225 (half of the 450 width) divided by the aspect. At aspect 1.5 it
         // is 150.
         camera.orthographicSize = l_orthoImm * (1.0f / camera.aspect); // Y側の長さの基準はここから取得するんやで
-        a *= camera.orthographicSize;
+        rescale *= camera.orthographicSize;
         Vector3 v = l_self.m_siColDebug.transform.localPosition;
-        v.y *= a;
+        v.y *= rescale;
         l_self.m_siColDebug.transform.localPosition = v;
     }
 
@@ -479,8 +479,8 @@ public class TouchPad : MonoBehaviour
 
     private void MoveCheck(bool begin, ref int prs, Vector3 centerPos)
     {
-        Vector3 a = m_pressRay.origin - centerPos;
-        Vector2 v = new Vector2(a.x, a.z);
+        Vector3 offset = m_pressRay.origin - centerPos;
+        Vector2 v = new Vector2(offset.x, offset.z);
         float mag1 = v.magnitude;
         if (begin) {
             float diff1 = mag1 - l_rotStart;
@@ -507,10 +507,10 @@ public class TouchPad : MonoBehaviour
         } else {
             // Only the horizontal plane is kept. The knob is clamped inside the inner limit and
             // then raised to a fixed height.
-            a.y = 0;
-            a = Vector3.ClampMagnitude(a, s_moveNakaLimit);
-            a.y = c_MoveThreshold;
-            m_siMovePad.position = m_siColMove.transform.position + a;
+            offset.y = 0;
+            offset = Vector3.ClampMagnitude(offset, s_moveNakaLimit);
+            offset.y = c_MoveThreshold;
+            m_siMovePad.position = m_siColMove.transform.position + offset;
             // Inside the dead zone no direction bit is set.
             if (mag1 > s_MoveThreshold) {
                 v = v.normalized;
@@ -765,8 +765,8 @@ public class TouchPad : MonoBehaviour
                 // A flick fires only while no rotate bit is held. After firing, the state moves to
                 // PRESS_WAIT, so one drag gives one flick.
                 if ((m_press & PAD_BLR) == 0) {
-                    float a = (float)(m_pressRay.origin.x - l_rotStart);
-                    if (a < -c_RotThreshold) {
+                    float dx = (float)(m_pressRay.origin.x - l_rotStart);
+                    if (dx < -c_RotThreshold) {
                         // 16+32+128 is PAD_BL|PAD_BR|PAD_FR.
                         prs |= 16 + 32 + 128;
                         l_NoMove = false;
@@ -776,7 +776,7 @@ public class TouchPad : MonoBehaviour
                         l_state = ePadState.PRESS_WAIT;
                         break;
                     }
-                    if (a > c_RotThreshold) {
+                    if (dx > c_RotThreshold) {
                         // 16+64+32 is PAD_BL|PAD_FL|PAD_BR.
                         prs |= 16 + 64 + 32;
                         l_NoMove = false;
