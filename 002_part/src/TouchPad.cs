@@ -271,12 +271,12 @@ public class TouchPad : MonoBehaviour
     }
 
     // 無効じゃなかったら
-    private static bool IsEnable(int a = 0)
+    private static bool IsEnable(int mask = 0)
     {
-        // True only when every bit of a is set in Global.Flag and none of 4, PAD_FL or PAD_FR is.
-        // With the default a = 0, it is true only when those three bits are all clear.
+        // True only when every bit of mask is set in Global.Flag and none of 4, PAD_FL or PAD_FR is.
+        // With the default mask = 0, it is true only when those three bits are all clear.
         return (Global.Flag &
-            (a | 4 | PAD_FL | PAD_FR)) == a;
+            (mask | 4 | PAD_FL | PAD_FR)) == mask;
     }
 
     private static bool IsTouchRot()
