@@ -340,7 +340,7 @@ public class TouchPad : MonoBehaviour
     private System.Collections.IEnumerator Start()
     {
         // Setup waits while this flag bit is set.
-        while ((Global.Flag & 0x10000) != 0) {
+        while ((Global.Flag & GlobalFlag.SceneChanging) != 0) {
             yield return 0;
         }
         
@@ -768,7 +768,7 @@ public class TouchPad : MonoBehaviour
                     float dx = (float)(m_pressRay.origin.x - l_rotStart);
                     if (dx < -c_RotThreshold) {
                         // 16+32+128 is PAD_BL|PAD_BR|PAD_FR.
-                        prs |= 16 + 32 + 128;
+                        prs |= PAD_BL | PAD_BR | PAD_FR;
                         l_NoMove = false;
                         // Storing 60 here stops the release check (|l_rotStart| < 20) from also
                         // reporting a tap after a flick.
@@ -778,7 +778,7 @@ public class TouchPad : MonoBehaviour
                     }
                     if (dx > c_RotThreshold) {
                         // 16+64+32 is PAD_BL|PAD_FL|PAD_BR.
-                        prs |= 16 + 64 + 32;
+                        prs |= PAD_BL | PAD_FL | PAD_BR;
                         l_NoMove = false;
                         l_rotStart = c_rotResetWidth * 3.0f;
                         l_state = ePadState.PRESS_WAIT;
