@@ -388,7 +388,7 @@ public class TouchPad : MonoBehaviour
             CreateMenuButton
             (
              PAD_B,		// MR_B
-             PAD_UDLR,
+             15,
              4, 8,		// 基準
              c_btnTalkX,	// 座標
              c_btnDepth,
@@ -522,7 +522,7 @@ public class TouchPad : MonoBehaviour
                 // Masking with 15 wraps 16 back to 0, and shifting right by one gives octants 0 to
                 // 7. Right: (8+1)&15 = 9, 9>>1 = 4, which is PAD_R in c_padDirTable. Left (170
                 // degrees): 350/22.5 = 15, 16&15 = 0, which is PAD_L.
-                direction = ((direction + 1) & PAD_UDLR) >> 1;
+                direction = ((direction + 1) & 15) >> 1;
                 prs |= c_padDirTable[direction];
 
                 // Rotates the direction arrows to match the octant: octant 0 (left) gives 270
