@@ -170,9 +170,9 @@ static class NativeManager
 
 	static void cmd_field()
 	{
-		int i = GetInt();
-		int c = GetInt();
-		int n = GetInt();
+		int startX = GetInt();
+		int startY = GetInt();
+		int width = GetInt();
 		// A count is read first, then that many raw ints are copied from m_output, and the cursor
 		// is advanced past them by hand.
 		int[] idx = new int[GetInt()];
@@ -182,7 +182,7 @@ static class NativeManager
 		float x = GetFloat();
 		float z = GetFloat();
 		Field.SetPosition(x,z);
-		Field.SetIndexList(i,c,n,idx);
+		Field.SetIndexList(startX,startY,width,idx);
 	}
 
 	static void cmd_field_symbol()
@@ -413,12 +413,12 @@ static class NativeManager
 	static void cmd_fbx()
 	{
 		int i = GetInt();
-		FbxObject chara = m_model[i&255];
+		FbxObject model = m_model[i&255];
 		if (btst(i,768)) {
-			chara.SetVisible(btst(i,256));
+			model.SetVisible(btst(i,256));
 		}
 		if (btst(i,2048)) {
-			chara.SetScale(GetVector3());
+			model.SetScale(GetVector3());
 		}
 		if (btst(i,4096)) {
 			Color color;
@@ -426,16 +426,16 @@ static class NativeManager
 			color.g = GetFloat();
 			color.b = GetFloat();
 			color.a = GetFloat();
-			chara.SetColor(color);
+			model.SetColor(color);
 		}
 		if (btst(i,8192)) {
-			chara.SetPosition(GetVector3());
+			model.SetPosition(GetVector3());
 		}
 		if (btst(i,16384)) {
-			chara.SetRotation(GetVector3());
+			model.SetRotation(GetVector3());
 		}
 		if (btst(i,32768)) {
-			chara.PlayAnimation(GetInt());
+			model.PlayAnimation(GetInt());
 			m_anim_list.Add((i&255)|4096);
 		}
 	}
