@@ -735,9 +735,9 @@ static class NativeManager
         Cleaner.Cleaning();
     }
 
-    static bool btst(int a, int b)
+    static bool btst(int value, int mask)
     {
-        return (a & b) != 0;
+        return (value & mask) != 0;
     }
 
     public static void SetInt(int i)
