@@ -500,7 +500,7 @@ static class NativeManager
 		Vector3[] vertices = new Vector3[num];
 		Vector2[] uv = new Vector2[num];
 		Color32[] colors = new Color32[num];
-		Color32 clr = (Color32)Color.white;
+		Color32 clr = Color.white;
 		for (int i = 0; i < num; i++){
 			uv[i].x = GetFloat();
 			uv[i].y = GetFloat();
