@@ -932,14 +932,14 @@ public class RawPad
         }
     }
 
-    public void Set(int id, Vector2 pos, Vector2 dpos, float dtime, int tc, TouchPhase s)
+    public void Set(int id, Vector2 pos, Vector2 dpos, float dtime, int tc, TouchPhase touchPhase)
     {
         fingerId = id;
         position = pos;
         deltaPosition = dpos;
         deltaTime = dtime;
         tapCount = tc;
-        phase = s;
+        phase = touchPhase;
         bToggle = false;
 
         // A new press starts on any phase except Ended.
