@@ -68,7 +68,7 @@ public class Endroll : MonoBehaviour
 
     BinaryReader br2 = null;
     TextAsset ta2 = null;
-    ushort n2Count = 0, n3Count = 0;
+    ushort nHeight2 = 0, nCount2 = 0;
 
     // Index 5 adds a second atlas, whose quads go into submesh 1 and sit below the first roll.
     if (index == 5)
@@ -83,16 +83,16 @@ public class Endroll : MonoBehaviour
 
       br2 = new BinaryReader(new MemoryStream(ta2.bytes));
       // Only the low 16 bits of the 32-bit count are kept as the quad count.
-      n3Count += (ushort)(br2.ReadUInt32() & 0xffff);
-      n2Count += br2.ReadUInt16();
+      nCount2 += (ushort)(br2.ReadUInt32() & 0xffff);
+      nHeight2 += br2.ReadUInt16();
       // Lengthens the scroll by the second roll's height so the end report waits for it.
-      m_counter += m_scale * n2Count;
+      m_counter += m_scale * nHeight2;
 
       m_uol.Adds(new Object[] { m_material_2 });
 
     }
 
-    int totalCount = nCount + n3Count;
+    int totalCount = nCount + nCount2;
 
     // Sized for every quad, though only quads flagged as petals fill it; m_nPetal gives the used
     // length.
@@ -194,8 +194,8 @@ public class Endroll : MonoBehaviour
 
     // When index is not 5 this is empty and submesh 1 draws nothing, so the null m_material_2 slot
     // goes unused.
-    int[] triangles2 = new int[n3Count * 6];
-    for (ushort i = 0; i < n3Count; i++)
+    int[] triangles2 = new int[nCount2 * 6];
+    for (ushort i = 0; i < nCount2; i++)
       for (ushort j = 0; j < 6; j++)
         triangles2[i * 6 + j] = pattern[j] + ((nCount + i) << 2);
 
