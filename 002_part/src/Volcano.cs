@@ -30,14 +30,14 @@ public class Volcano : MonoBehaviour {
 			}
 		}
 		for(int i =0; i < 3; i++){
-			int iidx = m_smoke[i];
+			int phase = m_smoke[i];
 			// Integer division comes before the /31f. At phase 8, 31 * 16 / 24 = 20, so alpha =
 			// 20/31 ≈ 0.65. Alpha falls toward 0 as the puff rises.
-			alpha_color.a = 31 * (24 - iidx) / 24 / 31f;
+			alpha_color.a = 31 * (24 - phase) / 24 / 31f;
 			// The puff grows from about -10 to +10 units of padding over its cycle, with a random
 			// jitter added.
-			float size = -10 + 20*iidx/24f +2  * randv;
-			SetVerticesColors(8 + i*4,4 -randv,4 -4 * (24 - iidx)/24f,16 + iidx + randv,size, m_smoke_w,m_smoke_h,alpha_color);
+			float size = -10 + 20*phase/24f +2  * randv;
+			SetVerticesColors(8 + i*4,4 -randv,4 -4 * (24 - phase)/24f,16 + phase + randv,size, m_smoke_w,m_smoke_h,alpha_color);
 		}
 		m_counter++;
 		m_mesh.vertices = m_vertices;
