@@ -55,9 +55,9 @@ public class Sepia : MonoBehaviour {
     static GameObject MakeNormalizedPlane()
     {
 
-        GameObject dome = new GameObject();
-        Mesh mesh = dome.AddComponent<MeshFilter>().mesh;
-        MeshRenderer meshRenderer = dome.AddComponent<MeshRenderer>();
+        GameObject plane = new GameObject();
+        Mesh mesh = plane.AddComponent<MeshFilter>().mesh;
+        MeshRenderer meshRenderer = plane.AddComponent<MeshRenderer>();
         mesh.vertices = new Vector3[] {
             new Vector3 (1, 1),
             new Vector3 (-1, 1),
@@ -77,7 +77,7 @@ public class Sepia : MonoBehaviour {
 
         meshRenderer.castShadows = false;
         meshRenderer.receiveShadows = false;
-        return dome;
+        return plane;
     }
 
     static void DestroyObject(GameObject go)
