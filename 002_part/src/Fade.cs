@@ -30,9 +30,9 @@ public class Fade : MonoBehaviour
       new GameObject().AddComponent<Fade>().name = "FadeCTRL";
   }
 
-  public static void SetLayer(int bBGLayer)
+  public static void SetLayer(int layerNo)
   {
-    l_targetLayer = bBGLayer;
+    l_targetLayer = layerNo;
   }
 
   public static void SetFadeOutColor(int frame, Color color)
