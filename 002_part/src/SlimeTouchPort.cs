@@ -275,9 +275,9 @@ class CgController
   {
     int outBit = 0;
     for (int id = 1; id < SLIME_CG_max; id++) {
-      int i_cg = 1 << id;
-      bool i_draw = ((drawBit & i_cg) != 0);
-      if ((playBit & i_cg) != 0) {
+      int slotBit = 1 << id;
+      bool i_draw = ((drawBit & slotBit) != 0);
+      if ((playBit & slotBit) != 0) {
         if (!anim[id].isPlaying) {
           // A playing slot whose animation has ended is reported as finished.
           outBit |= 1 << (id & 0x1F);
