@@ -222,7 +222,7 @@ class CgController
   private Texture2D[] tex;
   private int drawBit;
   private int playBit;
-  private int _playBit;
+  private int sentPlayBit;
 
   public CgController() {}
 
@@ -293,16 +293,16 @@ class CgController
     // A new play request sends the full state; otherwise only finished slots trigger a stop
     // message. Bit 31 forces a change when a board is restarted, and the mask keeps it out of the
     // sent state.
-    if (playBit != _playBit) {
+    if (playBit != sentPlayBit) {
       playBit &= ~outBit & 0x7FFFFFFF;
       // Cast to short keeps the low 16 bits, which hold all slot bits (1 to 7).
       SlimeTouchPort.s_port.Send(new short[] { SlimeTouchPort.SEND_CG_STATE, ((short)playBit) });
-      _playBit = playBit;
+      sentPlayBit = playBit;
     }
     else if (outBit != 0) {
       playBit &= ~outBit & 0x7FFFFFFF;
       SlimeTouchPort.s_port.Send(new short[] { SlimeTouchPort.SEND_CG_STOP, ((short)playBit) });
-      _playBit = playBit;
+      sentPlayBit = playBit;
     }
   }
 
@@ -339,7 +339,7 @@ class CgController
     anim[id].clip = stat[id].clip;
     anim[id].Play();
     stat[id].speed = 0f;
-    // Bit 31 makes playBit differ from _playBit, so the next Update sends state even when the slot
+    // Bit 31 makes playBit differ from sentPlayBit, so the next Update sends state even when the slot
     // bit was already set.
     playBit |= 1 << (id & 0x1F) | (1 << 31);
   }
