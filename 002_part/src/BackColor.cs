@@ -35,7 +35,7 @@ public class BackColor : MonoBehaviour {
 			l_now = 0.0f;
 			// l_acc is the per-frame step toward the targets. With frame=30 the fade finishes
 			// after 30 Update calls.
-			l_acc = 1.0f/(float)(frame);
+			l_acc = 1.0f/frame;
             l_upEnd = up;
             l_downEnd = down;
         } else
