@@ -5,10 +5,10 @@ public class FadeEx : Fade {
 
 	void FixedUpdate () {
 		// Skips updates until Awake has built both planes.
-		if(null != l_fade[1])
+		if(null != l_fade[(int)(FadeId.MENU)])
 		{
-			l_fade[0].Update();
-			l_fade[1].Update();
+			l_fade[(int)(FadeId.TERRAIN)].Update();
+			l_fade[(int)(FadeId.MENU)].Update();
 		}
 	}
 }
