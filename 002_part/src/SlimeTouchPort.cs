@@ -228,11 +228,11 @@ class CgController
 
   public void Setup ()
   {
-    cg = new GameObject[8];
-    anim = new Animation[8];
-    stat = new AnimationState[8];
-    render = new Renderer[8][];
-    mat = new Material[8];
+    cg = new GameObject[SLIME_CG_max];
+    anim = new Animation[SLIME_CG_max];
+    stat = new AnimationState[SLIME_CG_max];
+    render = new Renderer[SLIME_CG_max][];
+    mat = new Material[SLIME_CG_max];
     tex = new Texture2D[3];
 
     // Slot 0 is empty, so every array index 0 stays null.
