@@ -84,7 +84,7 @@ public class Sepia : MonoBehaviour {
     {
         for (int i = go.transform.childCount - 1; i >= 0; i--)
         {
-            DestroyObject2(go.transform.GetChild(i).gameObject);
+            DestroyChildObject(go.transform.GetChild(i).gameObject);
         }
         MeshFilter mesh;
         if (null != (mesh = go.GetComponent<MeshFilter>()))
@@ -97,11 +97,11 @@ public class Sepia : MonoBehaviour {
 
     private static Sepia m_Self;
 
-    static void DestroyObject2(GameObject go)
+    static void DestroyChildObject(GameObject go)
     {
         for (int i = go.transform.childCount - 1; i >= 0; i--)
         {
-            DestroyObject2(go.transform.GetChild(i).gameObject);
+            DestroyChildObject(go.transform.GetChild(i).gameObject);
         }
         MeshFilter mesh;
         if (null != (mesh = go.GetComponent<MeshFilter>()))
