@@ -86,10 +86,10 @@ public class Sepia : MonoBehaviour {
         {
             DestroyChildObject(go.transform.GetChild(i).gameObject);
         }
-        MeshFilter mesh;
-        if (null != (mesh = go.GetComponent<MeshFilter>()))
+        MeshFilter filter;
+        if (null != (filter = go.GetComponent<MeshFilter>()))
         {
-            DestroyImmediate(mesh);
+            DestroyImmediate(filter);
         }
         go.transform.parent = null;
         DestroyImmediate(go);
@@ -103,10 +103,10 @@ public class Sepia : MonoBehaviour {
         {
             DestroyChildObject(go.transform.GetChild(i).gameObject);
         }
-        MeshFilter mesh;
-        if (null != (mesh = go.GetComponent<MeshFilter>()))
+        MeshFilter filter;
+        if (null != (filter = go.GetComponent<MeshFilter>()))
         {
-            DestroyImmediate(mesh);
+            DestroyImmediate(filter);
         }
         DestroyImmediate(go);
     }
