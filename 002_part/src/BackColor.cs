@@ -52,8 +52,7 @@ public class BackColor : MonoBehaviour {
 
     void Awake()
     {
-        MeshFilter mf = gameObject.AddComponent<MeshFilter>();
-        Mesh mesh = mf.mesh;
+        Mesh mesh = gameObject.AddComponent<MeshFilter>().mesh;
         mesh.vertices = new Vector3[4]{
 		  new Vector3( 1.0f,  1.0f, 0 ),
 		  new Vector3(-1.0f,  1.0f, 0 ),
