@@ -605,15 +605,15 @@ public class Test : MonoBehaviour
 		List<string> logs = new List<string>();
 
 		// Report rows follow the order of s_list.
-		foreach (var m in s_list)
+		foreach (var path in s_list)
 		{
 			bool bHit = false;
 			// The first report column is only the last path segment, such as "ca2b1". Entries with
 			// the same final segment would be hard to tell apart.
-			string log2 = Path.GetFileName(m);
+			string row = Path.GetFileName(path);
 			// Collects "\t<queue> <name>" for each matching material. It is appended after the
 			// three flag columns.
-			string log3 = string.Empty;
+			string mats = string.Empty;
 
 			// These are per-map flags for queues below, equal to, and above 3011.
 			bool bLow = false;
@@ -622,7 +622,7 @@ public class Test : MonoBehaviour
 
 			// Entries in s_list are relative to "map/". Load receives "map/c/ca/in/ca2b1" for the
 			// first entry.
-			fld.Load("map/"+m);
+			fld.Load("map/"+path);
 			yield return 0;
 			fld.Update();
 			yield return 0;
@@ -634,23 +634,23 @@ public class Test : MonoBehaviour
 			{
 				// The shared materials are read, so no per-renderer copies are made. A material
 				// shared by several renderers is listed once per renderer.
-				foreach (Material mm in r.sharedMaterials)
+				foreach (Material mat in r.sharedMaterials)
 				{
-					int qu = mm.renderQueue;
+					int queue = mat.renderQueue;
 					// 3000 is where Unity's Transparent queue starts, so only transparent-range
 					// queues are reported.
-					if(qu>=3000)
+					if(queue>=3000)
 					{
 						bHit = true;
 						// Removes the instance suffix so the report shows the material's asset
 						// name.
-						log3 += "\t" + qu + " "+mm.name.Replace ("(Instance)","");
+						mats += "\t" + queue + " "+mat.name.Replace ("(Instance)","");
 						// The three flags are ORed across every qualifying material in the map, so
 						// one map can set any mix of them. For example, queues 3000 and 3020 set
 						// Low and Hi but not Mid.
-						bLow |= qu < 3011;
-						bMid |= qu == 3011;
-						bHi |= qu > 3011;
+						bLow |= queue < 3011;
+						bMid |= queue == 3011;
+						bHi |= queue > 3011;
 					}
 				}
 			}
@@ -662,10 +662,10 @@ public class Test : MonoBehaviour
 				// Each flag always adds exactly one tab, with or without the "1", so the three
 				// flag columns stay aligned across rows. An example row is "caf1a\t1\t\t1\t3000
 				// matA\t3020 matB".
-				log2 += bLow?"\t1":"\t";
-				log2 += bMid?"\t1":"\t";
-				log2 += bHi?"\t1":"\t";
-				logs.Add(log2 + log3);
+				row += bLow?"\t1":"\t";
+				row += bMid?"\t1":"\t";
+				row += bHi?"\t1":"\t";
+				logs.Add(row + mats);
 			}
 
 			// Tears down the current map before the next iteration loads another into the same
