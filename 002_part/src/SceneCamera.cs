@@ -106,11 +106,11 @@ public static class SceneCamera
                     Color32 [] colors = new Color32 [8];
                     // One pixel in normalized device units is 2/height; this value is half of
                     // that, so the bands overlap the view edge by half a pixel.
-                    float aspect = 1.0f / (float)Screen.height;
+                    float halfPixel = 1.0f / (float)Screen.height;
                     // Viewport top converted from 0..1 to -1..1 clip space; for a rect y=0.25,
                     // height=0.5 this gives 0.5 minus the margin.
-                    float bottomOfTop = (l_camera.rect.y + l_camera.rect.height) * 2f - 1f - aspect;
-                    float topOfBottom = l_camera.rect.y * 2f - 1f + aspect;
+                    float bottomOfTop = (l_camera.rect.y + l_camera.rect.height) * 2f - 1f - halfPixel;
+                    float topOfBottom = l_camera.rect.y * 2f - 1f + halfPixel;
                     Material clear = new Material (Shader.Find ("BackColor"));
                     // Two quads: one from the view's top edge to just past the screen top, one
                     // from below the screen bottom to the view's bottom edge. The 1.05 extent
