@@ -171,11 +171,11 @@ public class ChunkFile : BinaryReader
 	// ファイル内位置からStringを取得
 	public String getString( long fpos )
 	{
-		long smem;
+		long savedPos;
 		String ret;
 		byte c;
 
-		smem = BaseStream.Position;
+		savedPos = BaseStream.Position;
 		// Passing -1 reads from the current position; the position is restored after either way.
 		if ( fpos != -1 ) BaseStream.Seek( fpos, SeekOrigin.Begin );
 		ret = string.Empty;
@@ -186,7 +186,7 @@ public class ChunkFile : BinaryReader
 			if ( c == 0 ) break;
 			ret += ((char)c);
 		}
-		BaseStream.Seek( smem, SeekOrigin.Begin );
+		BaseStream.Seek( savedPos, SeekOrigin.Begin );
 		return ret;
 	}
 	// iDumpコマンド
