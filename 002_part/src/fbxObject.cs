@@ -32,13 +32,13 @@ public class FbxObject
   /// <summary>
   /// Gathers materials from this transform and all children, depth first.
   /// </summary>
-  public void MaterialScan(List<Material> list, Transform a)
+  public void MaterialScan(List<Material> list, Transform node)
   {
-    if (a.renderer != null && a.renderer.materials != null)
+    if (node.renderer != null && node.renderer.materials != null)
     {
-      foreach (Material m in a.renderer.materials) list.Add(m);
+      foreach (Material m in node.renderer.materials) list.Add(m);
     }
-    foreach (Transform t in a)
+    foreach (Transform t in node)
     {
       MaterialScan(list, t);
     }
