@@ -159,7 +159,7 @@ public class ChunkFile : BinaryReader
 
 		i = this.ReadInt32();
 		// fx32 holds 12 fractional bits; 4096 reads as 1.0, 6144 as 1.5.
-		return (float)i/4096.0f;
+		return i/4096.0f;
 	}
 
 	// ｆseek コマンド

@@ -106,7 +106,7 @@ public static class SceneCamera
                     Color32 [] colors = new Color32 [8];
                     // One pixel in normalized device units is 2/height; this value is half of
                     // that, so the bands overlap the view edge by half a pixel.
-                    float halfPixel = 1.0f / (float)Screen.height;
+                    float halfPixel = 1.0f / Screen.height;
                     // Viewport top converted from 0..1 to -1..1 clip space; for a rect y=0.25,
                     // height=0.5 this gives 0.5 minus the margin.
                     float bottomOfTop = (l_camera.rect.y + l_camera.rect.height) * 2f - 1f - halfPixel;
@@ -175,7 +175,7 @@ public static class SceneCamera
         Debug.Log ("Screen Info pixel[ " 
                    + Screen.width + " x "
                    + Screen.height + " ]  aspect = "
-                   + (float)Screen.height / (float)Screen.width);
+                   + (float)Screen.height / Screen.width);
         {
             GameObject obj = new GameObject ();
             obj.transform.position = new Vector3 (0f, 0f, 100f);
@@ -319,7 +319,7 @@ public static class SceneCamera
     /// </summary>
     public static void SetFOV (float sin, float cos)
     {
-        s_fov = (float)(360.0f * sin / ((double)cos * System.Math.PI));
+        s_fov = (float)(360.0f * sin / (cos * System.Math.PI));
         l_bCalcProjection = true;
     }
     public static void SetFOV2 (float fov)
