@@ -155,11 +155,8 @@ public class ChunkFile : BinaryReader
 	// fx32 を１つ読み込み、float で返す
 	public float readFX32()
 	{
-		int i;
-
-		i = this.ReadInt32();
 		// fx32 holds 12 fractional bits; 4096 reads as 1.0, 6144 as 1.5.
-		return i/4096.0f;
+		return this.ReadInt32()/4096.0f;
 	}
 
 	// ｆseek コマンド
