@@ -65,10 +65,10 @@ public class Chara : BillboardObject
 	private static int[]		c_triangles = new int[]{0,1,3,3,1,2}; 
 	private static Vector3[]	c_lieOffset = new Vector3[]
 		{
-			new Vector3(0,0,0.25f),
-			new Vector3(-0.05f,0,0),
-			new Vector3(0,0,-0.25f),
-			new Vector3(0.05f,0,0)
+			new Vector3(0,0,c_lieOffsetBaseZ),
+			new Vector3(-c_lieOffsetBaseX,0,0),
+			new Vector3(0,0,-c_lieOffsetBaseZ),
+			new Vector3(c_lieOffsetBaseX,0,0)
 		};
 
 	public Chara( int no )
@@ -316,13 +316,13 @@ public class Chara : BillboardObject
 
 	public override void SetFieldMode()
 	{
-		m_chara.gameObject.layer = 9;
-		m_shadow.gameObject.layer = 9;
+		m_chara.gameObject.layer = Field.c_layer;
+		m_shadow.gameObject.layer = Field.c_layer;
 		m_chara.localRotation = Field.m_objRot;
-		m_shadow.localRotation = Quaternion.Euler( 36f, 0, 0 );
+		m_shadow.localRotation = Quaternion.Euler( s_fieldRotX, 0, 0 );
 		// Negative X mirrors the sprite horizontally in field mode.
 		m_chara.localScale = s_FieldScale;
-		m_shadow.localScale = s_shadowDefScale * 28.8f;
+		m_shadow.localScale = s_shadowDefScale * Field.c_objScale;
 	}
 	public override void SetFieldPosition( Vector3 pos )
 	{
