@@ -117,8 +117,8 @@ public class FieldSymbol {
         float width,height;
 		Mesh m;
 		Rect sym = s_symbols[picid];
-		width = (sym.width- sym.x) * 1024;
-		height = (sym.height - sym.y)* 1024;
+		width = (sym.width- sym.x) * Field.c_symbolSize;
+		height = (sym.height - sym.y)* Field.c_symbolSize;
 		m_material = new Material(baseMaterial);
 		m_symbol = new GameObject();
 		m_material.color = Field.m_color;
@@ -137,8 +137,8 @@ public class FieldSymbol {
 		else if (picid == 19) {
 			(m_symbol.AddComponent(typeof(Volcano)) as Volcano).Init(	m,m_material,width,height,
 				s_symbols[19],s_symbols[40],s_symbols[41]);
-			m_symbol.layer = 9;
-			m_symbol.transform.position = new Vector3 (x, -45, -y);
+			m_symbol.layer = Field.c_layer;
+			m_symbol.transform.position = new Vector3 (x, Field.c_symbolZ, -y);
 			return;
 		}
  	
@@ -152,7 +152,7 @@ public class FieldSymbol {
 								new Vector2(sym.width, sym.height),	new Vector2(sym.x, sym.height) };
 		m.subMeshCount = 1;
 		m.SetTriangles(new int[6] {0, 1, 3, 1, 2, 3}, 0);
-		m_symbol.layer = 9;
-		m_symbol.transform.position = new Vector3 (x, -45, -y);
+		m_symbol.layer = Field.c_layer;
+		m_symbol.transform.position = new Vector3 (x, Field.c_symbolZ, -y);
     }
 }
