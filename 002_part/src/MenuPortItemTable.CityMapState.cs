@@ -9,7 +9,7 @@ public partial class MenuPortItemTable
 	/// put the mark on a pixel of the city map; code 3 shows or hides the mark, code 4 sets its
 	/// icon and code 5 shows or hides the map with the mark on it.
 	/// </summary>
-	public class cr
+	public class CityMapState
 	{
 		/// <summary>Map pixels to the map part's units (CreateFromTexture's scale).</summary>
 		const float MAP_SCALE = 0.75f;
@@ -25,40 +25,40 @@ public partial class MenuPortItemTable
 		/// <summary>
 		/// Root's hit test: a touch on the window counts only once a map is loaded.
 		/// </summary>
-		public bool vr(ref Ray ray)
+		public bool IsHit(ref Ray ray)
 		{
 			RaycastHit hit;
 			return imap.m_self != null && root.collider.Raycast(ray, out hit, float.MaxValue);
 		}
 
 		/// <summary>Code 1: the mark's x in map pixels from the map's left edge.</summary>
-		public void vs(short code)
+		public void SetMarkX(short code)
 		{
 			m_x = code;
 			Place();
 		}
 
 		/// <summary>Code 2: the mark's y in map pixels from the map's top edge.</summary>
-		public void vt(short code)
+		public void SetMarkY(short code)
 		{
 			m_y = code;
 			Place();
 		}
 
 		/// <summary>Code 3: 0 hides the mark, any other value shows it.</summary>
-		public void vu(short code)
+		public void ShowMark(short code)
 		{
 			posf.gameObject.SetActiveRecursively(code != 0);
 		}
 
 		/// <summary>Code 4: the mark's icon number.</summary>
-		public void vv(short code)
+		public void SetMarkIcon(short code)
 		{
 			posf.m_list[0].m_intChanger(code);
 		}
 
 		/// <summary>Code 5: 0 hides the map with its mark, any other value shows it.</summary>
-		public void vw(short code)
+		public void ShowMap(short code)
 		{
 			if (imap.m_self != null)
 			{

@@ -64,25 +64,25 @@ public partial class MenuPortItemTable
 
 	public static MenuPortItem Make_CityMap(short port, short type)
 	{
-		MenuPortItemTable.cr cr = new MenuPortItemTable.cr();
-		cr.item = new MenuPortItem(port, type);
-		cr.root = MenuParts.CreateWindow0(430f, 319.5f);
-		cr.posf = MenuParts.Create(3, false);
-		cr.imap = null;
-		cr.root.SetButton(-1, 1);
-		cr.root.m_isHit = new MenuParts.FuncIsHit(cr.vr);
-		cr.root.Build(0, 0, -2f, 0f, 2f, null);
-		cr.item.AddParts(cr.root, false);
-		cr.posf.AddIcon(Vector3.zero, 31, true, 0.5f);
-		cr.posf.Build(6, 0, 0f, 12f, 0f, null);
-		cr.item.AddParts(cr.posf, false);
-		cr.item.SetTableForItemParam(0, 0, cr.imap = new MenuPortItemTable.ICityMap(cr.item, cr.posf, cr.root.transform));
-		cr.item.SetTableForCode(1, new MenuPortItem.FUNC_SetCode(cr.vs));
-		cr.item.SetTableForCode(2, new MenuPortItem.FUNC_SetCode(cr.vt));
-		cr.item.SetTableForCode(3, new MenuPortItem.FUNC_SetCode(cr.vu));
-		cr.item.SetTableForCode(4, new MenuPortItem.FUNC_SetCode(cr.vv));
-		cr.item.SetTableForCode(5, new MenuPortItem.FUNC_SetCode(cr.vw));
-		return cr.item;
+		MenuPortItemTable.CityMapState state = new MenuPortItemTable.CityMapState();
+		state.item = new MenuPortItem(port, type);
+		state.root = MenuParts.CreateWindow0(430f, 319.5f);
+		state.posf = MenuParts.Create(3, false);
+		state.imap = null;
+		state.root.SetButton(-1, 1);
+		state.root.m_isHit = new MenuParts.FuncIsHit(state.IsHit);
+		state.root.Build(0, 0, -2f, 0f, 2f, null);
+		state.item.AddParts(state.root, false);
+		state.posf.AddIcon(Vector3.zero, 31, true, 0.5f);
+		state.posf.Build(6, 0, 0f, 12f, 0f, null);
+		state.item.AddParts(state.posf, false);
+		state.item.SetTableForItemParam(0, 0, state.imap = new MenuPortItemTable.ICityMap(state.item, state.posf, state.root.transform));
+		state.item.SetTableForCode(1, new MenuPortItem.FUNC_SetCode(state.SetMarkX));
+		state.item.SetTableForCode(2, new MenuPortItem.FUNC_SetCode(state.SetMarkY));
+		state.item.SetTableForCode(3, new MenuPortItem.FUNC_SetCode(state.ShowMark));
+		state.item.SetTableForCode(4, new MenuPortItem.FUNC_SetCode(state.SetMarkIcon));
+		state.item.SetTableForCode(5, new MenuPortItem.FUNC_SetCode(state.ShowMap));
+		return state.item;
 	}
 
 	public static MenuPortItem Make_ShopMap(short port, short type)
