@@ -85,14 +85,14 @@ public partial class MenuPortItemTable{
 	//---------------------------------------
 
 	//サブ関数
-	private static MenuParts Sub_SlimeRace_Bet(MenuPortItem item,MenuParts frame,short bid,short xx,short yy){
+	private static MenuParts Sub_SlimeRace_Bet(MenuPortItem item,MenuParts frame,short bid,short column,short row){
 		MenuParts bmp = MenuParts.CreateButton(152.0f,32.0f,bid,(short)16);
-		// Column xx 0 goes to x -113 and any other value to 113; each row yy moves 75 down from
+		// Column 0 goes to x -113 and any other column to 113; each row moves 75 down from
 		// 422, so row 4 sits at 122.
-		bmp.Build(4,7,(xx==0 ? -113.0f : 113.0f),4,422.0f-75.0f*yy,frame.transform);
+		bmp.Build(4,7,(column==0 ? -113.0f : 113.0f),4,422.0f-75.0f*row,frame.transform);
 		//ベット数
-		MenuPortItemTable.IBetText icon = new IBetText(bmp.AddTextMesh(new Vector3(86.5f,4,-5.5f),9.0f,TextAlignment.Right,TextAnchor.MiddleRight,1.6f).GetComponent<TextMesh>());
-		item.SetTableForItemParam(bid,(short)0,icon);
+		MenuPortItemTable.IBetText betText = new IBetText(bmp.AddTextMesh(new Vector3(86.5f,4,-5.5f),9.0f,TextAlignment.Right,TextAnchor.MiddleRight,1.6f).GetComponent<TextMesh>());
+		item.SetTableForItemParam(bid,(short)0,betText);
 		//登録
 		item.AddParts(bmp);
 		return bmp;
@@ -447,8 +447,8 @@ public partial class MenuPortItemTable{
 
 	//---------------------
 	//データ選択ボタン
-	static void Sub_StartSelectButton(MenuPortItem item,Transform parent,short i,float y){
-		MenuParts mp = MenuParts.CreateButton(390,18,i,(short)16);
+	static void Sub_StartSelectButton(MenuPortItem item,Transform parent,short bid,float y){
+		MenuParts mp = MenuParts.CreateButton(390,18,bid,(short)16);
 		GameObject[] gbs = new GameObject[2];
 		mp.Build(4,7,0,4,y,parent);
 		gbs[0] = mp.AddTextMesh(new Vector3(-205.5f,4,-1),9.0f,TextAlignment.Left,TextAnchor.MiddleLeft);
@@ -467,13 +467,13 @@ public partial class MenuPortItemTable{
 
 		}
 		//テーブルに登録
-		short ii = item.AddParts(mp);
-		item.SetTableForItemParam(i,(short)0,ii,0);
-		item.SetTableForItemParam(i,(short)1,ii,1);
-		item.SetTableForItemParam(i,(short)2,ii,2);
+		short partIndex = item.AddParts(mp);
+		item.SetTableForItemParam(bid,(short)0,partIndex,0);
+		item.SetTableForItemParam(bid,(short)1,partIndex,1);
+		item.SetTableForItemParam(bid,(short)2,partIndex,2);
 		// Codes 30 and 31 set the row scale, 31 stretching the button 1.45 times in z; any other
 		// code is passed on as the button's state value.
-		item.SetTableForCode(i,delegate (short code){
+		item.SetTableForCode(bid,delegate (short code){
 			switch (code){
 				case 30:
 				mp.transform.localScale = Vector3.one;
