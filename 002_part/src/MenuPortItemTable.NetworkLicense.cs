@@ -195,8 +195,8 @@ public partial class MenuPortItemTable
 	static public MenuPortItem Make_StartNameEntry(short port, short type)
 	{
         MenuPortItem item = new MenuPortItem(port, type);
-        MenuParts render;
-        short parts;
+        MenuParts button;
+        short partIndex;
 		//---------------
 		//テクスチャをフレームにする
 		MenuParts root = MenuParts.CreateBuildFrameParts(222, 6,0,0,-2);
@@ -207,9 +207,9 @@ public partial class MenuPortItemTable
             root.AddTextMesh(new Vector3(342, 4, 382), 9, TextAlignment.Center, TextAnchor.MiddleCenter);
 			//------------------
 			//名前テキストリソースをテーブルに設定する
-            parts = item.AddParts(root);
-            item.SetTableForItemParam(0,0,parts,1);
-            item.SetTableForItemParam(1,0,parts,2);
+            partIndex = item.AddParts(root);
+            item.SetTableForItemParam(0,0,partIndex,1);
+            item.SetTableForItemParam(1,0,partIndex,2);
 		}
 		
 		//---------------
@@ -221,19 +221,19 @@ public partial class MenuPortItemTable
 		{
             // The two gender buttons answer codes 3 and 4 and take text params 2 and 3. The name
             // texts use params 0 and 1.
-            render = MenuParts.CreateButton(120,MONSTER_Y_OFFSET * 4 / 4,0,16);
-            render.Build(4, new Vector3(120.4f, 4, 212), root.transform);
-            render.AddTextMesh(new Vector3(0,4,0.5f),9,TextAlignment.Center,TextAnchor.MiddleCenter);
-            item.SetTableForItemParam(2,0,parts = item.AddParts(render),1);
+            button = MenuParts.CreateButton(120,MONSTER_Y_OFFSET * 4 / 4,0,16);
+            button.Build(4, new Vector3(120.4f, 4, 212), root.transform);
+            button.AddTextMesh(new Vector3(0,4,0.5f),9,TextAlignment.Center,TextAnchor.MiddleCenter);
+            item.SetTableForItemParam(2,0,partIndex = item.AddParts(button),1);
 
-			item.SetTableForCode(3,parts);
+			item.SetTableForCode(3,partIndex);
 
-            render = MenuParts.CreateButton(120, MONSTER_Y_OFFSET * 4 / 4, 1, 16);
-			render.Build(4,new Vector3(331.6f,4,212),root.transform);
-			render.AddTextMesh(new Vector3(0,4,0.5f),9,TextAlignment.Center,TextAnchor.MiddleCenter);
-            item.SetTableForItemParam(3, 0, parts = item.AddParts(render), 1);
+            button = MenuParts.CreateButton(120, MONSTER_Y_OFFSET * 4 / 4, 1, 16);
+			button.Build(4,new Vector3(331.6f,4,212),root.transform);
+			button.AddTextMesh(new Vector3(0,4,0.5f),9,TextAlignment.Center,TextAnchor.MiddleCenter);
+            item.SetTableForItemParam(3, 0, partIndex = item.AddParts(button), 1);
 
-            item.SetTableForCode(4, parts);
+            item.SetTableForCode(4, partIndex);
 		}
 		//---------------
 		//キーボードメニュー
@@ -273,8 +273,8 @@ public partial class MenuPortItemTable
         TextAsset asset = Resources.Load("Menu/License_list_A") as TextAsset;
         string textData = asset.text;
         int totalLine = 0;
-        int lineCount = 0;
-        int checkLine = 0;
+        int charCount = 0;
+        int splitAt = 0;
         float bias = 0;
         var fonsSize = 4.525f;
 
@@ -297,18 +297,18 @@ public partial class MenuPortItemTable
         // textData already holds the string, so unloading the asset before the counting loop is
         // possible.
         Resources.UnloadAsset(asset);
-        // totalLine counts newlines. checkLine becomes the character count up to and including the
+        // totalLine counts newlines. splitAt becomes the character count up to and including the
         // 244th newline, which is where the text is split between two meshes. A text with fewer
-        // than 244 newlines leaves checkLine 0, so everything goes into the second mesh.
-        foreach (char fontData in textData)
+        // than 244 newlines leaves splitAt 0, so everything goes into the second mesh.
+        foreach (char ch in textData)
         {
-            lineCount++;
-            if (fontData == '\n')
+            charCount++;
+            if (ch == '\n')
             {
                 totalLine++;
                 if (totalLine == 244)
                 {
-                    checkLine = lineCount;
+                    splitAt = charCount;
                 }
             }
         }
@@ -320,19 +320,19 @@ public partial class MenuPortItemTable
         root.transform.parent = window.transform;
 
         var fontMesh = root.AddTextMesh(0, 0, -8, 0, fonsSize, TextAlignment.Left, TextAnchor.LowerLeft,1.4f);
-        var rftFontMesh = root.AddTextMesh(0, 0, -8, 0, fonsSize, TextAlignment.Left, TextAnchor.LowerLeft,1.4f);
+        var secondFontMesh = root.AddTextMesh(0, 0, -8, 0, fonsSize, TextAlignment.Left, TextAnchor.LowerLeft,1.4f);
         var firstText = fontMesh.GetComponent < TextMesh>();
 
-        firstText.text = textData.Substring(0,checkLine);
+        firstText.text = textData.Substring(0,splitAt);
 
-        var secondText = rftFontMesh.GetComponent<TextMesh>();
+        var secondText = secondFontMesh.GetComponent<TextMesh>();
 
-        secondText.text = textData.Substring(checkLine);
+        secondText.text = textData.Substring(splitAt);
 
-        rftFontMesh.transform.parent = fontMesh.transform;
+        secondFontMesh.transform.parent = fontMesh.transform;
         // The second half starts 244 line heights below the first, matching the split point.
         // Changing 244 in one place and not the other misaligns the halves.
-        rftFontMesh.transform.localPosition = new Vector3(0, -bias*244, 0);
+        secondFontMesh.transform.localPosition = new Vector3(0, -bias*244, 0);
         scroller.m_target = fontMesh.transform;
         scroller.m_textS = fontMesh.transform.position.z;
         // The scroll range is the full line count times the line height, less the text's start z.
@@ -667,10 +667,10 @@ public partial class MenuPortItemTable
             // becomes 1), and 123 shows 2 and 3. Values of 1 or less send 1 to both.
             if (value > 1)
             {
-                int a = (value / 10) % 10;
-                int b = (value) % 10;
-                m_num2(a == 0 ? 1 : a * 16);
-                m_num1(b * 16);
+                int tens = (value / 10) % 10;
+                int ones = (value) % 10;
+                m_num2(tens == 0 ? 1 : tens * 16);
+                m_num1(ones * 16);
             }
             else
             {
@@ -726,23 +726,23 @@ public partial class MenuPortItemTable
             byte[] src = txWork.bytes;
             // The destination is read as 1024 pixels per row. x=10, y=2 starts at 2058.
             int xy = m_y * 1024 + m_x;
-            int size;
+            int srcIndex;
 
             Resources.UnloadAsset(txWork);
 
-            size = 0;
+            srcIndex = 0;
             // The source is 3 bytes (r, g, b) per pixel, m_width pixels per row, so its length
             // must be a multiple of 3*m_width. Alpha is left untouched.
-            while (size < src.Length)
+            while (srcIndex < src.Length)
             {
                 int w = 0;
                 int pos = xy;
 
                 while (w < m_width)
                 {
-                    dest[pos].r = src[size++];
-                    dest[pos].g = src[size++];
-                    dest[pos].b = src[size++];
+                    dest[pos].r = src[srcIndex++];
+                    dest[pos].g = src[srcIndex++];
+                    dest[pos].b = src[srcIndex++];
                     w++;
                     pos++;
                 }
