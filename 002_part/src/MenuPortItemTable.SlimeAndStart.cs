@@ -11,7 +11,7 @@ public partial class MenuPortItemTable{
 		MenuParts mp = MenuParts.CreateButton(130.0f,24.0f,bid,(short)16);
 		mp.Build(4,7,x,4,y,parent.transform);
 		// Each choice button keeps a single text line, registered as param 0 of its id.
-		mp.AddTextMesh(new Vector3(0,4,-1.5f),TEXT_SIZE,TextAlignment.Left,TextAnchor.MiddleCenter,MENU_SINGLE_ICON_SIZE);
+		mp.AddTextMesh(new Vector3(0,4,-1.5f),TEXT_SIZE,TextAlignment.Left,TextAnchor.MiddleCenter,1.2f);
 		//テーブルに登録
 		item.SetTableForItemParam(bid,(short)0,item.AddParts(mp),1);
 		return mp.transform;
@@ -34,7 +34,7 @@ public partial class MenuPortItemTable{
 		Sub_SlimeTButton(item,fameMp,(short)2,-95.700005f,106.25f);
 
 		//戻るボタン追加
-		MenuParts mp = MenuParts.CreateButton(100,24,(short)3,(short)MENU_SINGLE_BUTTON_H);
+		MenuParts mp = MenuParts.CreateButton(100,24,(short)3,(short)PAD_B);
 		mp.Build(4,7,152.5f,4,33.5f,fameMp.transform);
 		mp.AddTextMesh(new Vector3(0.0f,4,0),TEXT_SIZE3,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//登録
@@ -301,7 +301,7 @@ public partial class MenuPortItemTable{
 	//サブ関数
 	//お客選択用
 	private static void Sub_SlimeEntryButton(MenuPortItem item,MenuParts parent,short no,float x,float y){
-		MenuParts mp = MenuParts.CreateButton(152,MONSTER_Y0_LIMIT,no,(short)16);
+		MenuParts mp = MenuParts.CreateButton(152,69,no,(short)16);
 		short i;
 
 		mp.ChangeParts(1,false);
@@ -406,7 +406,7 @@ public partial class MenuPortItemTable{
 		}
 
 		//アイコンボタン
-		MenuParts mp = MenuParts.CreateButton(32,23.5f,(short)-1,(short)MENU_SINGLE_BUTTON_H);
+		MenuParts mp = MenuParts.CreateButton(32,23.5f,(short)-1,(short)PAD_B);
 		mp.ChangeParts(3,false);
 		mp.AddIcon(4,0,4,0,21,false,1.3f);
 
