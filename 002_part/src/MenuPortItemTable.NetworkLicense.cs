@@ -136,7 +136,7 @@ public partial class MenuPortItemTable
 		for (int i = 0; i < choiceWord.Length; i++)
 		{
 			c = choiceWord[i];
-			int number = (int)c;
+			int number = c;
 
 			if (tab == 4)
 			{

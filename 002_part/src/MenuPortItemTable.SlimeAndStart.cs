@@ -8,12 +8,12 @@ public partial class MenuPortItemTable{
 	//---------------------------------------
 	//---------------------------------------
 	private static Transform Sub_SlimeTButton(MenuPortItem item,MenuParts parent,short bid,float x,float y){
-		MenuParts mp = MenuParts.CreateButton(130.0f,24.0f,bid,(short)16);
+		MenuParts mp = MenuParts.CreateButton(130.0f,24.0f,bid,16);
 		mp.Build(4,7,x,4,y,parent.transform);
 		// Each choice button keeps a single text line, registered as param 0 of its id.
 		mp.AddTextMesh(new Vector3(0,4,-1.5f),TEXT_SIZE,TextAlignment.Left,TextAnchor.MiddleCenter,1.2f);
 		//テーブルに登録
-		item.SetTableForItemParam(bid,(short)0,item.AddParts(mp),1);
+		item.SetTableForItemParam(bid,0,item.AddParts(mp),1);
 		return mp.transform;
 	}
 
@@ -22,23 +22,23 @@ public partial class MenuPortItemTable{
 		MenuPortItem item = new MenuPortItem(port,type);
 		
 		//親フレーム
-		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)262,6,0.0f,0.0f,-2,false,false);
+		MenuParts fameMp = MenuParts.CreateBuildFrameParts(262,6,0.0f,0.0f,-2,false,false);
 		//タイトル
 		fameMp.AddTextMesh(new Vector3(11.5f,4,240),9.0f,TextAlignment.Left,TextAnchor.MiddleLeft);
 		//テーブルに登録
-		item.SetTableForItemParam((short)6,(short)0,item.AddParts(fameMp),1);
+		item.SetTableForItemParam(6,0,item.AddParts(fameMp),1);
 
 		//選択肢のパーツを登録
-		Sub_SlimeTButton(item,fameMp,(short)0,-95.700005f,170.75f);
-		Sub_SlimeTButton(item,fameMp,(short)1, 95.700005f,170.75f);
-		Sub_SlimeTButton(item,fameMp,(short)2,-95.700005f,106.25f);
+		Sub_SlimeTButton(item,fameMp,0,-95.700005f,170.75f);
+		Sub_SlimeTButton(item,fameMp,1, 95.700005f,170.75f);
+		Sub_SlimeTButton(item,fameMp,2,-95.700005f,106.25f);
 
 		//戻るボタン追加
-		MenuParts mp = MenuParts.CreateButton(100,24,(short)3,(short)PAD_B);
+		MenuParts mp = MenuParts.CreateButton(100,24,3,PAD_B);
 		mp.Build(4,7,152.5f,4,33.5f,fameMp.transform);
 		mp.AddTextMesh(new Vector3(0.0f,4,0),TEXT_SIZE3,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//登録
-		item.SetTableForItemParam((short)3,(short)0,item.AddParts(mp),1);
+		item.SetTableForItemParam(3,0,item.AddParts(mp),1);
 		return item;
 	}
 
@@ -47,7 +47,7 @@ public partial class MenuPortItemTable{
 		MenuPortItem item = new MenuPortItem(port,type);
 		
 		//親フレーム
-		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)359,6,0.0f,0.0f,-2,false,false);
+		MenuParts fameMp = MenuParts.CreateBuildFrameParts(359,6,0.0f,0.0f,-2,false,false);
 		// Every score and result text is on the frame, so all seven param slots point at fameIndex
 		// with text indexes 1 to 7 in the order the meshes were added.
 		short fameIndex = item.AddParts(fameMp);
@@ -65,13 +65,13 @@ public partial class MenuPortItemTable{
 
 		//---------
 		//テーブルに登録
-		item.SetTableForItemParam((short)0,(short)0,fameIndex,1);
-		item.SetTableForItemParam((short)0,(short)1,fameIndex,2);
-		item.SetTableForItemParam((short)0,(short)2,fameIndex,3);
-		item.SetTableForItemParam((short)0,(short)3,fameIndex,4);
-		item.SetTableForItemParam((short)0,(short)4,fameIndex,5);
-		item.SetTableForItemParam((short)0,(short)5,fameIndex,6);
-		item.SetTableForItemParam((short)0,(short)6,fameIndex,7);
+		item.SetTableForItemParam(0,0,fameIndex,1);
+		item.SetTableForItemParam(0,1,fameIndex,2);
+		item.SetTableForItemParam(0,2,fameIndex,3);
+		item.SetTableForItemParam(0,3,fameIndex,4);
+		item.SetTableForItemParam(0,4,fameIndex,5);
+		item.SetTableForItemParam(0,5,fameIndex,6);
+		item.SetTableForItemParam(0,6,fameIndex,7);
 
 		//戻るボタン追加
 		Sub_BackButton(item,false).transform.parent = fameMp.transform;
@@ -86,13 +86,13 @@ public partial class MenuPortItemTable{
 
 	//サブ関数
 	private static MenuParts Sub_SlimeRace_Bet(MenuPortItem item,MenuParts frame,short bid,short column,short row){
-		MenuParts bmp = MenuParts.CreateButton(152.0f,32.0f,bid,(short)16);
+		MenuParts bmp = MenuParts.CreateButton(152.0f,32.0f,bid,16);
 		// Column 0 goes to x -113 and any other column to 113; each row moves 75 down from
 		// 422, so row 4 sits at 122.
 		bmp.Build(4,7,(column==0 ? -113.0f : 113.0f),4,422.0f-75.0f*row,frame.transform);
 		//ベット数
 		MenuPortItemTable.IBetText betText = new IBetText(bmp.AddTextMesh(new Vector3(86.5f,4,-5.5f),9.0f,TextAlignment.Right,TextAnchor.MiddleRight,1.6f).GetComponent<TextMesh>());
-		item.SetTableForItemParam(bid,(short)0,betText);
+		item.SetTableForItemParam(bid,0,betText);
 		//登録
 		item.AddParts(bmp);
 		return bmp;
@@ -102,7 +102,7 @@ public partial class MenuPortItemTable{
 		MenuPortItem item = new MenuPortItem(port,type);
 		
 		//親フレーム
-		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)360,6,0.0f,0.0f,-2,false,false);
+		MenuParts fameMp = MenuParts.CreateBuildFrameParts(360,6,0.0f,0.0f,-2,false,false);
 		item.AddParts(fameMp);
 
 		//上表示
@@ -110,21 +110,21 @@ public partial class MenuPortItemTable{
 		fameMp.AddTextMesh(6,12,4, 55,9.0f,TextAlignment.Left,TextAnchor.UpperLeft  ,1.2f);
 		
 		// Part index 0 is the frame here, because it was the first part added.
-		item.SetTableForItemParam((short)0,(short)0,0,1);
-		item.SetTableForItemParam((short)0,(short)5,0,2);
+		item.SetTableForItemParam(0,0,0,1);
+		item.SetTableForItemParam(0,5,0,2);
 		
 		//ベットボタン
-		MenuParts bmp = MenuParts.CreateButton(68.5f,23.5f,(short)0,(short)16);
+		MenuParts bmp = MenuParts.CreateButton(68.5f,23.5f,0,16);
 		bmp.SetEnableButtonTextColorChange();//白文字
 		bmp.Build(4,7,98.5f,4,34.0f,fameMp.transform);
-		item.SetTableForCode((short)20,delegate (short code){
+		item.SetTableForCode(20,delegate (short code){
 			// The row/column fields are not per-instance state: the lambda captures bmp, so each
 			// call re-tints the button created just above; nonzero code gives index 0, zero gives
 			// index 3.
 			bmp.m_list[0].m_intChanger(code != 0 ? 0 : 3);
 		});
 		bmp.AddTextMesh(new Vector3(0.0f,4+4,-0.0f),9.0f,TextAlignment.Center,TextAnchor.MiddleCenter);
-		item.SetTableForItemParam((short)0,(short)3,item.AddParts(bmp),1);
+		item.SetTableForItemParam(0,3,item.AddParts(bmp),1);
 
 		//BETボタン
 		short i = 0;
@@ -146,7 +146,7 @@ public partial class MenuPortItemTable{
 		MenuPortItem item = new MenuPortItem(port,type);
 		
 		//親フレーム
-		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)360,6,0.0f,0.0f,-2,false,false);
+		MenuParts fameMp = MenuParts.CreateBuildFrameParts(360,6,0.0f,0.0f,-2,false,false);
 		item.AddParts(fameMp);
 
 		//上表示
@@ -154,27 +154,27 @@ public partial class MenuPortItemTable{
 		fameMp.AddTextMesh(7, 0,4, 95,TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 		fameMp.AddTextMesh(6,12,4, 55,9.0f     ,TextAlignment.Left  ,TextAnchor.UpperLeft   ,1.2f);
 
-		item.SetTableForItemParam((short)0,(short)0,0,1);
-		item.SetTableForItemParam((short)0,(short)4,0,2);
-		item.SetTableForItemParam((short)0,(short)5,0,3);
+		item.SetTableForItemParam(0,0,0,1);
+		item.SetTableForItemParam(0,4,0,2);
+		item.SetTableForItemParam(0,5,0,3);
 
 		//ベットボタン
 		MenuParts mp;
 		// mp is a separate alias kept for the code-20 lambda, because bmp is reassigned further
 		// down and a lambda capturing bmp would see the later value.
-		MenuParts bmp = mp = MenuParts.CreateButton(68.5f,23.5f,(short)0,(short)16);
+		MenuParts bmp = mp = MenuParts.CreateButton(68.5f,23.5f,0,16);
 		bmp.SetEnableButtonTextColorChange();//白文字
 		bmp.Build(4,7,98.5f,4,34.0f,fameMp.transform);
-		item.SetTableForCode((short)20,delegate (short code){
+		item.SetTableForCode(20,delegate (short code){
 			mp.m_list[0].m_intChanger(code != 0 ? 0 : 3);
 		});
 		bmp.AddTextMesh(new Vector3(0.0f,4+4,-0.0f),9.0f,TextAlignment.Center,TextAnchor.MiddleCenter);
-		item.SetTableForItemParam((short)0,(short)3,item.AddParts(bmp),1);
+		item.SetTableForItemParam(0,3,item.AddParts(bmp),1);
 
 		//UPDOWNボタン
-		bmp = MenuParts.CreateButtonIcon(10,(short)0,1.0f,(short)0,(short)4);
+		bmp = MenuParts.CreateButtonIcon(10,0,1.0f,0,4);
 		bmp.Build(4,7,-176,4,95,fameMp.transform);		item.AddParts(bmp);
-		bmp =    MenuParts.CreateButtonIcon(10,(short)1,1.0f,(short)0,(short)8);
+		bmp =    MenuParts.CreateButtonIcon(10,1,1.0f,0,8);
 		bmp.Build(4,7, 176,4,95,fameMp.transform);		item.AddParts(bmp);
 
 		//BETボタン
@@ -191,7 +191,7 @@ public partial class MenuPortItemTable{
 		}
 		//戻るボタン追加
 		Sub_BackButton(item,false).transform.parent = fameMp.transform;
-		item.SetTableForCode((short)0,delegate (short code){
+		item.SetTableForCode(0,delegate (short code){
 			// bmp here is whatever the BET loop assigned last, so code 0 shows and any other code
 			// hides only the final bet button built by Sub_SlimeRace_Bet, not the whole set.
 			bmp.gameObject.SetActiveRecursively(code==0);
@@ -205,7 +205,7 @@ public partial class MenuPortItemTable{
 		MenuPortItem item = new MenuPortItem(port,type);
 
 		//親フレーム
-		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)364,6,0.0f,0.0f,-2,false,false);
+		MenuParts fameMp = MenuParts.CreateBuildFrameParts(364,6,0.0f,0.0f,-2,false,false);
 		short parameterIndex = item.AddParts(fameMp);
 
 		fameMp.AddTextMesh(new Vector3(12.5f,4,238.5f),9.0f,TextAlignment.Left,TextAnchor.MiddleLeft,1.15f);
@@ -217,8 +217,8 @@ public partial class MenuPortItemTable{
 
 		//---------
 		//上下ボタン
-		Sub_CasinoUD(item,(short)0, (short)1,fameMp,parameterIndex,false,CASION_BET_X_DIF);
-		Sub_CasinoUD(item,(short)1,(short)10,fameMp,parameterIndex,false,CASION_BET_X_DIF);
+		Sub_CasinoUD(item,0, 1,fameMp,parameterIndex,false,CASION_BET_X_DIF);
+		Sub_CasinoUD(item,1,10,fameMp,parameterIndex,false,CASION_BET_X_DIF);
 
 		//戻るボタン追加 ゲーム開始ボタン追加
 		Sub_CasinoStart(item,0,16,fameMp.transform,0,3);
@@ -226,11 +226,11 @@ public partial class MenuPortItemTable{
 
 		// Text index 2 is skipped because that mesh is the bet total, registered on its own
 		// through iBetText.
-		item.SetTableForItemParam((short)0,(short)0,parameterIndex,1);
-		item.SetTableForItemParam((short)0,(short)1,iBetText);
-		item.SetTableForItemParam((short)0,(short)2,parameterIndex,3);
-		item.SetTableForItemParam((short)0,(short)4,parameterIndex,4);
-		item.SetTableForItemParam((short)0,(short)5,parameterIndex,5);
+		item.SetTableForItemParam(0,0,parameterIndex,1);
+		item.SetTableForItemParam(0,1,iBetText);
+		item.SetTableForItemParam(0,2,parameterIndex,3);
+		item.SetTableForItemParam(0,4,parameterIndex,4);
+		item.SetTableForItemParam(0,5,parameterIndex,5);
 		return item;
 	}	
 
@@ -270,8 +270,8 @@ public partial class MenuPortItemTable{
 		item.AddParts(fameMp);
 
 		//テーブルに登録
-		item.SetTableForItemParam((short)0,(short)0,0,1);
-		item.SetTableForItemParam((short)0,(short)1,0,2);
+		item.SetTableForItemParam(0,0,0,1);
+		item.SetTableForItemParam(0,1,0,2);
 		return item;
 	}
 
@@ -301,7 +301,7 @@ public partial class MenuPortItemTable{
 	//サブ関数
 	//お客選択用
 	private static void Sub_SlimeEntryButton(MenuPortItem item,MenuParts parent,short no,float x,float y){
-		MenuParts mp = MenuParts.CreateButton(152,69,no,(short)16);
+		MenuParts mp = MenuParts.CreateButton(152,69,no,16);
 		short i;
 
 		mp.ChangeParts(1,false);
@@ -326,12 +326,12 @@ public partial class MenuPortItemTable{
 		// The code table maps each entry number to its part index so the game can reach the button
 		// by its number.
 		item.SetTableForCode(no,i);
-		item.SetTableForItemParam(no,(short)0,i,1);
-		item.SetTableForItemParam(no,(short)1,i,4);
-		item.SetTableForItemParam(no,(short)2,i,5);
-		item.SetTableForItemParam(no,(short)3,i,0);
+		item.SetTableForItemParam(no,0,i,1);
+		item.SetTableForItemParam(no,1,i,4);
+		item.SetTableForItemParam(no,2,i,5);
+		item.SetTableForItemParam(no,3,i,0);
 		item.SetTableForItemParamTextColorChanger(no,4,mp);
-		item.SetTableForItemParam(no,(short)5,new StatusIconChanger(currentMaterial,mp.m_list[2],mp.m_list[3]));
+		item.SetTableForItemParam(no,5,new StatusIconChanger(currentMaterial,mp.m_list[2],mp.m_list[3]));
 	}
 
 	//お客さん選択
@@ -339,12 +339,12 @@ public partial class MenuPortItemTable{
 		MenuPortItem item = new MenuPortItem(port,type);
 
 		//親フレーム
-		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)363,6,0.0f,0.0f,-2,false,false);
+		MenuParts fameMp = MenuParts.CreateBuildFrameParts(363,6,0.0f,0.0f,-2,false,false);
 		fameMp.AddTextMesh(7,0,4,371.5f,TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 
 		item.AddParts(fameMp);
 
-		item.SetTableForItemParam((short)4,(short)0,0,1);
+		item.SetTableForItemParam(4,0,0,1);
 		//ページ切り替えボタンの登録
 		Sub_ShopPageing(item,fameMp,0,4,1,4);
 
@@ -372,13 +372,13 @@ public partial class MenuPortItemTable{
 	}
 	//スタートメニュー用
 	public static void Sub_StartMenuButtonLong(MenuPortItem item,Transform parent,short bid,float yPos){
-		MenuParts mp = MenuParts.CreateButton(390,18,bid,(short)16);
+		MenuParts mp = MenuParts.CreateButton(390,18,bid,16);
 		mp.Build(4,7,0,4,yPos,parent);
 		mp.AddTextMesh(new Vector3(0,4,0),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//テーブルに登録
 		short i = item.AddParts(mp);
-		item.SetTableForItemParam(bid,(short)0,i,0);
-		item.SetTableForItemParam(bid,(short)1,i,1);
+		item.SetTableForItemParam(bid,0,i,0);
+		item.SetTableForItemParam(bid,1,i,1);
 		mp.SetEnableButtonTextColorChange();//白文字
 	}
 
@@ -386,7 +386,7 @@ public partial class MenuPortItemTable{
 	public static MenuPortItem Make_StartMenuFirst(short port,short type){
 		MenuPortItem item = new MenuPortItem(port,type);
 		//親フレーム
-		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)214,6,0.0f,0.0f,-2,false,false);
+		MenuParts fameMp = MenuParts.CreateBuildFrameParts(214,6,0.0f,0.0f,-2,false,false);
 		item.AddParts(fameMp);
 		//ボタンは一つだけ
 		Sub_StartMenuButtonLong(item,fameMp.transform,0,317.0f);
@@ -406,7 +406,7 @@ public partial class MenuPortItemTable{
 		}
 
 		//アイコンボタン
-		MenuParts mp = MenuParts.CreateButton(32,23.5f,(short)-1,(short)PAD_B);
+		MenuParts mp = MenuParts.CreateButton(32,23.5f,-1,PAD_B);
 		mp.ChangeParts(3,false);
 		mp.AddIcon(4,0,4,0,21,false,1.3f);
 
@@ -416,16 +416,16 @@ public partial class MenuPortItemTable{
 		item.AddParts(mp);
 
 		//追加ボタン
-		mp = MenuParts.CreateButton(129,23.5f,(short)8,(short)16);
+		mp = MenuParts.CreateButton(129,23.5f,8,16);
 		mp.Build(4,7,66.5f,4,34.0f,fameMp.transform);
 		mp.AddTextMesh(new Vector3(0,4,0),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//テーブルに登録
-		item.SetTableForItemParam((short)5,(short)0,item.AddParts(mp),1);
+		item.SetTableForItemParam(5,0,item.AddParts(mp),1);
 
 		// Code 0 switches the frame text to 216 and hides parts entry 6, the icon button; any
 		// other code switches it to 218 but does not show the icon button again, so it stays
 		// hidden once code 0 has run.
-		item.SetTableForCode((short)0,delegate (short code){
+		item.SetTableForCode(0,delegate (short code){
 			if(code==0){
 				fameMp.m_list[0].m_intChanger(216);
 				// Index 6 is the icon button because the frame, the title and the four buttons are
@@ -437,18 +437,18 @@ public partial class MenuPortItemTable{
 		});
 
 		//データ選択
-		mp = MenuParts.CreateButton(82,23.5f,(short)11,(short)16);
+		mp = MenuParts.CreateButton(82,23.5f,11,16);
 		mp.Build(4,6,62.5f,4,34.0f,fameMp.transform);
 		mp.AddTextMesh(new Vector3(0,4,0),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//テーブルに登録
-		item.SetTableForItemParam((short)6,(short)0,item.AddParts(mp),1);
+		item.SetTableForItemParam(6,0,item.AddParts(mp),1);
 		return item;
 	}
 
 	//---------------------
 	//データ選択ボタン
 	static void Sub_StartSelectButton(MenuPortItem item,Transform parent,short bid,float y){
-		MenuParts mp = MenuParts.CreateButton(390,18,bid,(short)16);
+		MenuParts mp = MenuParts.CreateButton(390,18,bid,16);
 		GameObject[] gbs = new GameObject[2];
 		mp.Build(4,7,0,4,y,parent);
 		gbs[0] = mp.AddTextMesh(new Vector3(-205.5f,4,-1),9.0f,TextAlignment.Left,TextAnchor.MiddleLeft);
@@ -468,9 +468,9 @@ public partial class MenuPortItemTable{
 		}
 		//テーブルに登録
 		short partIndex = item.AddParts(mp);
-		item.SetTableForItemParam(bid,(short)0,partIndex,0);
-		item.SetTableForItemParam(bid,(short)1,partIndex,1);
-		item.SetTableForItemParam(bid,(short)2,partIndex,2);
+		item.SetTableForItemParam(bid,0,partIndex,0);
+		item.SetTableForItemParam(bid,1,partIndex,1);
+		item.SetTableForItemParam(bid,2,partIndex,2);
 		// Codes 30 and 31 set the row scale, 31 stretching the button 1.45 times in z; any other
 		// code is passed on as the button's state value.
 		item.SetTableForCode(bid,delegate (short code){
@@ -519,8 +519,8 @@ public partial class MenuPortItemTable{
 		}
 		item.AddParts(mp);
 
-		item.SetTableForItemParam((short)0,(short)0,0,1);
-		item.SetTableForItemParam((short)0,(short)1,0,2);
+		item.SetTableForItemParam(0,0,0,1);
+		item.SetTableForItemParam(0,1,0,2);
 		return item;		
 	}
 
@@ -531,7 +531,7 @@ public partial class MenuPortItemTable{
 		MenuParts fameMp = MenuParts.CreateBuildFrameParts(-1,6,0.0f,0.0f,-2,false,false);
 		Transform title = fameMp.AddTextMesh(new Vector3(117.5f,4,283),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter).transform;
 		//テーブルに登録
-		item.SetTableForItemParam((short)3,(short)0,item.AddParts(fameMp),1);
+		item.SetTableForItemParam(3,0,item.AddParts(fameMp),1);
 		// Slot buttons start one row down, at slots 1 to 3, leaving slot 0 for the title.
 		for(short i = 0 ; i  < 3 ; ++i){
 			Sub_StartSelectButton(item,fameMp.transform,i,CalcStartButtonYpos((short)(1+i)));
@@ -539,7 +539,7 @@ public partial class MenuPortItemTable{
 		//戻るボタン追加
 		Sub_BackButton(item,false).transform.parent = fameMp.transform;
 		//
-		item.SetTableForCode((short)3,delegate (short code){
+		item.SetTableForCode(3,delegate (short code){
 			// Code picks the title text as 219 plus code, for example code 2 gives text 221.
 			int textNo = 219+code;
 			fameMp.m_list[0].m_intChanger(textNo);
@@ -575,7 +575,7 @@ public partial class MenuPortItemTable{
 		//親フレーム
 		MenuParts fameMp = MenuParts.CreateBuildFrameParts((short)(291+type),6,0.0f,0.0f,-2,false,false);
 		Transform title = fameMp.AddTextMesh(new Vector3(117.5f,4,type==0 ? 336 : 224),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter).transform;
-		item.SetTableForItemParam((short)4,(short)0,item.AddParts(fameMp),1);
+		item.SetTableForItemParam(4,0,item.AddParts(fameMp),1);
 
 		if(0==type){
 			//ボタンは４つ
