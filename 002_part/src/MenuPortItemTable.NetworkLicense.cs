@@ -221,14 +221,14 @@ public partial class MenuPortItemTable
 		{
             // The two gender buttons answer codes 3 and 4 and take text params 2 and 3. The name
             // texts use params 0 and 1.
-            button = MenuParts.CreateButton(120,30,0,16);
+            button = MenuParts.CreateButton(120,30,0,PAD_A);
             button.Build(4, new Vector3(120.4f, 4, 212), root.transform);
             button.AddTextMesh(new Vector3(0,4,0.5f),9,TextAlignment.Center,TextAnchor.MiddleCenter);
             item.SetTableForItemParam(2,0,partIndex = item.AddParts(button),1);
 
 			item.SetTableForCode(3,partIndex);
 
-            button = MenuParts.CreateButton(120, 30, 1, 16);
+            button = MenuParts.CreateButton(120, 30, 1, PAD_A);
 			button.Build(4,new Vector3(331.6f,4,212),root.transform);
 			button.AddTextMesh(new Vector3(0,4,0.5f),9,TextAlignment.Center,TextAnchor.MiddleCenter);
             item.SetTableForItemParam(3, 0, partIndex = item.AddParts(button), 1);

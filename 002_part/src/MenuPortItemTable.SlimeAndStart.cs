@@ -8,7 +8,7 @@ public partial class MenuPortItemTable{
 	//---------------------------------------
 	//---------------------------------------
 	private static Transform Sub_SlimeTButton(MenuPortItem item,MenuParts parent,short bid,float x,float y){
-		MenuParts mp = MenuParts.CreateButton(130.0f,24.0f,bid,16);
+		MenuParts mp = MenuParts.CreateButton(130.0f,24.0f,bid,PAD_A);
 		mp.Build(4,7,x,4,y,parent.transform);
 		// Each choice button keeps a single text line, registered as param 0 of its id.
 		mp.AddTextMesh(new Vector3(0,4,-1.5f),TEXT_SIZE,TextAlignment.Left,TextAnchor.MiddleCenter,1.2f);
@@ -86,7 +86,7 @@ public partial class MenuPortItemTable{
 
 	//サブ関数
 	private static MenuParts Sub_SlimeRace_Bet(MenuPortItem item,MenuParts frame,short bid,short column,short row){
-		MenuParts bmp = MenuParts.CreateButton(152.0f,32.0f,bid,16);
+		MenuParts bmp = MenuParts.CreateButton(152.0f,32.0f,bid,PAD_A);
 		// Column 0 goes to x -113 and any other column to 113; each row moves 75 down from
 		// 422, so row 4 sits at 122.
 		bmp.Build(4,7,(column==0 ? -113.0f : 113.0f),4,422.0f-75.0f*row,frame.transform);
@@ -114,7 +114,7 @@ public partial class MenuPortItemTable{
 		item.SetTableForItemParam(0,5,0,2);
 		
 		//ベットボタン
-		MenuParts bmp = MenuParts.CreateButton(68.5f,23.5f,0,16);
+		MenuParts bmp = MenuParts.CreateButton(68.5f,23.5f,0,PAD_A);
 		bmp.SetEnableButtonTextColorChange();//白文字
 		bmp.Build(4,7,98.5f,4,34.0f,fameMp.transform);
 		item.SetTableForCode(20,delegate (short code){
@@ -162,7 +162,7 @@ public partial class MenuPortItemTable{
 		MenuParts mp;
 		// mp is a separate alias kept for the code-20 lambda, because bmp is reassigned further
 		// down and a lambda capturing bmp would see the later value.
-		MenuParts bmp = mp = MenuParts.CreateButton(68.5f,23.5f,0,16);
+		MenuParts bmp = mp = MenuParts.CreateButton(68.5f,23.5f,0,PAD_A);
 		bmp.SetEnableButtonTextColorChange();//白文字
 		bmp.Build(4,7,98.5f,4,34.0f,fameMp.transform);
 		item.SetTableForCode(20,delegate (short code){
@@ -172,9 +172,9 @@ public partial class MenuPortItemTable{
 		item.SetTableForItemParam(0,3,item.AddParts(bmp),1);
 
 		//UPDOWNボタン
-		bmp = MenuParts.CreateButtonIcon(10,0,1.0f,0,4);
+		bmp = MenuParts.CreateButtonIcon(10,0,1.0f,0,PAD_L);
 		bmp.Build(4,7,-176,4,95,fameMp.transform);		item.AddParts(bmp);
-		bmp =    MenuParts.CreateButtonIcon(10,1,1.0f,0,8);
+		bmp =    MenuParts.CreateButtonIcon(10,1,1.0f,0,PAD_R);
 		bmp.Build(4,7, 176,4,95,fameMp.transform);		item.AddParts(bmp);
 
 		//BETボタン
@@ -301,7 +301,7 @@ public partial class MenuPortItemTable{
 	//サブ関数
 	//お客選択用
 	private static void Sub_SlimeEntryButton(MenuPortItem item,MenuParts parent,short no,float x,float y){
-		MenuParts mp = MenuParts.CreateButton(152,69,no,16);
+		MenuParts mp = MenuParts.CreateButton(152,69,no,PAD_A);
 		short i;
 
 		mp.ChangeParts(1,false);
@@ -372,7 +372,7 @@ public partial class MenuPortItemTable{
 	}
 	//スタートメニュー用
 	public static void Sub_StartMenuButtonLong(MenuPortItem item,Transform parent,short bid,float yPos){
-		MenuParts mp = MenuParts.CreateButton(390,18,bid,16);
+		MenuParts mp = MenuParts.CreateButton(START_BTN_W,START_BTN_H,bid,PAD_A);
 		mp.Build(4,7,0,4,yPos,parent);
 		mp.AddTextMesh(new Vector3(0,4,0),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//テーブルに登録
@@ -416,7 +416,7 @@ public partial class MenuPortItemTable{
 		item.AddParts(mp);
 
 		//追加ボタン
-		mp = MenuParts.CreateButton(129,23.5f,8,16);
+		mp = MenuParts.CreateButton(129,23.5f,8,PAD_A);
 		mp.Build(4,7,66.5f,4,34.0f,fameMp.transform);
 		mp.AddTextMesh(new Vector3(0,4,0),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//テーブルに登録
@@ -437,7 +437,7 @@ public partial class MenuPortItemTable{
 		});
 
 		//データ選択
-		mp = MenuParts.CreateButton(82,23.5f,11,16);
+		mp = MenuParts.CreateButton(82,23.5f,11,PAD_A);
 		mp.Build(4,6,62.5f,4,34.0f,fameMp.transform);
 		mp.AddTextMesh(new Vector3(0,4,0),TEXT_SIZE,TextAlignment.Center,TextAnchor.MiddleCenter);
 		//テーブルに登録
@@ -448,7 +448,7 @@ public partial class MenuPortItemTable{
 	//---------------------
 	//データ選択ボタン
 	static void Sub_StartSelectButton(MenuPortItem item,Transform parent,short bid,float y){
-		MenuParts mp = MenuParts.CreateButton(390,18,bid,16);
+		MenuParts mp = MenuParts.CreateButton(START_BTN_W,START_BTN_H,bid,PAD_A);
 		GameObject[] gbs = new GameObject[2];
 		mp.Build(4,7,0,4,y,parent);
 		gbs[0] = mp.AddTextMesh(new Vector3(-205.5f,4,-1),9.0f,TextAlignment.Left,TextAnchor.MiddleLeft);
