@@ -27,7 +27,7 @@ public class InputName : MonoBehaviour {
 			bool del = i == KEYS.Length;
 			MenuParts key = MenuParts.CreateButton(34, 18, del ? KEY_DELETE : (short)KEYS[i], 0);
 			key.Build(4, 6, 18.75f + 37.5f * (i % COLUMNS), 4, 180 - 22 * (i / COLUMNS));
-			key.AddTextMesh(new Vector3(0, 4, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter).GetComponent<TextMesh>().text = del ? "DEL" : KEYS.Substring(i, 1);
+			key.AddTextMesh(new Vector3(0, 4, 0), MenuPortItemTable.TEXT_SIZE2, TextAlignment.Center, TextAnchor.MiddleCenter).GetComponent<TextMesh>().text = del ? "DEL" : KEYS.Substring(i, 1);
 			key.transform.parent = transform;
 			m_port.AddParts(key);
 		}

@@ -11,7 +11,7 @@ public static class LicensePolicy {
 		MenuParts button = MenuParts.CreateButton(136, 20, 0, 0);
 		button.ChangeParts(3, false);
 		button.Build(4, 6, 320, 4, 34);
-		button.AddTextMesh(new Vector3(0, 4, 0), 9, TextAlignment.Center, TextAnchor.MiddleCenter).GetComponent<TextMesh>().text = label;
+		button.AddTextMesh(new Vector3(0, 4, 0), MenuPortItemTable.TEXT_SIZE2, TextAlignment.Center, TextAnchor.MiddleCenter).GetComponent<TextMesh>().text = label;
 		item.AddParts(button);
 	}
 }

@@ -10,7 +10,7 @@ public class TapToStart : MenuParts {
 	public static TapToStart Create () {
 		TapToStart tap = MenuParts.Create<TapToStart>(0, false);
 		tap.AddIcon(Vector3.zero, 0, false, 10, 1.5f);
-		tap.Build(4, 7, 0, 4, 120);
+		tap.Build(ALIGNMENT_MODE_CENTER, POSITION_BASE_MODE_NAPE, 0, 4, 120);
 		return tap;
 	}
 

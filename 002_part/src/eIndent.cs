@@ -44,7 +44,7 @@ public static class eIndent
 	{
 		MenuParts mp = go.GetComponent<MenuParts>();
 		Vector2 size = (mp != null) ? mp.m_size : Vector2.zero;
-		return Anchor(indent, size.x, size.y) - Anchor((mp != null) ? mp.m_align : 4, size.x, size.y) + new Vector3(x, y, z);
+		return Anchor(indent, size.x, size.y) - Anchor((mp != null) ? mp.m_align : MenuParts.ALIGNMENT_MODE_CENTER, size.x, size.y) + new Vector3(x, y, z);
 	}
 
 	public static Vector3 CalcPosition(GameObject go, int indent, float x, float y, float z)
