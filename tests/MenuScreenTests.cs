@@ -233,7 +233,7 @@ public class MenuScreenTests
 		TestUtil.StartMain("frame\nframe\n" + O(1, 80) + F(6));
 		Resource("Menu/License_list_A.txt", Encoding.UTF8.GetBytes(string.Concat(Enumerable.Range(0, 300).Select(i => "L" + i + "\n"))));
 		Host.Frame();
-		var bar = (LicenseZalleren)Part(1, 2);
+		var bar = (LicenseScrollBar)Part(1, 2);
 		string[] texts = Texts(Part(1, 1));
 		Assert.Equal(244, texts[0].Count(c => c == '\n'));
 		Assert.StartsWith("L244\n", texts[1]);

@@ -269,7 +269,7 @@ public partial class MenuPortItemTable
         MenuParts window = MenuParts.CreateWindow0(54,47);
 
         //text
-        LicenseZalleren scroller = LicenseZalleren.Create((float)ratio);
+        LicenseScrollBar scroller = LicenseScrollBar.Create((float)ratio);
         TextAsset asset = Resources.Load("Menu/License_list_A") as TextAsset;
         string textData = asset.text;
         int totalLine = 0;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Scroll bar of the licence screen. A drag up or down on the screen scrolls the licence text
 /// (m_target) over m_textH from its start height m_textS, and the knob moves down its bar as far.
 /// </summary>
-public class LicenseZalleren : MenuParts {
+public class LicenseScrollBar : MenuParts {
 
 	public Transform	m_target;
 	/// <summary>The text's height (world z) when not scrolled.</summary>
@@ -19,8 +19,8 @@ public class LicenseZalleren : MenuParts {
 	/// <summary>
 	/// Makes the knob; the bar is as long as the licence window, whose height goes with ratio.
 	/// </summary>
-	public static LicenseZalleren Create (float ratio) {
-		LicenseZalleren bar = MenuParts.Create<LicenseZalleren>(0, false);
+	public static LicenseScrollBar Create (float ratio) {
+		LicenseScrollBar bar = MenuParts.Create<LicenseScrollBar>(0, false);
 		bar.m_bar = 560 * ratio;
 		bar.AddSquare(Vector3.zero, 0, true, 6, 40);
 		return bar;
