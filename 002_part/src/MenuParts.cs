@@ -62,7 +62,6 @@ public class MenuParts : MonoBehaviour
 
 	public const int ALIGNMENT_MODE_CENTER = 4;
 	public const int POSITION_BASE_MODE_NAPE = 7;
-	public const short BACK_MATERIAL = 16;
 	public const float BIAS_FONT_SIZE = 1.0f;
 	public const float BIAS_FONT_Y = 1.5f;
 	private const float ICON_SIZE = 16.0f;

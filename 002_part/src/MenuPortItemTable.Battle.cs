@@ -168,7 +168,7 @@ public partial class MenuPortItemTable {
 	/// v128で追加
 	/// </summary>
 	public static void Sub_BattleTarget(MenuPortItem item, short buttonId, Transform parent, float x, float y, float z) {
-		MenuParts parts = MenuParts.CreateButton(142, 20, buttonId, MenuParts.BACK_MATERIAL); // 矢印
+		MenuParts parts = MenuParts.CreateButton(142, 20, buttonId, PAD_A); // 矢印
 		parts.ChangeParts(6, true, false);
 		// Each button gets its own icon: ids 0 to 3 give icon numbers 5 to 8.
 		parts.AddIcon(3, -26,0,0, 5 + buttonId, false, 0.5f);
@@ -251,7 +251,7 @@ public partial class MenuPortItemTable {
 	/// v134で追加
 	/// </summary>
 	public static void Sub_BattlePartyTarget(MenuPortItem item, short buttonId, Transform parent, float x, float y, float z) {
-		MenuParts parts = MenuParts.CreateButton(MONSTER_W_SIZE, 20, buttonId, MenuParts.BACK_MATERIAL); // 矢印
+		MenuParts parts = MenuParts.CreateButton(MONSTER_W_SIZE, 20, buttonId, PAD_A); // 矢印
 		parts.ChangeParts(3,false,false);
 		parts.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
 					x, y, z, parent);
@@ -314,9 +314,9 @@ public partial class MenuPortItemTable {
 		// Language 1 needs the wider 156 button for longer item names; the other languages use
 		// 136.
 		if(GetLangages.m_langagesNumber == 1) {
-			parts = MenuParts.CreateButton(156, 20, buttonId, MenuParts.BACK_MATERIAL); // 道具
+			parts = MenuParts.CreateButton(156, 20, buttonId, PAD_A); // 道具
 		} else {
-			parts = MenuParts.CreateButton(136, 20, buttonId, MenuParts.BACK_MATERIAL); // 道具
+			parts = MenuParts.CreateButton(136, 20, buttonId, PAD_A); // 道具
 		}
 		parts.ChangeParts(0, false, false);
 		parts.AddIcon(3, 8, 4, 0, 0, false, 0.8f);	// 魔宝アイコン
@@ -343,7 +343,7 @@ public partial class MenuPortItemTable {
 	/// v134で追加
 	/// </summary>
 	public static void Sub_BattleTactics(MenuPortItem item, short buttonId, Transform parent, float x, float y, float z) {
-		MenuParts parts = MenuParts.CreateButton(136, 20, buttonId, MenuParts.BACK_MATERIAL); // 戦法
+		MenuParts parts = MenuParts.CreateButton(136, 20, buttonId, PAD_A); // 戦法
 		parts.AddChangeIconTexture(3, 41, 4, 15.5f, 26.400002f, false);	// 装備補正としてパネルを置く
 		parts.ChangeParts(1, false, true);	// lv.の記号
 		parts.AddIcon(4, -42,4,4, 24, false, 1);	// v.1.33
@@ -426,7 +426,7 @@ public partial class MenuPortItemTable {
 	/// 魔法ターゲットメニューの外枠
 	/// </summary>
 	public static void Sub_BattleMagic(MenuPortItem item, short buttonId, Transform parent, float x, float y, float z, int w = 136) {
-		MenuParts parts = MenuParts.CreateButton(w, 20, buttonId, MenuParts.BACK_MATERIAL); // 魔法
+		MenuParts parts = MenuParts.CreateButton(w, 20, buttonId, PAD_A); // 魔法
 		parts.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
 					x, y, z, parent);
 
@@ -554,7 +554,7 @@ public partial class MenuPortItemTable {
 	public static MenuPortItem Make_BattleChangeButton(short port, short type) {
 		MenuPortItem item = new MenuPortItem(port, type);
 		short        partIndex;
-		MenuParts    parts = MenuParts.CreateButton(120, 20, 0, MenuParts.BACK_MATERIAL);
+		MenuParts    parts = MenuParts.CreateButton(120, 20, 0, PAD_A);
 
 		// Built with no parent, so it is placed at screen level.
 		parts.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
@@ -569,7 +569,7 @@ public partial class MenuPortItemTable {
 		item.SetTableForCode(0, partIndex);
 		item.SetTableForItemParam(MenuPort.CODE_0, 0, partIndex, 1);	// ▼
 
-		MenuParts parts2 = MenuParts.CreateButton(120, 20, 1, MenuParts.BACK_MATERIAL);
+		MenuParts parts2 = MenuParts.CreateButton(120, 20, 1, PAD_A);
 		parts2.Build(MenuParts.ALIGNMENT_MODE_CENTER, MenuParts.POSITION_BASE_MODE_NAPE,
 					57, 4, 34, null);
 

@@ -545,7 +545,7 @@ public partial class MenuPortItemTable
         Sub_ShopButton(item, parts_bar, TEXT_SIZE3, 2, SHOP_XDIF, yroot, wroot);
 
 
-        MenuParts parts_quit = MenuParts.CreateButton(100, 24, 3, MENU_SINGLE_BUTTON_H);
+        MenuParts parts_quit = MenuParts.CreateButton(100, 24, 3, PAD_B);
         parts_quit.Build(4, 7, 152.5f, 4, 
             33.5f, parts_bar.transform);
         parts_quit.AddTextMesh(new Vector3(0, 4, 0), TEXT_SIZE3, TextAlignment.Center, TextAnchor.MiddleCenter);

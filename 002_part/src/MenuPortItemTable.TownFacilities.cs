@@ -256,7 +256,7 @@ public partial class MenuPortItemTable {
 	{
 		MenuParts	button ;
 
-		button = MenuParts.CreateButton( 100 , 24 , 0 , MENU_SINGLE_BUTTON_H ) ;	//ｷｬﾝｾﾙ
+		button = MenuParts.CreateButton( 100 , 24 , 0 , PAD_B ) ;	//ｷｬﾝｾﾙ
 		button.Build( 4 , 7 , 152.5f , 4 , 33.5f , parent.transform ) ;
 		button.AddTextMesh(new Vector3(+0 , +4 + 0, 0), textSize, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
 		item.SetTableForItemParam( 5 , 0 , (int)item.AddParts(button,false) , 1 ) ;
@@ -397,7 +397,7 @@ public partial class MenuPortItemTable {
 			parts.Build( 4 , 7 , 194 , 4 , 92 , frame.transform) ;
 			item.AddParts( parts , false ) ;
 
-			parts = MenuParts.CreateButton( 90.5f , 24 , 0 , MENU_SINGLE_BUTTON_H ) ;
+			parts = MenuParts.CreateButton( 90.5f , 24 , 0 , PAD_B ) ;
 			parts.Build( 4 , 7 , 159.75f , 4 , 34 , frame.transform ) ;
 			parts.AddTextMesh(new Vector3(0, 4, 0), TEXT_SIZE, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
 			item.SetTableForItemParam( 10 , 3 , (int)item.AddParts(parts,false) , 1 ) ;
@@ -497,7 +497,7 @@ public partial class MenuPortItemTable {
 		Sub_ShopButton(item, church, TEXT_SIZE3, 3, -SHOP_XDIF,      SHOP_YROOT - 4.25f , SHOP_BTN_W);
 		Sub_ShopButton(item, church, TEXT_SIZE3, 4, 0000,            SHOP_YROOT - 4.25f , SHOP_BTN_W);
 
-		parts = MenuParts.CreateButton(100 , 24 , 5 , MENU_SINGLE_BUTTON_H) ;
+		parts = MenuParts.CreateButton(100 , 24 , 5 , PAD_B) ;
 		parts.Build( 4 , 7 , 152.5f , 4 , 33.5f , church.transform) ;
 		parts.AddTextMesh(new Vector3(0, 4, 0), TEXT_SIZE3, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
 		item.SetTableForItemParam( 5 , 0 , (int)item.AddParts(parts,false) , 1 ) ;
@@ -555,7 +555,7 @@ public partial class MenuPortItemTable {
 		Sub_ShopButton(item, frame, TEXT_SIZE3, 1, +0000, SHOP_YROOT, SHOP_BTN_W);
 		Sub_ShopButton(item, frame, TEXT_SIZE3, 2, +SHOP_XDIF, SHOP_YROOT, SHOP_BTN_W);
 
-		parts = MenuParts.CreateButton(100 , 24 , 3 , MENU_SINGLE_BUTTON_H) ;
+		parts = MenuParts.CreateButton(100 , 24 , 3 , PAD_B) ;
 		parts.Build( 4 , 7 , 152.5f , 4 , 33.5f , frame.transform ) ;
 		parts.AddTextMesh(new Vector3(0, 4, 0), TEXT_SIZE3, TextAlignment.Center, TextAnchor.MiddleCenter, 1);
 		item.SetTableForItemParam( 3 , 0 , (int)item.AddParts(parts,false) , 1 ) ;
