@@ -117,7 +117,7 @@ public class ApplicationQuit : MonoBehaviour {
             case 3:
                 //-アプリケーション終了処理------
                 Time.timeScale = 1;
-                Fade.SetLayer(0);
+                Fade.SetLayer(Fade.bgLayerNo);
                 Fade.SetFadeOutBlack(30);
                 s_quitStatus++;
                 //--------------------------------

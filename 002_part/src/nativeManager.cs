@@ -623,7 +623,7 @@ static class NativeManager
 		// The low 11 bits give the speed, 4096 selects fade out and 16384 selects layer 1. Within
 		// a fade out, 2048 reads an RGB color and 8192 picks white, otherwise black.
 		int i = GetInt();
-		Fade.SetLayer(btst(i,16384) ? 1 : 0);
+		Fade.SetLayer(btst(i,16384) ? Fade.frontLayerNo : Fade.bgLayerNo);
 		int spd = i & 2047;
 		if (btst(i,4096)) {
 			if (btst(i,2048)) {
